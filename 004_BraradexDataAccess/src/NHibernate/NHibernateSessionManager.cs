@@ -1,0 +1,111 @@
+using NHibernate;
+using NHibernate.Cfg;
+
+namespace Braradex.DataAccess.NHibernate
+{
+    /// <summary>
+    /// Mantains a single instance of Session and SessionFactory
+    /// </summary>
+    public sealed class NHibernateSessionManager
+    {
+        /// <summary>
+        /// The shared session is opened once and reused by every caller of Session until
+        /// CloseSession closes it.
+        /// </summary>
+        private ISession session;
+        private ISessionFactory sessionFactory;
+
+        #region Thread-safe, lazy Singleton
+
+        private static NHibernateSessionManager instance = null;
+        private static readonly object padlock = new object();
+
+        public static NHibernateSessionManager Instance
+        {
+            get
+            {
+                // The lock makes the null check and the construction atomic, so concurrent first
+                // calls still build a single factory.
+                lock (padlock)
+                {
+                    if (instance == null)
+                    {
+                        instance = new NHibernateSessionManager();
+                    }
+                    return instance;
+                }
+            }
+        }
+
+        private NHibernateSessionManager()
+        {
+            InitSessionFactory();
+        }
+
+        private void InitSessionFactory()
+        {
+            var configuration = new Configuration();
+            // Configure reads the default NHibernate configuration, so the singleton cannot be
+            // created without it.
+            sessionFactory = (ISessionFactory)configuration.Configure().BuildSessionFactory();
+        }
+
+        #endregion
+
+        public ISession Session
+        {
+            get { return GetSession(); }
+        }
+
+        /// <summary>
+        /// Obtener sesion
+        /// </summary>
+        private ISession GetSession()
+        {
+            if (session == null)
+            {
+                session = sessionFactory.OpenSession();
+            }
+            // FlushMode.Never means changes on the shared session reach the database only through
+            // an explicit Flush.
+            session.FlushMode = FlushMode.Never;
+            return session;
+        }
+
+        /// <summary>
+        /// Obtener nueva sesion
+        /// </summary>
+        public ISession NewSession()
+        {
+            // Each call opens an independent session that the caller owns and must close;
+            // CloseSession never touches it.
+            ISession s = sessionFactory.OpenSession();
+            return s;
+        }
+
+        /// <summary>
+        /// Crear una sesion mediante una conexion enviada
+        /// </summary>
+        public ISession NewSession(System.Data.IDbConnection conn)
+        {
+            ISession s = sessionFactory.OpenSession(conn);
+            return s;
+        }
+
+        public void CloseSession()
+        {
+            if (session != null && session.IsOpen)
+            {
+                session.Close();
+            }
+        }
+
+        /// <summary>
+        /// The finalizer only closes the shared session, and only when it is still open.
+        /// </summary>
+        ~NHibernateSessionManager()
+        {
+            CloseSession();
+        }
+    }
+}

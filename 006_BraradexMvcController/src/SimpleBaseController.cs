@@ -1,0 +1,6 @@
+namespace Braradex.Mvc.Controller
+{
+    public class SimpleBaseController : ControllerActionExecutor
+    {
+    }
+}

@@ -1,0 +1,49 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using Braradex.Silverlight.Forms.Controls;
+
+namespace Braradex.Silverlight.ContentManager
+{
+    public delegate void DelegadoRespuesta(object sender, DialogResultType dialogResult);
+    public partial class Confirm : ChildWindow
+    {
+        /// <summary>
+        /// The handler is static, so only one pending answer is tracked. A second ShowConfirmDialog
+        /// before the first is answered replaces the earlier caller's handler.
+        /// </summary>
+        static DelegadoRespuesta d;
+     
+        public static void ShowConfirmDialog(string title, string message, DelegadoRespuesta metodo)
+        {
+            Confirm o = new Confirm();
+            o.InitializeComponent();
+            o.Title = title;
+            o.txtMessage.Text = message;
+            // Throws if metodo is null.
+            d = new DelegadoRespuesta(metodo.Invoke);
+
+            o.Show();
+        }
+        public Confirm()
+        {
+            InitializeComponent();
+        }
+
+        private void OKButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+            // The handler receives the boolean true as sender, not the window.
+            d(true, DialogResultType.Yes);
+            this.Close();
+        }
+
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = false;
+            d(true, DialogResultType.No);
+            this.Close();
+        }
+    }
+}

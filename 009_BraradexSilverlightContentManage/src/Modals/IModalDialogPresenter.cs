@@ -1,0 +1,7 @@
+namespace Braradex.Silverlight.ContentManager.Modals
+{
+    public interface IModalDialogPresenter
+    {
+        void CloseWindow(object sender);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Braradex.Utils.Mail.Contracts
+{
+    /// <summary>
+    /// Each call passes the account and password directly instead of an SmtpSetting.
+    /// </summary>
+    public interface IEmailSender
+    {
+        bool SendMailAtachment(string mailAccount, string password, string To, string sobject, string message);
+    }
+}

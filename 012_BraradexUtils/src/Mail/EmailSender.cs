@@ -1,0 +1,31 @@
+using Braradex.Utils.Mail.Contracts;
+
+namespace Braradex.Utils.Mail
+{
+    public class EmailSender
+    {
+        public IEmailSender emailSender { get; set; }
+
+        public void SetSender(IEmailSender sender)
+        {
+            this.emailSender = sender;
+        }
+
+        /// <summary>
+        /// Returns false instead of throwing when an address is malformed or the send fails.
+        /// </summary>
+        public static bool SendMessage(string MailAccount, string password, string to, string subject, string message)
+        {
+            return GmailSender.SendMail(MailAccount, password, to, subject, message);
+        }
+
+        /// <summary>
+        /// Sends from the fixed built-in account, which serves as both login and From address.
+        /// </summary>
+        public static bool SendMessageFromBraradex(string to, string subject, string message)
+        {
+            return GmailSender.SendMail("sender@mail.example", "YOUR_MAIL_PASSWORD", to, subject, message);
+        }
+
+    }
+}

@@ -1,0 +1,24 @@
+using System.Linq;
+using System.IO;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace Braradex.Utils
+{
+    public class MultimediaProcesor
+    {
+        /// <summary>
+        /// Encodes as PNG and disposes the passed bitmap, so callers must not use it afterwards.
+        /// </summary>
+        public static byte[] BitMapToBytes(Bitmap bmp)
+        {
+            MemoryStream mStreamI = new MemoryStream();
+            bmp.Save(mStreamI, ImageFormat.Png);
+            byte[] bytesI = mStreamI.ToArray();
+            bmp.Dispose();
+            mStreamI.Close();
+
+            return bytesI;
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace Melvolin.Core.InversionOfControl
+{
+    /// <summary>
+    /// ObjectDefinition with necessary to create an object.
+    /// </summary>
+    public class ObjectDefinition
+    {
+        /// <summary>
+        /// When set, GetInstance always returns null. It is used for constructor arguments that
+        /// could not be resolved.
+        /// </summary>
+        private readonly bool nullValue;
+        private List<ObjectDefinition> constructorParameters;
+        private object instance;
+        private List<ObjectDefinition> properties;
+
+        public ObjectDefinition(Type type)
+        {
+            Type = type;
+        }
+
+        /// <summary>
+        /// A pre-built value from an injection attribute. Because instance is set, it is returned
+        /// whenever saveInstance is true.
+        /// </summary>
+        public ObjectDefinition(object instance, int sequence)
+        {
+            this.instance = instance;
+            Type = instance.GetType();
+            Sequence = sequence;
+        }
+
+        public ObjectDefinition(object instance, PropertyInfo propertyInfo)
+        {
+            this.instance = instance;
+            Type = instance.GetType();
+            PropertyInfo = propertyInfo;
+        }
+
+        /// <summary>
+        /// A placeholder for an argument that could not be resolved. Its Type stays null.
+        /// </summary>
+        public ObjectDefinition(int sequence)
+        {
+            Sequence = sequence;
+            nullValue = true;
+        }
+
+        /// <summary>
+        /// Type
+        /// </summary>
+        public Type Type { get; private set; }
+
+        /// <summary>
+        /// Sequence on constructor
+        /// </summary>
+        public int Sequence { get; set; }
+
+        /// <summary>
+        /// PropertyInfo
+        /// </summary>
+        public PropertyInfo PropertyInfo { get; set; }
+
+        /// <summary>
+        /// Constructor parameters
+        /// </summary>
+        public List<ObjectDefinition> ConstructorParameters
+        {
+            get { return constructorParameters ?? (constructorParameters = new List<ObjectDefinition>()); }
+        }
+
+        /// <summary>
+        /// Properties parameters
+        /// </summary>
+        public List<ObjectDefinition> Properties
+        {
+            get { return properties ?? (properties = new List<ObjectDefinition>()); }
+        }
+
+        /// <summary>
+        /// Gets instance of an object
+        /// </summary>
+        /// <param name="saveInstance">If true, save instance of generated object, so the next calls will return same instance. If false create new instance every call </param>
+        /// <returns></returns>
+        public object GetInstance(bool saveInstance)
+        {
+            // Placeholders return null before any cache check, so they never reach Activator.
+            if (nullValue) return null;
+
+            // The cache is only read when saveInstance is true. With false, a new object is built,
+            // and an attribute-supplied instance is rebuilt through Activator from its type.
+            if (saveInstance && instance != null)
+                return instance;
+
+            // Arguments are ordered by Sequence so they match the constructor's parameter
+            // positions, whatever order they were added in.
+            var arguments =
+                ConstructorParameters.OrderBy(
+                    constructorParameter => constructorParameter.Sequence).Select(
+                        constructorParameter => constructorParameter.GetInstance(saveInstance)).ToArray();
+
+            // Activator picks a constructor by the argument runtime types. A null argument can
+            // make the match ambiguous or fail.
+            object resultInstance = Activator.CreateInstance(Type, arguments);
+
+            foreach (ObjectDefinition objProperty in Properties)
+            {
+                // Property values are set after construction. Each dependency is built with the
+                // same saveInstance flag as its parent.
+                objProperty.PropertyInfo.SetValue(resultInstance, objProperty.GetInstance(saveInstance), null);
+            }
+
+            //Save instance to singleton..
+            if (saveInstance)
+            {
+                instance = resultInstance;
+            }
+
+            return resultInstance;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melvolin.Core.Security.Certificates
+{
+    public interface IPolicy
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,575 @@
+using NHibernate;
+using NHibernate.Type;
+using NHibernate.Transform;
+using Melvolin.Core.Data;
+using Melvolin.Data.NHibernateAccess.Helpers;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Melvolin.Data.NHibernateAccess
+{
+    /// <summary>
+    /// This wraps two native queries built from one builder: an items query for a single page and a
+    /// count query for the total. Parameter and option setters go to both, so parameters in the
+    /// shared source query get bound in each. Result mappings go to the items query only.
+    /// </summary>
+    public class SQLPagedMultiQuery : ISQLQuery
+    {
+        /// <summary>
+        /// Gets or sets the items query.
+        /// </summary>
+        /// <value>
+        /// The items query.
+        /// </value>
+        public ISQLQuery ItemsQuery { get; internal set; }
+        /// <summary>
+        /// Gets or sets the count query.
+        /// </summary>
+        /// <value>
+        /// The count query.
+        /// </value>
+
+        public ISQLQuery CountQuery { get; internal set; }
+        public SQLPagedMultiQuery(ISession session, SQLPagedMultiQueryBuilder queryBuilder)
+        {
+            // The items SQL already carries the paging window from PagerRequest, so a single page
+            // is fetched without SetFirstResult or SetMaxResults.
+            ItemsQuery = session.CreateSQLQuery(queryBuilder.GetRowsQuery().QueryCommand);
+            CountQuery = session.CreateSQLQuery(queryBuilder.GetRowsCountQuery().QueryCommand);
+            // The count query returns its single column under ScalarResultFieldName as an Int32,
+            // which UniqueResult<int> reads in BasePagerResult.
+            CountQuery.AddScalar(queryBuilder.ScalarResultFieldName, NHibernateUtil.Int32);
+            
+        }
+
+
+        /// <summary>
+        /// Converts the query result data to Basepager
+        /// </summary>
+        /// <typeparam name="T"></typeparam>
+        /// <returns></returns>
+        public BasePager<T> BasePagerResult<T>()
+        {
+            BasePager<T> thePager = new BasePager<T>();
+
+            // The two queries run one after the other as separate round trips, so the count can
+            // disagree with the items if the data changes between them.
+            thePager.Items = this.ItemsQuery.ScalarList<T>().ToList();
+            // Count is the total number of rows in the source query, not the number of rows on
+            // this page.
+            thePager.Count = this.CountQuery.UniqueResult<int>();
+            return thePager;
+
+
+        }
+        #region IQuery Members
+        public IEnumerable<T> Enumerable<T>()
+        {
+            // The enumerate and list members return only the items query's page. The count is read
+            // through UniqueResult or BasePagerResult.
+            return ItemsQuery.Enumerable<T>();
+        }
+        public IEnumerable Enumerable()
+        {
+            return ItemsQuery.Enumerable();
+            
+        }
+        public IList<T> List<T>()
+        {
+            return ItemsQuery.List<T>();
+            
+        }
+        
+        public void List(IList results)
+        {
+            ItemsQuery.List(results);
+        }
+
+
+        public IList List()
+        {
+            return ItemsQuery.List();
+        }
+
+
+
+        public string[] NamedParameters
+        {
+            // NamedParameters, QueryString and ReturnTypes describe only the items query; the
+            // count query's SQL differs.
+            get { return ItemsQuery.NamedParameters; }
+        }
+
+        public string QueryString
+        {
+            get { return ItemsQuery.QueryString; }
+        }
+
+        public IType[] ReturnTypes
+        {
+            get 
+            {
+                return ItemsQuery.ReturnTypes;
+            }
+        }
+
+        public IQuery SetAnsiString(string name, string val)
+        {
+            // The count query is set before the items query throughout the setters. Each returns
+            // this, so chained calls keep reaching both queries instead of one inner query.
+            CountQuery.SetAnsiString(name, val);
+            ItemsQuery.SetAnsiString(name, val);
+            return this;
+        }
+
+        public IQuery SetAnsiString(int position, string val)
+        {
+            CountQuery.SetAnsiString(position, val);
+            ItemsQuery.SetAnsiString(position, val);
+            return this;
+        }
+
+        public IQuery SetBinary(string name, byte[] val)
+        {
+            CountQuery.SetBinary(name, val);
+            ItemsQuery.SetBinary(name, val);
+            return this;
+        }
+
+        public IQuery SetBinary(int position, byte[] val)
+        {
+            CountQuery.SetBinary(position, val);
+            ItemsQuery.SetBinary(position, val);
+            return this;
+        }
+
+        public IQuery SetBoolean(string name, bool val)
+        {
+            CountQuery.SetBoolean(name, val);
+            ItemsQuery.SetBoolean(name, val);
+            return this;
+        }
+
+        public IQuery SetBoolean(int position, bool val)
+        {
+            CountQuery.SetBoolean(position, val);
+            ItemsQuery.SetBoolean(position, val);
+            return this;
+        }
+
+        public IQuery SetByte(string name, byte val)
+        {
+            CountQuery.SetByte(name, val);
+            ItemsQuery.SetByte(name, val);
+            return this;
+        }
+
+        public IQuery SetByte(int position, byte val)
+        {
+            CountQuery.SetByte(position, val);
+            ItemsQuery.SetByte(position, val);
+            return this;
+        }
+
+        public IQuery SetCacheRegion(string cacheRegion)
+        {
+            CountQuery.SetCacheRegion(cacheRegion);
+            ItemsQuery.SetCacheRegion(cacheRegion);
+            return this;
+        }
+
+        public IQuery SetCacheable(bool cacheable)
+        {
+            CountQuery.SetCacheable(cacheable);
+            ItemsQuery.SetCacheable(cacheable);
+            return this;
+        }
+
+        public IQuery SetCharacter(string name, char val)
+        {
+            CountQuery.SetCharacter(name, val);
+            ItemsQuery.SetCharacter(name, val);
+            return this;
+        }
+
+        public IQuery SetCharacter(int position, char val)
+        {
+            CountQuery.SetCharacter(position, val);
+            ItemsQuery.SetCharacter(position, val);
+            return this;
+        }
+
+        public IQuery SetDateTime(string name, DateTime val)
+        {
+            CountQuery.SetDateTime(name, val);
+            ItemsQuery.SetDateTime(name, val);
+            return this;
+        }
+
+        public IQuery SetDateTime(int position, DateTime val)
+        {
+            CountQuery.SetDateTime(position, val);
+            ItemsQuery.SetDateTime(position, val);
+            return this;
+        }
+
+        public IQuery SetDecimal(string name, decimal val)
+        {
+            CountQuery.SetDecimal(name, val);
+            ItemsQuery.SetDecimal(name, val);
+            return this;
+        }
+
+        public IQuery SetDecimal(int position, decimal val)
+        {
+            CountQuery.SetDecimal(position, val);
+            ItemsQuery.SetDecimal(position, val);
+            return this;
+        }
+
+        public IQuery SetDouble(string name, double val)
+        {
+            CountQuery.SetDouble(name, val);
+            ItemsQuery.SetDouble(name, val);
+            return this;
+        }
+
+        public IQuery SetDouble(int position, double val)
+        {
+            CountQuery.SetDouble(position, val);
+            ItemsQuery.SetDouble(position, val);
+            return this;
+        }
+
+        public IQuery SetEntity(string name, object val)
+        {
+            CountQuery.SetEntity(name, val);
+            ItemsQuery.SetEntity(name, val);
+            return this;
+        }
+
+        public IQuery SetEntity(int position, object val)
+        {
+            CountQuery.SetEntity(position, val);
+            ItemsQuery.SetEntity(position, val);
+            return this;
+        }
+
+        public IQuery SetEnum(string name, Enum val)
+        {
+            CountQuery.SetEnum(name, val);
+            ItemsQuery.SetEnum(name, val);
+            return this;
+        }
+
+        public IQuery SetEnum(int position, Enum val)
+        {
+            CountQuery.SetEnum(position, val);
+            ItemsQuery.SetEnum(position, val);
+            return this;
+        }
+
+        public IQuery SetFirstResult(int firstResult)
+        {
+            // Row limits are applied to the count query too, even though it returns a single row.
+            // On the items query they act on top of the BETWEEN window already in the SQL.
+            CountQuery.SetFirstResult(firstResult);
+            ItemsQuery.SetFirstResult(firstResult);
+            return this;
+        }
+
+        public IQuery SetFlushMode(FlushMode flushMode)
+        {
+            CountQuery.SetFlushMode(flushMode);
+            ItemsQuery.SetFlushMode(flushMode);
+            return this;
+        }
+
+        public IQuery SetForceCacheRefresh(bool forceCacheRefresh)
+        {
+            CountQuery.SetForceCacheRefresh(forceCacheRefresh);
+            ItemsQuery.SetForceCacheRefresh(forceCacheRefresh);
+            return this;
+        }
+
+        public IQuery SetGuid(string name, Guid val)
+        {
+            CountQuery.SetGuid(name, val);
+            ItemsQuery.SetGuid(name, val);
+            return this;
+        }
+
+        public IQuery SetGuid(int position, Guid val)
+        {
+            CountQuery.SetGuid(position, val);
+            ItemsQuery.SetGuid(position, val);
+            return this;
+        }
+
+        public IQuery SetInt16(string name, short val)
+        {
+            CountQuery.SetInt16(name, val);
+            ItemsQuery.SetInt16(name, val);
+            return this;
+        }
+
+        public IQuery SetInt16(int position, short val)
+        {
+            CountQuery.SetInt16(position, val);
+            ItemsQuery.SetInt16(position, val);
+            return this;
+        }
+
+        public IQuery SetInt32(string name, int val)
+        {
+            CountQuery.SetInt32(name, val);
+            ItemsQuery.SetInt32(name, val);
+            return this;
+        }
+
+        public IQuery SetInt32(int position, int val)
+        {
+            CountQuery.SetInt32(position, val);
+            ItemsQuery.SetInt32(position, val);
+            return this;
+        }
+
+        public IQuery SetInt64(string name, long val)
+        {
+            CountQuery.SetInt64(name, val);
+            ItemsQuery.SetInt64(name, val);
+            return this;
+        }
+
+        public IQuery SetInt64(int position, long val)
+        {
+            CountQuery.SetInt64(position, val);
+            ItemsQuery.SetInt64(position, val);
+            return this;
+        }
+
+        public void SetLockMode(string alias, LockMode lockMode)
+        {
+            // SetLockMode returns void, so there is nothing to chain here.
+            CountQuery.SetLockMode(alias, lockMode);
+            ItemsQuery.SetLockMode(alias, lockMode);
+        }
+
+        public IQuery SetMaxResults(int maxResults)
+        {
+            CountQuery.SetMaxResults(maxResults);
+            ItemsQuery.SetMaxResults(maxResults);
+            return this;
+        }
+
+        public IQuery SetParameter(string name, object val)
+        {
+            CountQuery.SetParameter(name, val);
+            ItemsQuery.SetParameter(name, val);
+            return this;
+        }
+
+        public IQuery SetParameter(int position, object val)
+        {
+            CountQuery.SetParameter(position, val);
+            ItemsQuery.SetParameter(position, val);
+            return this;
+        }
+
+        public IQuery SetParameter(string name, object val, IType type)
+        {
+            CountQuery.SetParameter(name,val,type);
+            ItemsQuery.SetParameter(name, val, type);
+            return this;
+        }
+
+        public IQuery SetParameter(int position, object val, IType type)
+        {
+            CountQuery.SetParameter(position, val, type);
+            ItemsQuery.SetParameter(position, val, type);
+            return this;
+        }
+
+        public IQuery SetParameterList(string name, IEnumerable vals)
+        {
+            CountQuery.SetParameterList(name, vals);
+            ItemsQuery.SetParameterList(name, vals);
+            return this;
+        }
+
+        public IQuery SetParameterList(string name, IEnumerable vals, IType type)
+        {
+            CountQuery.SetParameterList(name,vals,type);
+            ItemsQuery.SetParameterList(name, vals, type);
+            return this;
+        }
+
+        public IQuery SetProperties(object obj)
+        {
+            CountQuery.SetProperties(obj);
+            ItemsQuery.SetProperties(obj);
+            return this;
+        }
+
+        public IQuery SetResultTransformer(IResultTransformer resultTransformer)
+        {
+            // The same transformer is applied to the count query as well, where it changes the
+            // shape of the scalar result read by UniqueResult.
+            CountQuery.SetResultTransformer(resultTransformer);
+            ItemsQuery.SetResultTransformer(resultTransformer);
+            return this;
+        }
+
+        public IQuery SetSingle(string name, float val)
+        {
+            CountQuery.SetSingle(name, val);
+            ItemsQuery.SetSingle(name, val);
+            return this;
+        }
+
+        public IQuery SetSingle(int position, float val)
+        {
+            CountQuery.SetSingle(position, val);
+            ItemsQuery.SetSingle(position, val);
+            return this;
+        }
+
+        public IQuery SetString(string name, string val)
+        {
+            CountQuery.SetString(name, val);
+            ItemsQuery.SetString(name, val);
+            return this;
+        }
+
+        public IQuery SetString(int position, string val)
+        {
+            CountQuery.SetString(position, val);
+            ItemsQuery.SetString(position, val);
+            return this;
+        }
+
+        public IQuery SetTime(string name, DateTime val)
+        {
+            CountQuery.SetTime(name, val);
+            ItemsQuery.SetTime(name, val);
+            return this;
+        }
+
+        public IQuery SetTime(int position, DateTime val)
+        {
+            CountQuery.SetTime(position, val);
+            ItemsQuery.SetTime(position, val);
+            return this;
+        }
+
+        public IQuery SetTimeout(int timeout)
+        {
+            CountQuery.SetTimeout(timeout);
+            ItemsQuery.SetTimeout(timeout);
+            return this;
+        }
+
+        public IQuery SetTimestamp(string name, DateTime val)
+        {
+            CountQuery.SetTimestamp(name, val);
+            ItemsQuery.SetTimestamp(name, val);
+            return this;
+        }
+
+        public IQuery SetTimestamp(int position, DateTime val)
+        {
+            CountQuery.SetTimestamp(position, val);
+            ItemsQuery.SetTimestamp(position, val);
+            return this;
+        }
+
+        public T UniqueResult<T>()
+        {
+            // UniqueResult reads from the count query, not the items query, so it returns the
+            // total row count.
+            return CountQuery.UniqueResult<T>();
+        }
+
+        public object UniqueResult()
+        {
+            return CountQuery.UniqueResult();
+        }
+
+        #endregion
+
+        #region ISQLQuery Members
+
+
+        public ISQLQuery AddEntity(string alias, System.Type entityClass, LockMode lockMode)
+        {
+            // Entity, join, scalar and mapping registrations go only to the items query. The count
+            // query keeps the single Int32 scalar added in the constructor.
+            this.ItemsQuery.AddEntity(alias, entityClass, lockMode);
+            return this;
+        }
+
+        public ISQLQuery AddEntity(string alias, System.Type entityClass)
+        {
+            this.ItemsQuery.AddEntity(alias, entityClass);
+            return this;
+        }
+
+        public ISQLQuery AddEntity(System.Type entityClass)
+        {
+            this.ItemsQuery.AddEntity(entityClass);
+            return this;
+        }
+
+        public ISQLQuery AddEntity(string alias, string entityName, LockMode lockMode)
+        {
+            this.ItemsQuery.AddEntity(alias, entityName, lockMode);
+            return this;
+        }
+
+        public ISQLQuery AddEntity(string alias, string entityName)
+        {
+            this.ItemsQuery.AddEntity(alias, entityName);
+            return this;
+        }
+
+        public ISQLQuery AddEntity(string entityName)
+        {
+            this.ItemsQuery.AddEntity(entityName);
+            return this;
+        }
+
+        public ISQLQuery AddJoin(string alias, string path, LockMode lockMode)
+        {
+            this.ItemsQuery.AddJoin(alias, path, lockMode);
+            return this;
+        }
+
+        public ISQLQuery AddJoin(string alias, string path)
+        {
+            this.ItemsQuery.AddJoin(alias, path);
+            return this;
+        }
+
+        public ISQLQuery AddScalar(string columnAlias, IType type)
+        {
+            // This registers a scalar on the items query only. The count query's result column is
+            // already fixed by the constructor.
+            this.ItemsQuery.AddScalar(columnAlias, type);
+            return this;
+
+        }
+
+        public ISQLQuery SetResultSetMapping(string name)
+        {
+            this.ItemsQuery.SetResultSetMapping(name);
+            return this;
+        }
+
+        #endregion
+
+
+    }
+
+}
