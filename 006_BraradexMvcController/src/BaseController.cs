@@ -1,4 +1,4 @@
-using Braradex.Core;
+using Reflection = Melvolin.Core.Reflection.CustomReflection;
 using Braradex.Mvc.Controller.Contracts;
 using Braradex.Mvc.DataModel;
 using Braradex.Mvc.DataModel.Lites;

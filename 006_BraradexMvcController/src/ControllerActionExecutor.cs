@@ -1,4 +1,4 @@
-using Braradex.Core.Serialization;
+using Melvolin.Core.Serialization;
 using Braradex.Mvc.Security;
 using Braradex.Mvc.Security.Config;
 using System;
@@ -63,11 +63,11 @@ namespace Braradex.Mvc.Controller
                     try
                     {
                         ParametersSerialized = filterContext.ActionParameters.Count > 0 ?
-                                            Do.Serialize(filterContext.ActionParameters) : String.Empty;
+                                            new GenericContractSerializer().Serialize(filterContext.ActionParameters) : String.Empty;
                     }
                     catch(Exception)
                     {
-                        ParametersSerialized = (filterContext.ActionParameters.ContainsKey("entity"))? Do.Serialize(filterContext.ActionParameters["entity"]): String.Empty;
+                        ParametersSerialized = (filterContext.ActionParameters.ContainsKey("entity"))? new GenericContractSerializer().Serialize(filterContext.ActionParameters["entity"]): String.Empty;
                     }
                     
                     

@@ -1,4 +1,4 @@
-using Braradex.Core;
+using Reflection = Melvolin.Core.Reflection.CustomReflection;
 using System;
 using System.Linq;
 namespace Braradex.Mvc.Controller

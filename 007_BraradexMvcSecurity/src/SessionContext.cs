@@ -2,7 +2,7 @@ using System;
 using System.Web.SessionState;
 using System.Web;
 using Braradex.Mvc.Security.Config;
-using Braradex.Core;
+using Reflection = Melvolin.Core.Reflection.CustomReflection;
 
 namespace Braradex.Mvc.Security
 {
@@ -26,13 +26,13 @@ namespace Braradex.Mvc.Security
         }
 
         public static bool CanExecuteAction(string controller, string action){
-            object Persist = Braradex.Core.Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
+            object Persist = Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
             ISessionContext<object> Context = (ISessionContext<object>)Persist;
             return Context.IsAuthorizedAction(controller, action);
         }
 
         private static void InitializeSession(){
-            object Persist = Braradex.Core.Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
+            object Persist = Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
             ISessionContext<object> Context = (ISessionContext<object>)Persist;
             Context.InitializeSession(UserInfo, SessionKey);
         }
@@ -42,7 +42,7 @@ namespace Braradex.Mvc.Security
         }
 
         public static void SaveAction(string controller, string action, string parameters){
-            object Persist = Braradex.Core.Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
+            object Persist = Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
             ISessionContext<object> Context = (ISessionContext<object>)Persist;
             Context.PersistSessionAction(UserInfo, SessionKey, controller, action, parameters);
         }

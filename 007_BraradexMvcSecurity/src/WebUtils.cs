@@ -1,4 +1,3 @@
-using Braradex.Core;
 using System;
 
 namespace Braradex.Mvc.Security
@@ -7,7 +6,7 @@ namespace Braradex.Mvc.Security
     {
         public static string Encrypt(string param)
         {
-            string enc1 = System.Web.HttpUtility.UrlEncode(Braradex.Security.Encryption.AES.Encrypt(param,
+            string enc1 = System.Web.HttpUtility.UrlEncode(MSCrypt.Encriptar(param,
                 Braradex.Security.Encryption.ConstantsKey.PublicKey, "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER__", 256));
             string enc2 = enc1.Replace("%", "00000");
             return enc2;
@@ -16,7 +15,7 @@ namespace Braradex.Mvc.Security
         {
             param = param.Replace("00000", "%");
             var enc = System.Web.HttpUtility.UrlDecode(param);
-            return Braradex.Security.Encryption.AES.Decrypt(enc, Braradex.Security.Encryption.ConstantsKey.PublicKey, "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER__", 256);
+            return MSCrypt.Desencriptar(enc, Braradex.Security.Encryption.ConstantsKey.PublicKey, "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER__", 256);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using NHibernate.Transform;
-using NHibernate.Property;
+using NHibernate.Properties;
 using NHibernate;
 using Melvolin.Core.Reflection;
 

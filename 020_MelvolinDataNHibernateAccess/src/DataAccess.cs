@@ -95,9 +95,9 @@ namespace Melvolin.Data.NHibernateAccess
             CheckTransactionBegins();
             try
             {
-                // SaveOrUpdateCopy persists a copy; the returned entity is the argument, not the
+                // Merge persists a copy; the returned entity is the argument, not the
                 // persistent instance.
-                GetDefaultSession().SaveOrUpdateCopy(entity);
+                GetDefaultSession().Merge(entity);
                 CheckTransactionEnds();
             }
             catch (Exception ex)

@@ -117,7 +117,7 @@ namespace Melvolin.Data.NHibernateAccess
 
         public ISession NewSession(IDbConnection conn)
         {
-            return sessionFactory.OpenSession(conn);
+            return sessionFactory.OpenSession((System.Data.Common.DbConnection)conn);
         }
         
 

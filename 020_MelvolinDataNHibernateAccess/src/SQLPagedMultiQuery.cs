@@ -7,6 +7,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Melvolin.Data.NHibernateAccess
 {
@@ -289,8 +291,8 @@ namespace Melvolin.Data.NHibernateAccess
 
         public IQuery SetForceCacheRefresh(bool forceCacheRefresh)
         {
-            CountQuery.SetForceCacheRefresh(forceCacheRefresh);
-            ItemsQuery.SetForceCacheRefresh(forceCacheRefresh);
+            CountQuery.SetCacheMode(forceCacheRefresh ? CacheMode.Refresh : CacheMode.Normal);
+            ItemsQuery.SetCacheMode(forceCacheRefresh ? CacheMode.Refresh : CacheMode.Normal);
             return this;
         }
 
@@ -350,11 +352,11 @@ namespace Melvolin.Data.NHibernateAccess
             return this;
         }
 
-        public void SetLockMode(string alias, LockMode lockMode)
+        public IQuery SetLockMode(string alias, LockMode lockMode)
         {
-            // SetLockMode returns void, so there is nothing to chain here.
             CountQuery.SetLockMode(alias, lockMode);
             ItemsQuery.SetLockMode(alias, lockMode);
+            return this;
         }
 
         public IQuery SetMaxResults(int maxResults)
@@ -568,6 +570,187 @@ namespace Melvolin.Data.NHibernateAccess
         }
 
         #endregion
+
+        #region NHibernate 5 IQuery Members
+        public IQuery SetCacheMode(CacheMode cacheMode)
+        {
+            CountQuery.SetCacheMode(cacheMode);
+            ItemsQuery.SetCacheMode(cacheMode);
+            return this;
+        }
+
+        public IQuery SetComment(string comment)
+        {
+            CountQuery.SetComment(comment);
+            ItemsQuery.SetComment(comment);
+            return this;
+        }
+
+        public IQuery SetFetchSize(int fetchSize)
+        {
+            CountQuery.SetFetchSize(fetchSize);
+            ItemsQuery.SetFetchSize(fetchSize);
+            return this;
+        }
+
+        public IQuery SetReadOnly(bool readOnly)
+        {
+            CountQuery.SetReadOnly(readOnly);
+            ItemsQuery.SetReadOnly(readOnly);
+            return this;
+        }
+
+        public IQuery SetDateTime2(string name, DateTime val)
+        {
+            CountQuery.SetDateTime2(name, val);
+            ItemsQuery.SetDateTime2(name, val);
+            return this;
+        }
+
+        public IQuery SetDateTime2(int position, DateTime val)
+        {
+            CountQuery.SetDateTime2(position, val);
+            ItemsQuery.SetDateTime2(position, val);
+            return this;
+        }
+
+        public IQuery SetDateTimeNoMs(string name, DateTime val)
+        {
+            CountQuery.SetDateTimeNoMs(name, val);
+            ItemsQuery.SetDateTimeNoMs(name, val);
+            return this;
+        }
+
+        public IQuery SetDateTimeNoMs(int position, DateTime val)
+        {
+            CountQuery.SetDateTimeNoMs(position, val);
+            ItemsQuery.SetDateTimeNoMs(position, val);
+            return this;
+        }
+
+        public IQuery SetDateTimeOffset(string name, DateTimeOffset val)
+        {
+            CountQuery.SetDateTimeOffset(name, val);
+            ItemsQuery.SetDateTimeOffset(name, val);
+            return this;
+        }
+
+        public IQuery SetDateTimeOffset(int position, DateTimeOffset val)
+        {
+            CountQuery.SetDateTimeOffset(position, val);
+            ItemsQuery.SetDateTimeOffset(position, val);
+            return this;
+        }
+
+        public IQuery SetTimeAsTimeSpan(string name, TimeSpan val)
+        {
+            CountQuery.SetTimeAsTimeSpan(name, val);
+            ItemsQuery.SetTimeAsTimeSpan(name, val);
+            return this;
+        }
+
+        public IQuery SetTimeAsTimeSpan(int position, TimeSpan val)
+        {
+            CountQuery.SetTimeAsTimeSpan(position, val);
+            ItemsQuery.SetTimeAsTimeSpan(position, val);
+            return this;
+        }
+
+        public IQuery SetTimeSpan(string name, TimeSpan val)
+        {
+            CountQuery.SetTimeSpan(name, val);
+            ItemsQuery.SetTimeSpan(name, val);
+            return this;
+        }
+
+        public IQuery SetTimeSpan(int position, TimeSpan val)
+        {
+            CountQuery.SetTimeSpan(position, val);
+            ItemsQuery.SetTimeSpan(position, val);
+            return this;
+        }
+
+        public IQuery SetParameter<T>(string name, T val)
+        {
+            CountQuery.SetParameter<T>(name, val);
+            ItemsQuery.SetParameter<T>(name, val);
+            return this;
+        }
+
+        public IQuery SetParameter<T>(int position, T val)
+        {
+            CountQuery.SetParameter<T>(position, val);
+            ItemsQuery.SetParameter<T>(position, val);
+            return this;
+        }
+
+        public bool IsReadOnly
+        {
+            get { return ItemsQuery.IsReadOnly; }
+        }
+
+        public string[] ReturnAliases
+        {
+            get { return ItemsQuery.ReturnAliases; }
+        }
+
+        public int ExecuteUpdate()
+        {
+            return ItemsQuery.ExecuteUpdate();
+        }
+
+        public Task<int> ExecuteUpdateAsync(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.ExecuteUpdateAsync(cancellationToken);
+        }
+
+        public IFutureEnumerable<T> Future<T>()
+        {
+            return ItemsQuery.Future<T>();
+        }
+
+        public IFutureValue<T> FutureValue<T>()
+        {
+            return ItemsQuery.FutureValue<T>();
+        }
+
+        public Task<IEnumerable> EnumerableAsync(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.EnumerableAsync(cancellationToken);
+        }
+
+        public Task<IEnumerable<T>> EnumerableAsync<T>(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.EnumerableAsync<T>(cancellationToken);
+        }
+
+        public Task<IList> ListAsync(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.ListAsync(cancellationToken);
+        }
+
+        public Task ListAsync(IList results, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.ListAsync(results, cancellationToken);
+        }
+
+        public Task<IList<T>> ListAsync<T>(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.ListAsync<T>(cancellationToken);
+        }
+
+        public Task<object> UniqueResultAsync(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.UniqueResultAsync(cancellationToken);
+        }
+
+        public Task<T> UniqueResultAsync<T>(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return ItemsQuery.UniqueResultAsync<T>(cancellationToken);
+        }
+
+        #endregion
+
 
 
     }

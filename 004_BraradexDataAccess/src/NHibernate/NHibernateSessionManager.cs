@@ -88,7 +88,7 @@ namespace Braradex.DataAccess.NHibernate
         /// </summary>
         public ISession NewSession(System.Data.IDbConnection conn)
         {
-            ISession s = sessionFactory.OpenSession(conn);
+            ISession s = sessionFactory.OpenSession((System.Data.Common.DbConnection)conn);
             return s;
         }
 

@@ -1,4 +1,4 @@
-using Braradex.Core.Data;
+using Melvolin.Core.Data;
 using NHibernate;
 using NHibernate.Criterion;
 using NHibernate.Transform;
@@ -73,14 +73,14 @@ namespace Braradex.DataAccess.NHibernate.Extensions
         /// Expects the multi-query in a fixed order: the page of rows first, then a count query as
         /// second.
         /// </summary>
-        public static DataPager<T> DoDataPager<T>(this IMultiQuery multiquery)
+        public static BasePager<T> DoDataPager<T>(this IMultiQuery multiquery)
         {
             IList queryResults = multiquery.List();
             List<T> outputs = ((IList)queryResults[0]).Cast<T>().ToList();
             // Takes the first value of the second result as the total row count, for example a
             // count of 250 rows with a page of 20 items.
             int totalCount = Convert.ToInt32(((IList)queryResults[1])[0]);
-            DataPager<T> pager = new DataPager<T>() { Items = outputs, Count = totalCount };
+            BasePager<T> pager = new BasePager<T>() { Items = outputs, Count = totalCount };
             return pager;
         }
     }

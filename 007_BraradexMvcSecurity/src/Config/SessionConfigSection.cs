@@ -18,6 +18,12 @@ namespace Braradex.Mvc.Security.Config
         {
             get { return base["persistSessionType"] as String; }
         }
+
+        [ConfigurationProperty("deploymentUrl", IsRequired = true)]
+        public String DeploymentUrl
+        {
+            get { return base["deploymentUrl"] as String; }
+        }
 	
 
 

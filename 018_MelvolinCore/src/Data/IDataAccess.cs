@@ -3,6 +3,13 @@ using System.Collections.Generic;
 namespace Melvolin.Core.Data
 {
     /// <summary>
+    /// Marks a data access object, whatever its entity type.
+    /// </summary>
+    public interface IDataAccess
+    {
+    }
+
+    /// <summary>
     /// Entity CRUD contract; transactions come from IDataTransaction.
     /// </summary>
     public interface IDataAccess<T> : IDataAccess, IDataTransaction

@@ -34,7 +34,7 @@ namespace Melvolin.Data.NHibernateAccess.CustomTypes
             return x.GetHashCode();
         }
 
-        public object NullSafeGet(System.Data.IDataReader rs, string[] names, object owner)
+        public object NullSafeGet(System.Data.Common.DbDataReader rs, string[] names, NHibernate.Engine.ISessionImplementor session, object owner)
         {
 
             // The type maps to exactly one column; any other count throws.
@@ -53,7 +53,7 @@ namespace Melvolin.Data.NHibernateAccess.CustomTypes
         }
 
 
-        public void NullSafeSet(System.Data.IDbCommand cmd, object value, int index)
+        public void NullSafeSet(System.Data.Common.DbCommand cmd, object value, int index, NHibernate.Engine.ISessionImplementor session)
         {
             IDbDataParameter parameter = (IDbDataParameter)cmd.Parameters[index];
 
