@@ -87,12 +87,11 @@ namespace Melvolin.Core.Exceptions
             {
                 string item = Convert(exceptions[j]);
 
-                // "|" goes between items, and AppendLine also adds a newline after each item. When
-                // parsed back, those newlines stay at the start of the names.
+                // "|" goes between items, so ParseToList splits them back apart.
                 if ((j + 1) < exceptions.Count)
                     item += "|";
 
-                stringBuilder.AppendLine(item);
+                stringBuilder.Append(item);
             }
 
             return stringBuilder.ToString();

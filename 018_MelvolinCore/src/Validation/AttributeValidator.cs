@@ -73,7 +73,7 @@ namespace Melvolin.Core.Validation
                 {
                     // This filters on IValidationItem but casts to IValidation. An attribute that
                     // implements only the first throws InvalidCastException.
-                    if (!(att is IValidationItem))
+                    if (!(att is IValidation))
                         continue;
 
                     var validation = (IValidation)att;
