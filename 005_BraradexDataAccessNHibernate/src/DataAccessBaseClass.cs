@@ -14,12 +14,6 @@ namespace Braradex.DataAccess.NHibernate
     /// </summary>
     public class DataAccessBaseClass<T> : NhibernateDataAccess, IDataAccessBase<T>, IDataTransaction where T : class
     {
-        #region Private Fields
-
-        private ISession session;
-
-        #endregion Private Fields
-
         #region Public Fields
 
         public DataAccessBaseClass()

@@ -9,16 +9,20 @@ namespace Braradex.DataAccess.NHibernate
     /// </summary>
     public class NhibernateDataAccess
     {
+        /// <summary>
+        /// The session that the data access works on, whose transaction these methods handle.
+        /// </summary>
+        protected ISession session;
         private bool transactionBegins = false;
         private bool transactionBeginsBatch = false;
 
         protected void CheckTransactionBegins()
         {
-            // A transaction already active on the shared session is left to whoever began it;
+            // A transaction already active on the session is left to whoever began it;
             // transactionBegins stays false and nothing is committed here.
-            if (!NHSessionManager.Instance.Session.Transaction.IsActive)
+            if (!session.Transaction.IsActive)
             {
-                NHSessionManager.Instance.Session.BeginTransaction();
+                session.BeginTransaction();
                 transactionBegins = true;
             }
         }
@@ -31,11 +35,10 @@ namespace Braradex.DataAccess.NHibernate
                 // commit so all of them commit together.
                 if (!transactionBeginsBatch)
                 {
-                    ISession session = NHSessionManager.Instance.Session;
                     // Flush before Commit so that pending changes are written inside this
                     // transaction.
                     session.Flush();
-                    NHSessionManager.Instance.Session.Transaction.Commit();
+                    session.Transaction.Commit();
                     transactionBegins = false;
                 }
             }
@@ -64,7 +67,7 @@ namespace Braradex.DataAccess.NHibernate
         /// </summary>
         public void RollbackTransaction()
         {
-            NHSessionManager.Instance.Session.Transaction.Rollback();
+            session.Transaction.Rollback();
         }
     }
 }

@@ -1,0 +1,115 @@
+extern alias DataAccess004;
+extern alias DataAccess015;
+using System;
+using System.Linq;
+using Backend.Tests.Fluent;
+using Braradex.DataAccess.NHibernate;
+using Braradex.DataAccess.NHibernate.Extensions;
+using Braradex.DataAccess.NHibernate.Session;
+using Xunit;
+using DataAccessBase004 = DataAccess004::Braradex.DataAccess.NHibernate.DataAccessBase<Backend.Tests.Customer>;
+using DatabaseFactory015 = DataAccess015::Braradex.DataAccess.EF.DatabaseFactory;
+
+namespace Backend.Tests
+{
+    public class DataAccessTests
+    {
+        [Fact]
+        public void DataAccessBaseKeepsCustomersOnTheSharedSession()
+        {
+            var dataAccess = new DataAccessBase004();
+            var customer = new Customer { Name = "Base 004" };
+
+            dataAccess.Insert(customer);
+            dataAccess.Session.Clear();
+            Assert.Equal("Base 004", dataAccess.GetById(customer.Id).Name);
+
+            customer.Name = "Base 004 renamed";
+            dataAccess.Update(customer);
+            dataAccess.Session.Clear();
+            Assert.Contains(dataAccess.GetAll(), c => c.Id == customer.Id && c.Name == "Base 004 renamed");
+
+            dataAccess.Delete(dataAccess.GetById(customer.Id));
+            dataAccess.Session.Clear();
+            Assert.Null(dataAccess.GetById(customer.Id));
+        }
+
+        [Fact]
+        public void DataAccessBasicWritesEachCallInItsOwnTransaction()
+        {
+            var dataAccess = new DataAccessBasic<Customer>();
+            var customer = dataAccess.Insert(new Customer { Name = "Basic" });
+            customer.Rank = 3;
+            dataAccess.Update(customer);
+            dataAccess.Detach(customer);
+
+            var merged = dataAccess.Save(new Customer { Id = customer.Id, Name = "Basic merged", Rank = 4 });
+            dataAccess.Session.Clear();
+
+            Assert.Equal("Basic merged", dataAccess.GetById(customer.Id).Name);
+            Assert.Contains(dataAccess.GetAll(), c => c.Id == merged.Id && c.Rank == 4);
+            dataAccess.Delete(dataAccess.GetById(customer.Id));
+            Assert.Null(dataAccess.GetById(customer.Id));
+        }
+
+        [Fact]
+        public void DataAccessFluentUsesTheFluentMappings()
+        {
+            var dataAccess = new DataAccessFluent<FluentItem>();
+            var item = dataAccess.Insert(new FluentItem { Title = "Fluent" });
+            item.Title = "Fluent renamed";
+            dataAccess.Update(item);
+            dataAccess.Session.Clear();
+
+            Assert.Equal("Fluent renamed", dataAccess.GetById(item.Id).Title);
+            dataAccess.Delete(dataAccess.GetById(item.Id));
+            dataAccess.Session.Clear();
+            Assert.DoesNotContain(dataAccess.GetAll(), i => i.Id == item.Id);
+        }
+
+        [Fact]
+        public void BatchCommitsOnceAndAFailureRollsBack()
+        {
+            var dataAccess = new DataAccessBasic<Customer>();
+            dataAccess.BeginTransaction();
+            var first = dataAccess.Insert(new Customer { Name = "Batch 1" });
+            var second = dataAccess.Insert(new Customer { Name = "Batch 2" });
+            dataAccess.CommitTransaction();
+            dataAccess.Session.Clear();
+            Assert.NotNull(dataAccess.GetById(first.Id));
+            Assert.NotNull(dataAccess.GetById(second.Id));
+
+            dataAccess.BeginTransaction();
+            var kept = dataAccess.Insert(new Customer { Name = "Batch 3" });
+            dataAccess.Session.Flush();
+            Assert.Throws<Exception>(() => dataAccess.Insert(new Customer()));
+            dataAccess.Session.Clear();
+            Assert.Null(dataAccess.GetById(kept.Id));
+        }
+
+        [Fact]
+        public void SqlQueryExtensionsFillBeansAndPages()
+        {
+            var dataAccess = new DataAccessBasic<Customer>();
+            var customer = dataAccess.Insert(new Customer { Name = "Sql 005", Rank = 7 });
+
+            var query = dataAccess.Session.CreateSQLQuery("select name as \"Name\", rank as \"Rank\" from customer where id = :id");
+            query.SetInt32("id", customer.Id);
+            var beans = query.ListBeanTransformer<CustomerLite>();
+            Assert.Equal(7, Assert.Single(beans).Rank);
+
+            var pager = dataAccess.Session.CreateMultiQuery()
+                .Add(dataAccess.Session.CreateQuery("from Customer c order by c.Id").SetMaxResults(1))
+                .Add(dataAccess.Session.CreateQuery("select count(*) from Customer"))
+                .DoDataPager<Customer>();
+            Assert.Single(pager.Items);
+            Assert.Equal(dataAccess.GetAll().Count, pager.Count);
+        }
+
+        [Fact]
+        public void DatabaseFactoryCreatesTheConfiguredContext()
+        {
+            Assert.IsType<ShopContext>(DatabaseFactory015.Current.Get());
+        }
+    }
+}
