@@ -1,4 +1,4 @@
-using System.Threading;
+using System.Collections.Generic;
 
 namespace Melvolin.Utils.Threading
 {
@@ -7,14 +7,22 @@ namespace Melvolin.Utils.Threading
     /// </summary>
     public static class ThreadingContext
     {
+        [System.ThreadStatic]
+        private static Dictionary<string, object> slots;
+
         public static object GetData(string key)
         {
-            return Thread.GetData(Thread.GetNamedDataSlot(key));
+            object value = null;
+            if (slots != null)
+                slots.TryGetValue(key, out value);
+            return value;
         }
 
         public static void SetData(string key, object value)
         {
-            Thread.SetData(Thread.GetNamedDataSlot(key), value);
+            if (slots == null)
+                slots = new Dictionary<string, object>();
+            slots[key] = value;
         }
     }
 }
