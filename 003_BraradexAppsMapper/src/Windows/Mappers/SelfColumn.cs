@@ -2,14 +2,6 @@ using System.Windows;
 
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
-using Braradex.Apps.Mapper.Model.SQLServer.Smo;
-using Microsoft.SqlServer.Management.Smo.RegSvrEnum;
-using Braradex.Apps.Mapper.Presenters.Commands;
-using Braradex.Apps.Mapper.Presenters.Dialogs;
-using Braradex.Apps.Mapper.Presenters.EventsArgs;
-using MapperT = Braradex.Apps.Mapper.Model.Mappers;
-using Actions = Braradex.Apps.Mapper.Model.Mappers.Relationship.Actions;
-using Braradex.Apps.Mapper.Presenters.Dialogs.Misc;
 
 namespace Braradex.Apps.Mapper.Windows.Mappers
 {
