@@ -27,7 +27,9 @@ namespace Backend.Tests
             while (!File.Exists(Path.Combine(root, "Backend.slnx")))
                 root = Path.GetDirectoryName(root);
             site = Path.Combine(root, "examples", "MvcSite");
-            fastcgi = Process.Start(new ProcessStartInfo("fastcgi-mono-server4", "/applications=/:" + site + " /socket=tcp:127.0.0.1:9000") { UseShellExecute = false });
+            var start = new ProcessStartInfo("fastcgi-mono-server4", "/applications=/:" + site + " /socket=tcp:127.0.0.1:9000") { UseShellExecute = false };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            fastcgi = Process.Start(start);
             Process.Start(new ProcessStartInfo("nginx", "-c " + Path.Combine(site, "nginx.conf")) { UseShellExecute = false });
             Client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri("http://127.0.0.1:8080/") };
             for (int i = 0; i < 240 && !Ready(); i++)
@@ -166,6 +168,18 @@ namespace Backend.Tests
             Assert.Contains("<td>Long ruler</td>", PostText("Grid/Edit/" + id, "Id=" + id + "&Nombre=Long+ruler&Precio=3"));
             Post("Grid/Delete/" + id, "");
             Assert.DoesNotContain("ruler", Get("Products/Items"));
+        }
+
+        [Fact]
+        public void ReportHelpersWriteTheRenderedReportToTheResponse()
+        {
+            var pdf = client.GetAsync("Reports/Pdf").Result;
+            Assert.Equal("application/pdf", pdf.Content.Headers.ContentType.MediaType);
+            Assert.Contains("(Products report) '", pdf.Content.ReadAsStringAsync().Result);
+            Assert.Equal("application/vnd.ms-excel", client.GetAsync("Reports/Excel").Result.Content.Headers.ContentType.MediaType);
+            Assert.Equal("<html><body><p>Products report</p><p>Prices in euros</p></body></html>", Get("Reports/Html"));
+            Assert.Equal("<html><body><p>Informe de productos</p><p>Precios en euros</p></body></html>", Get("Reports/Localized"));
+            Assert.Equal("application/vnd.ms-excel", client.GetAsync("Reports/Products?format=EXCEL").Result.Content.Headers.ContentType.MediaType);
         }
     }
 }

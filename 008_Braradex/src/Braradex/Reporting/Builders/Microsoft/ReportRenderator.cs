@@ -29,7 +29,7 @@ namespace Braradex.Reporting.Builders.Microsoft
         {
             // The reader class is resolved from configuration each time a report is created. It
             // must implement ILocalReportEmbeddedReader, or the cast throws.
-            var reader = (Braradex.Reporting.Microsoft.ILocalReportEmbeddedReader)Core.Reflection.InstanciateObjectFromAssembly(Braradex.Reporting.Microsoft.MicrosoftEmbeddedReader.GetSection().ReaderFullClassName);
+            var reader = (Braradex.Reporting.Microsoft.ILocalReportEmbeddedReader)Melvolin.Core.Reflection.CustomReflection.InstanciateObjectFromAssembly(Braradex.Reporting.Microsoft.MicrosoftEmbeddedReader.GetSection().ReaderFullClassName);
             reader.Read(localReport, ReadAttributes());
         }
         protected LocalReport LocalReport
