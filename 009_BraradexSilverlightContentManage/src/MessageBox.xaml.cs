@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using Braradex.Silverlight.Forms.Controls;
 
 namespace Braradex.Silverlight.ContentManager
 {
