@@ -10,21 +10,27 @@ using NHibernate.Cfg;
 namespace Braradex.DataAccess.NHibernate.Session
 {
     /// <summary>
-    /// Keeps one session factory, built from the NHibernate configuration and the fluent mappings
-    /// that the "MySection" entries name (MyValue1: the assembly, MyValue2: the namespace of its
-    /// mapping classes), and one shared session.
+    /// The shared session of the NHibernate configuration and the fluent mappings that the
+    /// "MySection" entries name (MyValue1: the assembly, MyValue2: the namespace of its mapping
+    /// classes).
     /// </summary>
-    public sealed class NHFluentSessionManager
+    public sealed class NHFluentSessionManager : SharedSessionManager
     {
-        private static NHFluentSessionManager instance = null;
-        private static readonly object padlock = new object();
-
-        private readonly ISessionFactory sessionFactory;
-        private ISession session;
+        private static readonly Lazy<NHFluentSessionManager> instance = new Lazy<NHFluentSessionManager>(() => new NHFluentSessionManager());
 
         private NHFluentSessionManager()
+            : base(BuildSessionFactory())
         {
-            sessionFactory = Fluently.Configure(new Configuration().Configure())
+        }
+
+        public static NHFluentSessionManager Instance
+        {
+            get { return instance.Value; }
+        }
+
+        private static ISessionFactory BuildSessionFactory()
+        {
+            return Fluently.Configure(new Configuration().Configure())
                 .Mappings(m =>
                 {
                     foreach (Element item in Section.GetSection().MySettings)
@@ -36,32 +42,6 @@ namespace Braradex.DataAccess.NHibernate.Session
                     }
                 })
                 .BuildSessionFactory();
-        }
-
-        public static NHFluentSessionManager Instance
-        {
-            get
-            {
-                lock (padlock)
-                {
-                    if (instance == null)
-                        instance = new NHFluentSessionManager();
-                    return instance;
-                }
-            }
-        }
-
-        /// <summary>
-        /// The shared session, opened again once it has been closed.
-        /// </summary>
-        public ISession Session
-        {
-            get
-            {
-                if (session == null || !session.IsOpen)
-                    session = sessionFactory.OpenSession();
-                return session;
-            }
         }
     }
 }

@@ -1,41 +1,22 @@
+using System;
 using NHibernate;
 using NHibernate.Cfg;
 
 namespace Braradex.DataAccess.NHibernate.Session
 {
     /// <summary>
-    /// Keeps one session factory, built from the NHibernate configuration and its mapping files,
-    /// and one shared session.
+    /// Keeps one session factory and one shared session, opened again once it has been closed.
     /// </summary>
-    public sealed class NHSessionManager
+    public abstract class SharedSessionManager
     {
-        private static NHSessionManager instance = null;
-        private static readonly object padlock = new object();
-
         private readonly ISessionFactory sessionFactory;
         private ISession session;
 
-        private NHSessionManager()
+        protected SharedSessionManager(ISessionFactory sessionFactory)
         {
-            sessionFactory = new Configuration().Configure().BuildSessionFactory();
+            this.sessionFactory = sessionFactory;
         }
 
-        public static NHSessionManager Instance
-        {
-            get
-            {
-                lock (padlock)
-                {
-                    if (instance == null)
-                        instance = new NHSessionManager();
-                    return instance;
-                }
-            }
-        }
-
-        /// <summary>
-        /// The shared session, opened again once it has been closed.
-        /// </summary>
         public ISession Session
         {
             get
@@ -44,6 +25,24 @@ namespace Braradex.DataAccess.NHibernate.Session
                     session = sessionFactory.OpenSession();
                 return session;
             }
+        }
+    }
+
+    /// <summary>
+    /// The shared session of the NHibernate configuration and its mapping files.
+    /// </summary>
+    public sealed class NHSessionManager : SharedSessionManager
+    {
+        private static readonly Lazy<NHSessionManager> instance = new Lazy<NHSessionManager>(() => new NHSessionManager());
+
+        private NHSessionManager()
+            : base(new Configuration().Configure().BuildSessionFactory())
+        {
+        }
+
+        public static NHSessionManager Instance
+        {
+            get { return instance.Value; }
         }
     }
 }
