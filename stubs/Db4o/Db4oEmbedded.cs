@@ -85,15 +85,11 @@ namespace Db4objects.Db4o
         }
 
         /// <summary>
-        /// A Type asks for all its objects; an object for those of its type whose public
-        /// properties equal every property that it sets.
+        /// The code passes a Type, which asks for all the objects of that type.
         /// </summary>
         public IObjectSet QueryByExample(object template)
         {
-            var type = template as Type ?? template.GetType();
-            var set = template is Type ? null : type.GetProperties().Where(p => p.CanRead && !Equals(p.GetValue(template, null), DefaultOf(p.PropertyType))).ToList();
-            return new ObjectSet(objects.Where(o => type.IsInstanceOfType(o)
-                && (set == null || set.All(p => Equals(p.GetValue(o, null), p.GetValue(template, null))))));
+            return new ObjectSet(objects.Where(((Type)template).IsInstanceOfType));
         }
 
         public IList<T> Query<T>(Type extent)
@@ -113,11 +109,6 @@ namespace Db4objects.Db4o
             }
             root.Save(fileName);
             return true;
-        }
-
-        private static object DefaultOf(Type type)
-        {
-            return type.IsValueType ? Activator.CreateInstance(type) : null;
         }
     }
 }
