@@ -72,8 +72,10 @@ namespace Braradex.DataAccess.NHibernate
             }
             catch (Exception ex)
             {
-                // Rolls back on any failure, including one raised by the flush or commit.
+                // Rolls back on any failure, including one raised by the flush or commit, and
+                // clears the shared session so that later flushes do not meet the refused entity.
                 RollbackTransaction();
+                Session.Clear();
                 // Only the inner or outer message is rethrown; the original exception type and
                 // stack trace are lost.
                 throw new Exception(ex.InnerException != null ? ex.InnerException.Message : ex.Message);
@@ -98,6 +100,7 @@ namespace Braradex.DataAccess.NHibernate
             catch (Exception ex)
             {
                 RollbackTransaction();
+                Session.Clear();
                 throw new Exception(ex.InnerException != null ? ex.InnerException.Message : ex.Message);
             }
             return entity;
@@ -121,6 +124,7 @@ namespace Braradex.DataAccess.NHibernate
             catch (Exception ex)
             {
                 RollbackTransaction();
+                Session.Clear();
                 throw new Exception(ex.InnerException != null ? ex.InnerException.Message : ex.Message);
             }
             return entity;
@@ -141,6 +145,7 @@ namespace Braradex.DataAccess.NHibernate
             catch (Exception ex)
             {
                 RollbackTransaction();
+                Session.Clear();
                 throw new Exception(ex.InnerException != null ? ex.InnerException.Message : ex.Message);
             }
         }

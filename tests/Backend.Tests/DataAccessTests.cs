@@ -83,8 +83,23 @@ namespace Backend.Tests
             var kept = dataAccess.Insert(new Customer { Name = "Batch 3" });
             dataAccess.Session.Flush();
             Assert.Throws<Exception>(() => dataAccess.Insert(new Customer()));
-            dataAccess.Session.Clear();
             Assert.Null(dataAccess.GetById(kept.Id));
+        }
+
+        [Fact]
+        public void ARefusedWriteLeavesLaterWritesWorking()
+        {
+            var dataAccess = new DataAccessBasic<Customer>();
+            Assert.Throws<Exception>(() => dataAccess.Insert(new Customer()));
+            var inserted = dataAccess.Insert(new Customer { Name = "After insert" });
+
+            inserted.Name = null;
+            Assert.Throws<Exception>(() => dataAccess.Update(inserted));
+            var other = new DataAccessBasic<Customer>().Insert(new Customer { Name = "After update" });
+
+            dataAccess.Session.Clear();
+            Assert.Equal("After insert", dataAccess.GetById(inserted.Id).Name);
+            Assert.Equal("After update", dataAccess.GetById(other.Id).Name);
         }
 
         [Fact]
