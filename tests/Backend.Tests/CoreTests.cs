@@ -107,9 +107,14 @@ namespace Backend.Tests
         [Fact]
         public void ObjectFactoryInjectsConstructorAndProperties()
         {
-            var service = new ObjectFactory().GetInstance<IGreetingService>();
+            var factory = new ObjectFactory();
+            var fresh = factory.GetInstance<IGreetingService>(false);
+            var service = factory.GetInstance<IGreetingService>();
 
+            Assert.Equal("HELLO 2020", fresh.Greet());
             Assert.Equal("HELLO 2020", service.Greet());
+            Assert.NotSame(service, factory.GetInstance<IGreetingService>(false));
+            Assert.Same(service, factory.GetInstance<IGreetingService>());
         }
 
         [Fact]

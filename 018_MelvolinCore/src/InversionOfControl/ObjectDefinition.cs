@@ -15,6 +15,10 @@ namespace Melvolin.Core.InversionOfControl
         /// could not be resolved.
         /// </summary>
         private readonly bool nullValue;
+        /// <summary>
+        /// Set for a pre-built value from an injection attribute, which GetInstance always returns.
+        /// </summary>
+        private readonly bool configuredValue;
         private List<ObjectDefinition> constructorParameters;
         private object instance;
         private List<ObjectDefinition> properties;
@@ -25,12 +29,12 @@ namespace Melvolin.Core.InversionOfControl
         }
 
         /// <summary>
-        /// A pre-built value from an injection attribute. Because instance is set, it is returned
-        /// whenever saveInstance is true.
+        /// A pre-built value from an injection attribute. It is returned whatever saveInstance is.
         /// </summary>
         public ObjectDefinition(object instance, int sequence)
         {
             this.instance = instance;
+            configuredValue = true;
             Type = instance.GetType();
             Sequence = sequence;
         }
@@ -38,6 +42,7 @@ namespace Melvolin.Core.InversionOfControl
         public ObjectDefinition(object instance, PropertyInfo propertyInfo)
         {
             this.instance = instance;
+            configuredValue = true;
             Type = instance.GetType();
             PropertyInfo = propertyInfo;
         }
@@ -93,8 +98,8 @@ namespace Melvolin.Core.InversionOfControl
             if (nullValue) return null;
 
             // The cache is only read when saveInstance is true. With false, a new object is built,
-            // and an attribute-supplied instance is rebuilt through Activator from its type.
-            if (saveInstance && instance != null)
+            // but an attribute-supplied instance is still the configured value.
+            if ((saveInstance || configuredValue) && instance != null)
                 return instance;
 
             // Arguments are ordered by Sequence so they match the constructor's parameter
