@@ -38,7 +38,8 @@ namespace Stubs.Smtp
                 }
             }
             catch (SocketException) { }
-            catch (ObjectDisposedException) { }
+            // A stopped listener throws ObjectDisposedException or, under Mono, InvalidOperationException.
+            catch (InvalidOperationException) { }
         }
 
         private void Talk(Stream stream)
