@@ -741,12 +741,12 @@ namespace Melvolin.Data.NHibernateAccess
 
         public Task<object> UniqueResultAsync(CancellationToken cancellationToken = default(CancellationToken))
         {
-            return ItemsQuery.UniqueResultAsync(cancellationToken);
+            return CountQuery.UniqueResultAsync(cancellationToken);
         }
 
         public Task<T> UniqueResultAsync<T>(CancellationToken cancellationToken = default(CancellationToken))
         {
-            return ItemsQuery.UniqueResultAsync<T>(cancellationToken);
+            return CountQuery.UniqueResultAsync<T>(cancellationToken);
         }
 
         #endregion
