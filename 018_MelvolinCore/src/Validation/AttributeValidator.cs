@@ -71,8 +71,7 @@ namespace Melvolin.Core.Validation
 
                 foreach (var att in atts)
                 {
-                    // This filters on IValidationItem but casts to IValidation. An attribute that
-                    // implements only the first throws InvalidCastException.
+                    // Only attributes that implement IValidation are checked, as in InvalidProperties.
                     if (!(att is IValidation))
                         continue;
 
