@@ -26,7 +26,20 @@ namespace Braradex.Mvc.Controller
         /// </summary>
         public BaseController() {
             if (string.IsNullOrEmpty(SessionContext<object>.SessionKey))
-                RedirectToLoginPage();
+                loginRedirect = RedirectToLoginPage();
+        }
+
+        private readonly ActionResult loginRedirect;
+
+        /// <summary>
+        /// Sin sesion, la redireccion del constructor hacia el login reemplaza a la accion
+        /// </summary>
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            if (loginRedirect != null)
+                filterContext.Result = loginRedirect;
+            else
+                base.OnActionExecuting(filterContext);
         }
 
         private IDataModelBase<T> service = null;

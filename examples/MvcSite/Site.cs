@@ -12,6 +12,8 @@ namespace MvcSite
     {
         protected void Application_Start()
         {
+            // The login page keeps its own path, /Login, as deploymentUrl names it.
+            RouteTable.Routes.MapRoute("Login", "Login/{action}", new { controller = "Login", action = "Index" });
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}",
                 new { controller = "Login", action = "Index", id = UrlParameter.Optional });
         }
@@ -50,7 +52,9 @@ namespace MvcSite
 
         public void Eliminar(Product entidad) { lock (products) products.RemoveAll(p => p.Id == entidad.Id); }
 
-        public Product ObtenerPorId(object Id) { lock (products) return products.FirstOrDefault(p => p.Id == System.Convert.ToInt32(Id)); }
+        // An id that is not found, such as the 0 that the base controller uses when it has none,
+        // gives an empty product, as DataForm's empty form.
+        public Product ObtenerPorId(object Id) { lock (products) return products.FirstOrDefault(p => p.Id == System.Convert.ToInt32(Id)) ?? new Product(); }
 
         public List<Product> ObtenerTodas() { lock (products) return products.OrderBy(p => p.Id).ToList(); }
 

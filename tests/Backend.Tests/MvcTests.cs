@@ -98,7 +98,12 @@ namespace Backend.Tests
             Assert.Contains("session of ana", Get("Products/Log"));
 
             Assert.Equal("closed", Get("Login/Logout"));
-            Assert.Equal(" ", Get("Products/Who"));
+            var items = client.GetAsync("Products/Items").Result;
+            Assert.Equal(HttpStatusCode.Redirect, items.StatusCode);
+            Assert.Equal("/Login", items.Headers.Location.OriginalString);
+
+            Assert.Equal("/Products", client.GetAsync("Login").Result.Headers.Location.OriginalString);
+            Assert.Contains("Notebook", Get("Products/Items"));
         }
 
         [Fact]
@@ -110,7 +115,7 @@ namespace Backend.Tests
             var secret = client.GetAsync("Products/Secret").Result;
             Assert.Equal(HttpStatusCode.Redirect, secret.StatusCode);
             Assert.Equal("/Login", secret.Headers.Location.OriginalString);
-            Assert.Equal(" ", Get("Products/Who"));
+            Assert.Equal(HttpStatusCode.Redirect, client.GetAsync("Products/Who").Result.StatusCode);
         }
 
         [Fact]
@@ -130,6 +135,18 @@ namespace Backend.Tests
             Assert.Contains("Delete Stapler?", Get("Products/Delete?ide=" + ide));
             Assert.Equal(HttpStatusCode.Redirect, Post("Products/Delete", "flag=yes&ide=" + ide).StatusCode);
             Assert.DoesNotContain("Stapler", Get("Products/Items"));
+        }
+
+        [Fact]
+        public void BaseControllerShowsTheErrorOfATamperedIdAndDeletesNothing()
+        {
+            var ide = Ide("Delete", "Pen");
+            var tampered = (ide[0] == 'A' ? "B" : "A") + ide.Substring(1);
+
+            var page = Post("Products/Delete", "flag=yes&ide=" + tampered);
+            Assert.Equal(HttpStatusCode.OK, page.StatusCode);
+            Assert.Contains("<div class=\"validation-summary-errors\">", page.Content.ReadAsStringAsync().Result);
+            Assert.Contains("<td>Pen</td>", Get("Products/Items"));
         }
 
         [Fact]
