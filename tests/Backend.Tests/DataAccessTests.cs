@@ -97,6 +97,7 @@ namespace Backend.Tests
             Assert.Throws<Exception>(() => dataAccess.Update(inserted));
             var other = new DataAccessBasic<Customer>().Insert(new Customer { Name = "After update" });
 
+            // Both valid writes are read back from the database, not from the session.
             dataAccess.Session.Clear();
             Assert.Equal("After insert", dataAccess.GetById(inserted.Id).Name);
             Assert.Equal("After update", dataAccess.GetById(other.Id).Name);
