@@ -110,9 +110,10 @@ namespace Braradex.Apps.Mapper.Windows
                     else
                         this.allTables.Add(new TableItem(v.Name, v.Owner, v.CreateDate, "VIEW"));
                 }
-                // List<T> raises no change notifications, so the grid sees the rebuilt list only
-                // through this assignment.
+                // List<T> raises no change notifications, and a second click assigns the same
+                // instance, so the grid is refreshed to show the rebuilt list.
                 this.dgridTables.ItemsSource = this.allTables;
+                this.dgridTables.Items.Refresh();
             }
             catch(Exception ex)
             {
@@ -168,6 +169,7 @@ namespace Braradex.Apps.Mapper.Windows
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
+                    return;
                 }
                 MessageBox.Show("La generacion de ficheros se ha completado", "Proceso completado",
                     MessageBoxButton.OK, MessageBoxImage.Information);
@@ -213,9 +215,11 @@ namespace Braradex.Apps.Mapper.Windows
                     continue;
                 // StreamWriter(path) overwrites an existing file, so a rerun replaces earlier
                 // output for the same table.
-                StreamWriter swEntity = new StreamWriter(entities.FullName + @"\" + t + ".cs");
-                swEntity.WriteLine(mapper.GetEntity().ToString());
-                swEntity.Flush(); swEntity.Close();
+                using (StreamWriter swEntity = new StreamWriter(entities.FullName + @"\" + t + ".cs"))
+                {
+                    swEntity.WriteLine(mapper.GetEntity().ToString());
+                    swEntity.Flush(); swEntity.Close();
+                }
 
                 XmlDocument xDoc = new XmlDocument();
                 // The mapping text must be well-formed XML. A parse error throws out of the loop,
@@ -225,20 +229,25 @@ namespace Braradex.Apps.Mapper.Windows
 
                 // Example: table "Cliente" gives "IClienteAccesoDatos.cs" here and
                 // "ClienteAccesoDatos.cs" in the Contexto folder.
-                StreamWriter swIContrac = new StreamWriter(contratos.FullName + @"\I" + t + "AccesoDatos.cs");
-                swIContrac.WriteLine(mapper.GetDataLayer().ToString());
-                swIContrac.Flush(); swIContrac.Close();
+                using (StreamWriter swIContrac = new StreamWriter(contratos.FullName + @"\I" + t + "AccesoDatos.cs"))
+                {
+                    swIContrac.WriteLine(mapper.GetDataLayer().ToString());
+                    swIContrac.Flush(); swIContrac.Close();
+                }
 
-                StreamWriter swContrac = new StreamWriter(contexto.FullName + @"\" + t + "AccesoDatos.cs");
-                swContrac.WriteLine(mapper.GetDataLayerImpl().ToString());
-                swContrac.Flush(); swContrac.Close();
+                using (StreamWriter swContrac = new StreamWriter(contexto.FullName + @"\" + t + "AccesoDatos.cs"))
+                {
+                    swContrac.WriteLine(mapper.GetDataLayerImpl().ToString());
+                    swContrac.Flush(); swContrac.Close();
+                }
 
             }
             // general files to generate :: Nhibernate's configuration
-            StreamWriter swConfig = new StreamWriter(projectPath.FullName + @"\App.Config");
-
-            swConfig.WriteLine(mapper.GetAppconfigNHibernate().ToString());
-            swConfig.Flush(); swConfig.Close();
+            using (StreamWriter swConfig = new StreamWriter(projectPath.FullName + @"\App.Config"))
+            {
+                swConfig.WriteLine(mapper.GetAppconfigNHibernate().ToString());
+                swConfig.Flush(); swConfig.Close();
+            }
         }
 
         void EFStartMapping()
@@ -273,31 +282,41 @@ namespace Braradex.Apps.Mapper.Windows
                 if (mapper.CurrentTable == null)
                     continue;
 
-                StreamWriter swEntity = new StreamWriter(entities.FullName + @"\" + t + ".cs");
-                swEntity.WriteLine(mapper.GetEntity().ToString());
-                swEntity.Flush(); swEntity.Close();
+                using (StreamWriter swEntity = new StreamWriter(entities.FullName + @"\" + t + ".cs"))
+                {
+                    swEntity.WriteLine(mapper.GetEntity().ToString());
+                    swEntity.Flush(); swEntity.Close();
+                }
 
-                StreamWriter swIContrac = new StreamWriter(contratos.FullName + @"\I" + t + "AccesoDatos.cs");
-                swIContrac.WriteLine(mapper.GetDataLayer().ToString());
-                swIContrac.Flush(); swIContrac.Close();
+                using (StreamWriter swIContrac = new StreamWriter(contratos.FullName + @"\I" + t + "AccesoDatos.cs"))
+                {
+                    swIContrac.WriteLine(mapper.GetDataLayer().ToString());
+                    swIContrac.Flush(); swIContrac.Close();
+                }
 
-                StreamWriter swContrac = new StreamWriter(contexto.FullName + @"\" + t + "AccesoDatos.cs");
-                swContrac.WriteLine(mapper.GetDataLayerImpl().ToString());
-                swContrac.Flush(); swContrac.Close();
+                using (StreamWriter swContrac = new StreamWriter(contexto.FullName + @"\" + t + "AccesoDatos.cs"))
+                {
+                    swContrac.WriteLine(mapper.GetDataLayerImpl().ToString());
+                    swContrac.Flush(); swContrac.Close();
+                }
 
             }
             // Written once, after the loop, so it covers all selected names in one context.
-            StreamWriter swDbContext = new StreamWriter(contexto.FullName + @"\MyDBContext.cs");
-            // Receives every selected name, including names skipped in the loop because no table
-            // or view matched.
-            swDbContext.WriteLine(mapper.GetEFDBContext(tablesSelected).ToString());
-            swDbContext.Flush(); swDbContext.Close();
+            using (StreamWriter swDbContext = new StreamWriter(contexto.FullName + @"\MyDBContext.cs"))
+            {
+                // Receives every selected name, including names skipped in the loop because no table
+                // or view matched.
+                swDbContext.WriteLine(mapper.GetEFDBContext(tablesSelected).ToString());
+                swDbContext.Flush(); swDbContext.Close();
+            }
 
 
             // general files to generate :: Entity Framework's configuration
-            StreamWriter swConfig = new StreamWriter(projectPath.FullName + @"\App.Config");
-            swConfig.WriteLine(mapper.GetAppconfigEntityFramework().ToString());
-            swConfig.Flush(); swConfig.Close();
+            using (StreamWriter swConfig = new StreamWriter(projectPath.FullName + @"\App.Config"))
+            {
+                swConfig.WriteLine(mapper.GetAppconfigEntityFramework().ToString());
+                swConfig.Flush(); swConfig.Close();
+            }
         }
 
         private void button1_Click(object sender, RoutedEventArgs e)

@@ -358,12 +358,12 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             sb.AppendLine(String.Format("      public class {0}Service ", CurrentTable.Name));
             sb.AppendLine("       {");
             sb.AppendLine("         #region private fields");
-            sb.AppendLine(string.Format("         private {0}Service service;", CurrentTable.Name));
+            sb.AppendLine(string.Format("         private {0}.{1}Service service;", GetServiceImplNS(), CurrentTable.Name));
             sb.AppendLine("         #endregion private fields");
             sb.AppendLine("         #region constructor");
             sb.AppendLine(String.Format("         public {0}Service() ", CurrentTable.Name));
             sb.AppendLine("         {");
-            sb.AppendLine(string.Format("               service = new {0}Service();", CurrentTable.Name));
+            sb.AppendLine(string.Format("               service = new {0}.{1}Service();", GetServiceImplNS(), CurrentTable.Name));
             sb.AppendLine("          }");
             sb.AppendLine("         #endregion constructor");
             string s = @"
@@ -929,6 +929,8 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                     prefix = "dtp";
                 else if (GetMapColumnType(column).Equals("Boolean"))
                     prefix = "chb";
+                else
+                    continue;
 
                 if (prefix.Equals("txt"))
                     sb.AppendLine(string.Format(editableBindTemplate, prefix + column.Name, column.Name));

@@ -399,12 +399,12 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             sb.AppendLine(String.Format("      public class {0}Service ", CurrentTable.Name));
             sb.AppendLine("       {");
             sb.AppendLine("         #region private fields");
-            sb.AppendLine(String.Format("         private {0}Service service;",CurrentTable.Name));
+            sb.AppendLine(String.Format("         private {0}.{1}Service service;",GetServiceImplNS(),CurrentTable.Name));
             sb.AppendLine("         #endregion private fields");
             sb.AppendLine("         #region constructor");
             sb.AppendLine(String.Format("         public {0}Service() ",CurrentTable.Name));
             sb.AppendLine("         {");
-            sb.AppendLine(String.Format("               service = new {0}Service();",CurrentTable.Name));
+            sb.AppendLine(String.Format("               service = new {0}.{1}Service();",GetServiceImplNS(),CurrentTable.Name));
             sb.AppendLine("          }");
             sb.AppendLine("         #endregion constructor");
 
