@@ -68,6 +68,8 @@ namespace Braradex.DataAccess.NHibernate
         public void RollbackTransaction()
         {
             session.Transaction.Rollback();
+            transactionBegins = false;
+            transactionBeginsBatch = false;
         }
     }
 }

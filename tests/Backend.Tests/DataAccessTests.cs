@@ -8,6 +8,7 @@ using Braradex.DataAccess.NHibernate.Extensions;
 using Braradex.DataAccess.NHibernate.Session;
 using Xunit;
 using DataAccessBase004 = DataAccess004::Braradex.DataAccess.NHibernate.DataAccessBase<Backend.Tests.Customer>;
+using NHibernateSessionManager004 = DataAccess004::Braradex.DataAccess.NHibernate.NHibernateSessionManager;
 using DatabaseFactory015 = DataAccess015::Braradex.DataAccess.EF.DatabaseFactory;
 
 namespace Backend.Tests
@@ -32,6 +33,18 @@ namespace Backend.Tests
             dataAccess.Delete(dataAccess.GetById(customer.Id));
             dataAccess.Session.Clear();
             Assert.Null(dataAccess.GetById(customer.Id));
+
+            // A row already deleted: the flush fails inside the transaction, which is rolled back.
+            var error = Assert.Throws<Exception>(() => dataAccess.Delete(customer));
+            Assert.Contains("row count", error.Message);
+            dataAccess.Session.Clear();
+
+            // An assigned id is not written by Save itself; Insert flushes it.
+            var tags = new DataAccess004::Braradex.DataAccess.NHibernate.DataAccessBase<Tag>();
+            var tag = new Tag { Id = Guid.NewGuid().ToString("N"), Label = "new" };
+            tags.Insert(tag);
+            NHibernateSessionManager004.Instance.CloseSession();
+            Assert.Equal("new", tags.GetById(tag.Id).Label);
         }
 
         [Fact]
@@ -84,6 +97,15 @@ namespace Backend.Tests
             dataAccess.Session.Flush();
             Assert.Throws<Exception>(() => dataAccess.Insert(new Customer()));
             Assert.Null(dataAccess.GetById(kept.Id));
+
+            // A batch of the base class rolled back: the next insert commits on its own, as
+            // another session sees.
+            NhibernateDataAccess batch = dataAccess;
+            batch.BeginTransaction();
+            dataAccess.Insert(new Customer { Name = "Batch 4" });
+            batch.RollbackTransaction();
+            var after = dataAccess.Insert(new Customer { Name = "After batch" });
+            Assert.NotNull(new DataAccessBase004().GetById(after.Id));
         }
 
         [Fact]

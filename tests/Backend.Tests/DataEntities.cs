@@ -23,6 +23,12 @@ namespace Backend.Tests
         public int? Rank { get; set; }
     }
 
+    public class Tag
+    {
+        public virtual string Id { get; set; }
+        public virtual string Label { get; set; }
+    }
+
     public class Document
     {
         public virtual int Id { get; set; }

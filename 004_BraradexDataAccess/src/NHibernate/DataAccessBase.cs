@@ -44,9 +44,9 @@ namespace Braradex.DataAccess.NHibernate
         /// <param name="entity">The entity to insert.</param>
         public void Insert(T entity)
         {
-                // With FlushMode.Never on the shared session, the insert is written only when a
-                // later Flush runs.
+                // The shared session runs with FlushMode.Never, so the insert is flushed here.
                 Session.Save(entity);
+                Session.Flush();
         }
 
         /// <summary>
@@ -80,10 +80,10 @@ namespace Braradex.DataAccess.NHibernate
             try
             {
                 Session.Delete(entity);
-                // The commit comes before Flush, so the delete reaches the database through the
-                // commit.
-                Session.Transaction.Commit();
+                // The shared session runs with FlushMode.Never, so the delete is flushed before
+                // the commit, inside the transaction.
                 Session.Flush();
+                Session.Transaction.Commit();
             }
             catch (Exception exp)
             {

@@ -10,7 +10,7 @@ namespace Braradex.DataAccess.NHibernate
     {
         /// <summary>
         /// The shared session is opened once and reused by every caller of Session until
-        /// CloseSession closes it.
+        /// CloseSession closes it; the next caller then opens a new one.
         /// </summary>
         private ISession session;
         private ISessionFactory sessionFactory;
@@ -62,9 +62,12 @@ namespace Braradex.DataAccess.NHibernate
         /// </summary>
         private ISession GetSession()
         {
-            if (session == null)
+            lock (padlock)
             {
-                session = sessionFactory.OpenSession();
+                if (session == null)
+                {
+                    session = sessionFactory.OpenSession();
+                }
             }
             // FlushMode.Never means changes on the shared session reach the database only through
             // an explicit Flush.
@@ -98,6 +101,7 @@ namespace Braradex.DataAccess.NHibernate
             {
                 session.Close();
             }
+            session = null;
         }
 
         /// <summary>
