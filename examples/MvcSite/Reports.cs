@@ -45,14 +45,14 @@ namespace MvcSite
 
         public void Excel() { Report.RenderToExcel(Viewer()); }
 
-        public void Html() { Report.Render(Viewer(), "HTML"); }
+        public void Html() { Report.Render(Viewer(), RenderFormatType.Html); }
 
         public void Localized()
         {
             var viewer = new ReportViewer();
             viewer.LocalReport.ReportPath = "Reports\\Products.rdlc";
             Report.LocalizeCultureTranslator(viewer.LocalReport);
-            Report.Render(viewer, "HTML");
+            Report.Render(viewer, RenderFormatType.Html);
         }
     }
 }

@@ -69,7 +69,6 @@ namespace Microsoft.Reporting.WebForms
                     mimeType = "application/vnd.ms-excel";
                     fileNameExtension = "xls";
                     return Encoding.UTF8.GetBytes(string.Join("\n", lines.Select(l => l.Replace('\t', ' '))) + "\n");
-                case "HTML":
                 case "HTML4.0":
                     mimeType = "text/html";
                     fileNameExtension = "html";

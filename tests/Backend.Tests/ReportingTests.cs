@@ -63,6 +63,8 @@ namespace Backend.Tests
 
             report.RenderFormat = RenderFormatType.Html;
             Assert.Contains("<p>Sales report</p>", Encoding.UTF8.GetString(report.RenderReport().Content));
+            // The report's expressions run with execution rights only.
+            Assert.False(LocalReport.BasePermissions.IsUnrestricted());
         }
 
         [Fact]

@@ -7,6 +7,6 @@ namespace Braradex.Reporting.Utils
     {
         public static string PDF = "PDF";
         public static string Excel = "EXCEL";
-        public static string Html = "HTML";
+        public static string Html = "HTML4.0";
     }
 }

@@ -19,7 +19,8 @@ namespace Braradex.Reporting.Builders.Microsoft
         public abstract void PrepareReport();
         public ReportRenderator()
         {
-            PermissionSet permissionSet = new PermissionSet(PermissionState.Unrestricted);
+            PermissionSet permissionSet = new PermissionSet(PermissionState.None);
+            permissionSet.AddPermission(new SecurityPermission(SecurityPermissionFlag.Execution));
             // Runs for every instance, before the LocalReport property creates its report.
             LocalReport.SetBasePermissionsForSandboxAppDomain(permissionSet);
         }
