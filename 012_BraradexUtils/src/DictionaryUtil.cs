@@ -28,9 +28,9 @@ namespace Braradex.Utils
         {
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
 
-            // Both separators split alike and empty pieces are dropped, so "a=1;b=2" gives
-            // ["a","1","b","2"], while "a=;b=2" gives three pieces.
-            var arrayDictionary = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.RemoveEmptyEntries);
+            // Both separators split alike and empty pieces are kept, so "a=1;b=2" gives
+            // ["a","1","b","2"], and "a=;b=2" gives ["a","","b","2"].
+            var arrayDictionary = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.None);
 
 
             // An odd piece count returns an empty dictionary rather than a partial one.
@@ -67,7 +67,7 @@ namespace Braradex.Utils
         {
             Dictionary<string, T> dictionary = new Dictionary<string, T>();
 
-            var arrayDictionary = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.RemoveEmptyEntries);
+            var arrayDictionary = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.None);
 
 
             if (arrayDictionary.Count() % 2 == 0)

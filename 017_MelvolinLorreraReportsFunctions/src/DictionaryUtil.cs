@@ -30,9 +30,8 @@ namespace Melvolin.Lorrera.Reports.Functions
         {
             Dictionary<string, string> map = new Dictionary<string, string>();
 
-            // Empty pieces are dropped, so "a=;b=2" yields three pieces and the odd count below
-            // returns an empty map.
-            string[] parameters_values = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.RemoveEmptyEntries);
+            // Empty pieces are kept, so "a=;b=2" yields four pieces and a gets an empty value.
+            string[] parameters_values = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.None);
             // An odd number of pieces means the pairs cannot be matched, so the whole input is
             // rejected as an empty map.
             if (parameters_values.Count() % 2 != 0)

@@ -41,6 +41,8 @@ namespace Backend.Tests
             Assert.Equal("x=1;y=2", Melvolin.Lorrera.Reports.Functions.DictionaryUtil.GetAsString(
                 Melvolin.Lorrera.Reports.Functions.DictionaryUtil.GetDictionary("x=1;y=2")));
             Assert.Empty(Melvolin.Lorrera.Reports.Functions.DictionaryUtil.GetDictionary("x=1;y"));
+            Assert.Equal("x=;y=", Melvolin.Lorrera.Reports.Functions.DictionaryUtil.GetAsString(
+                Melvolin.Lorrera.Reports.Functions.DictionaryUtil.GetDictionary("x=;y=")));
         }
 
         [Fact]

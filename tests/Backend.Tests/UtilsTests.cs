@@ -17,6 +17,8 @@ namespace Backend.Tests
             Assert.Equal("a=1;b=2", text);
             Assert.Equal("12", DictionaryUtil.GetDictionary("a=1;a=2")["a"]);
             Assert.Empty(DictionaryUtil.GetDictionary("a=1;b"));
+            var empty = DictionaryUtil.GetDictionary(DictionaryUtil.GetAsString(new System.Collections.Generic.Dictionary<string, string> { { "a", "" }, { "b", "" } }));
+            Assert.Equal(new[] { "", "" }, new[] { empty["a"], empty["b"] });
             Assert.Equal(2, DictionaryUtil.GetDictionary<int>(text)["b"]);
         }
 
@@ -34,6 +36,7 @@ namespace Backend.Tests
                 Assert.Contains("Subject: Report ready", message);
                 Assert.Contains("<b>Done</b>", message);
             }
+            Assert.Equal("tests-smtp-password", SmtpSetting.GetGmailSetting().SmtpPassword);
         }
 
         [Fact]
@@ -48,6 +51,9 @@ namespace Backend.Tests
             var fitted = ImageResize.ScaleDownTillFits(image, new Size(60, 60));
             Assert.True(fitted.Width < 60 && fitted.Width >= 56 && fitted.Height < 30);
             Assert.Same(image, ImageResize.ScaleDownTillFits(image, new Size(300, 300)));
+            var indexed = new Bitmap(200, 100, System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
+            indexed.SetResolution(96, 96);
+            Assert.Equal(new Size(20, 10), ImageResize.ScaleByWidth(indexed, 20).Size);
 
             var png = MultimediaProcesor.BitMapToBytes(new Bitmap(200, 100));
             var resized = ImageResize.ResizeStream(50, new MemoryStream(png));

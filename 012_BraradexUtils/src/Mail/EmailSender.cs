@@ -1,3 +1,4 @@
+using System.Configuration;
 using Braradex.Utils.Mail.Contracts;
 
 namespace Braradex.Utils.Mail
@@ -20,11 +21,12 @@ namespace Braradex.Utils.Mail
         }
 
         /// <summary>
-        /// Sends from the fixed built-in account, which serves as both login and From address.
+        /// Sends from the account that the MailAccount and MailPassword app settings name; the
+        /// account serves as both login and From address.
         /// </summary>
         public static bool SendMessageFromBraradex(string to, string subject, string message)
         {
-            return GmailSender.SendMail("sender@mail.example", "YOUR_MAIL_PASSWORD", to, subject, message);
+            return GmailSender.SendMail(ConfigurationManager.AppSettings["MailAccount"], ConfigurationManager.AppSettings["MailPassword"], to, subject, message);
         }
 
     }

@@ -17,7 +17,7 @@ namespace Braradex.Utils.Mail
             {
                 NetworkCredential NetworkCred = new NetworkCredential(MailAccount, password);
                
-                MailMessage mMailMessage = new MailMessage();
+                using MailMessage mMailMessage = new MailMessage();
                 // The login account is also the From address, so it must parse as an e-mail
                 // address.
                 mMailMessage.From = new MailAddress(MailAccount);
@@ -27,7 +27,7 @@ namespace Braradex.Utils.Mail
                 mMailMessage.Body = message;
                 mMailMessage.IsBodyHtml = true;
 
-                SmtpClient mSmtpClient = new SmtpClient("smtp.gmail.com");
+                using SmtpClient mSmtpClient = new SmtpClient("smtp.gmail.com");
                 mSmtpClient.EnableSsl = true;
                 // Set before Credentials, because setting this to false afterwards can clear
                 // credentials already assigned.

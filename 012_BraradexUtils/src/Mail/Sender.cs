@@ -16,7 +16,7 @@ namespace Braradex.Utils.Mail
             {
                 NetworkCredential nc = new NetworkCredential(setting.SmtpUser, setting.SmtpPassword);
 
-                MailMessage m = new MailMessage();
+                using MailMessage m = new MailMessage();
                 // The SMTP user doubles as the sender address, so it must be a valid e-mail
                 // address.
                 m.From = new MailAddress(setting.SmtpUser);
@@ -29,7 +29,7 @@ namespace Braradex.Utils.Mail
                 if (attachment != null)
                     m.Attachments.Add(attachment);
 
-                SmtpClient client = new SmtpClient(setting.SmtpServer);
+                using SmtpClient client = new SmtpClient(setting.SmtpServer);
                 client.EnableSsl = setting.UseSSL;
                 client.UseDefaultCredentials = false;
                 client.Credentials = nc;

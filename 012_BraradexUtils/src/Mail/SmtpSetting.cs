@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace Braradex.Utils.Mail
 {
     /// <summary>
@@ -36,14 +38,14 @@ namespace Braradex.Utils.Mail
 
         /// <summary>
         /// Fixes the server to smtp.gmail.com with SSL. Only the account name and password vary
-        /// between callers.
+        /// between callers; a password not given is read from the SmtpPassword app setting.
         /// </summary>
-        public static SmtpSetting GetGmailSetting(string user = "mailer@example.com", string password = "YOUR_SMTP_PASSWORD")
+        public static SmtpSetting GetGmailSetting(string user = "mailer@example.com", string password = null)
         {
 
             SmtpSetting setting = new SmtpSetting();
             setting.SmtpUser = user;
-            setting.SmtpPassword = password;
+            setting.SmtpPassword = password ?? ConfigurationManager.AppSettings["SmtpPassword"];
             setting.SmtpServer = "smtp.gmail.com";
             setting.UseSSL = true;
 

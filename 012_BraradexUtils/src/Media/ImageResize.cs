@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 
 namespace Braradex.Utils.Media
 {
@@ -122,13 +123,14 @@ namespace Braradex.Utils.Media
         {
 
             // Create a new Image to create a graphics object    
-            Bitmap destImg = new Bitmap(outputWidth, outputHeight, img.PixelFormat);
+            // An indexed (palette) format cannot supply a Graphics object, so such a source is
+            // drawn into a 32-bit bitmap.
+            Bitmap destImg = new Bitmap(outputWidth, outputHeight, (img.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : img.PixelFormat);
 
             // Apply resolution to the Image        
             destImg.SetResolution(img.HorizontalResolution, img.VerticalResolution);
 
-            // Keeps the source pixel format and resolution. A source with an indexed pixel format
-            // cannot supply a Graphics object here.
+            // Keeps the source resolution, and the pixel format of a source that is not indexed.
             Graphics g = Graphics.FromImage(destImg);
 
             // Set HighQuality interpolation mode     
