@@ -21,15 +21,33 @@ namespace Backend.Tests
         [Fact]
         public void CurrentEncryptorRefusesAnUnknownConfiguredType()
         {
-            var configFile = Path.Combine(Path.GetTempPath(), "encryption-unknown-type.config");
-            File.WriteAllText(configFile, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
-                .Replace("Encryption.Aes, Melvolin.Core.Security\" />", "Encryption.Rot13, Melvolin.Core.Security\" />"));
-            var domain = AppDomain.CreateDomain("unknown-encryptor", null,
+            var error = Assert.Throws<NullReferenceException>(() => ReadCurrentEncryptorWith(
+                "Encryption.Aes, Melvolin.Core.Security\" />", "Encryption.Rot13, Melvolin.Core.Security\" />"));
+            Assert.Contains("Melvolin.Core.Security.Encryption.Rot13", error.Message);
+        }
+
+        [Fact]
+        public void CurrentEncryptorRefusesASectionWithoutKeys()
+        {
+            // .NET Framework refuses the section for its missing attributes; Mono reads them as
+            // empty, and the key derivation refuses the empty key.
+            Assert.ThrowsAny<Exception>(() => ReadCurrentEncryptorWith(
+                "privateKey=\"tests-private-key\" publicKey=\"tests-public-key\" ", ""));
+        }
+
+        /// <summary>
+        /// Reads Encryptor.Current in an AppDomain whose configuration is the test one with a
+        /// replacement.
+        /// </summary>
+        private static void ReadCurrentEncryptorWith(string oldText, string newText)
+        {
+            var configFile = Path.Combine(Path.GetTempPath(), "encryption-" + Guid.NewGuid().ToString("N") + ".config");
+            File.WriteAllText(configFile, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace(oldText, newText));
+            var domain = AppDomain.CreateDomain("encryptor", null,
                 new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configFile });
             try
             {
-                var error = Assert.Throws<NullReferenceException>(() => domain.DoCallBack(ReadCurrentEncryptor));
-                Assert.Contains("Melvolin.Core.Security.Encryption.Rot13", error.Message);
+                domain.DoCallBack(ReadCurrentEncryptor);
             }
             finally
             {

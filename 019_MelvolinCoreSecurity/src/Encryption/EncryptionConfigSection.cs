@@ -4,7 +4,7 @@ namespace Melvolin.Core.Security.Encryption
 {
     public class EncryptionConfigSection : ConfigurationSection
     {
-        [ConfigurationProperty("privateKey", DefaultValue = "YOUR_PRIVATE_KEY")]
+        [ConfigurationProperty("privateKey", IsRequired = true)]
         public string PrivateKey
         {
             get
@@ -13,7 +13,7 @@ namespace Melvolin.Core.Security.Encryption
             }
         }
 
-        [ConfigurationProperty("publicKey", DefaultValue = "YOUR_PUBLIC_KEY")]
+        [ConfigurationProperty("publicKey", IsRequired = true)]
         public string PublicKey
         {
             get
