@@ -25,7 +25,7 @@ namespace Braradex.Mvc.Security
         public static Dictionary<string, string> TranslateParam(string plaintext)
         {
             plaintext = plaintext.Replace(' ', '+');
-            string[] Spliter = plaintext.Split('|');
+            string[] Spliter = plaintext.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
             Dictionary<string, string> paramsList = new Dictionary<string, string>();
 

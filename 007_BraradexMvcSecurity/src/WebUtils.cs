@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 namespace Braradex.Mvc.Security
 {
@@ -13,7 +14,9 @@ namespace Braradex.Mvc.Security
         }
         public static string Decrypt(string param)
         {
-            param = param.Replace("00000", "%");
+            // UrlEncode escapes only '+', '/' and '=' of the Base64 text, so only those escapes are
+            // restored, and a zero just before one stays part of the text.
+            param = Regex.Replace(param, "00000(2b|2f|3d)", "%$1");
             var enc = System.Web.HttpUtility.UrlDecode(param);
             return MSCrypt.Desencriptar(enc, Braradex.Security.Encryption.ConstantsKey.PublicKey, "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER__", 256);
         }

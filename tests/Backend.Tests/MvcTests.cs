@@ -86,6 +86,10 @@ namespace Backend.Tests
             var ide = Ide("DataForm", "Notebook");
             Assert.DoesNotContain("%", ide);
             Assert.Contains("value=\"Notebook\"", Get("Products/DataForm?ide=" + ide));
+            // Product 20's encrypted id has a zero just before an escaped character.
+            Post("Products/DataForm", "Id=20&Nombre=Twenty&Precio=2");
+            Post("Products/Delete", "flag=yes&ide=" + Ide("Delete", "Twenty"));
+            Assert.DoesNotContain("Twenty", Get("Products/Items"));
 
             var param = DicParams.BuildParam(new Dictionary<string, string> { { "id", "7" }, { "mode", "edit" } });
             Assert.Equal(new Dictionary<string, string> { { "id", "7" }, { "mode", "edit" } }, DicParams.TranslateParam(param.Replace('+', ' ')));
