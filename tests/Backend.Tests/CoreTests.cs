@@ -24,6 +24,17 @@ namespace Backend.Tests
         public string Greet(string other) { return "Hi " + other + ", I am " + Name; }
     }
 
+    public class Shape
+    {
+        [Required]
+        public virtual string Label { get; set; }
+    }
+
+    public class Square : Shape
+    {
+        public override string Label { get; set; }
+    }
+
     public class RequiredPropertyException : PropertyException
     {
         public RequiredPropertyException(string sourceType, string sourceField)
@@ -50,6 +61,7 @@ namespace Backend.Tests
     public class SampleContext { public string Name { get { return "sample"; } } }
 
     public interface IClock { DateTime Now { get; } }
+    public abstract class ClockBase : IClock { public abstract DateTime Now { get; } }
     public class FixedClock : IClock { public DateTime Now { get { return new DateTime(2020, 1, 2); } } }
     public interface IFormatter { string Format(string text); }
     public class UpperFormatter : IFormatter { public string Format(string text) { return text.ToUpperInvariant(); } }
@@ -64,6 +76,32 @@ namespace Backend.Tests
         public IFormatter Formatter { get; set; }
         public string Greet() { return Formatter.Format(Greeting) + " " + clock.Now.Year; }
     }
+
+    // IClock and IFormatter at both constructor positions, and IClock as a property of both.
+    public interface IStamp { string Text(); }
+    public class Stamp : IStamp
+    {
+        private readonly IFormatter formatter;
+        private readonly IClock clock;
+        public Stamp(IFormatter formatter, IClock clock) { this.formatter = formatter; this.clock = clock; }
+        public IClock Clock { get; set; }
+        public string Text() { return formatter.Format("stamp") + " " + clock.Now.Year + " " + Clock.Now.Month; }
+    }
+    public interface IBanner { string Text(); }
+    public class Banner : IBanner
+    {
+        private readonly IClock clock;
+        private readonly IFormatter formatter;
+        public Banner(IClock clock, IFormatter formatter) { this.clock = clock; this.formatter = formatter; }
+        public IClock Clock { get; set; }
+        public string Text() { return formatter.Format("banner") + " " + clock.Now.Year + " " + Clock.Now.Day; }
+    }
+
+    // Two implementations that depend on each other's interfaces.
+    public interface IPing { IPong Pong { get; } }
+    public class Ping : IPing { public IPong Pong { get; set; } }
+    public interface IPong { IPing Ping { get; } }
+    public class Pong : IPong { public IPing Ping { get; set; } }
 
     public class CoreTests
     {
@@ -80,6 +118,7 @@ namespace Backend.Tests
             Assert.Throws<NotSupportedException>(() => CustomReflection.ExecuteMethod(person, null, "Nothing"));
             Assert.Throws<InvalidCastException>(() => CustomReflection.SetValue(person, "Age", "old"));
             Assert.Throws<IndexOutOfRangeException>(() => CustomReflection.InstanciateObjectFromAssembly("Backend.Tests.Person"));
+            Assert.IsType<Person>(CustomReflection.InstanciateObject("Backend.Tests.Person"));
             Assert.Throws<NullReferenceException>(() => CommonFactory.Create<Person>("Backend.Tests.Nobody, Backend.Tests"));
         }
 
@@ -88,6 +127,8 @@ namespace Backend.Tests
         {
             Assert.Equal(new[] { "Name", "City" }, AttributeManager<RequiredAttribute>.Properties(typeof(Person)));
             Assert.Equal("Name", AttributeManager<RequiredAttribute>.GetProperty(typeof(Person)).Name);
+            Assert.Null(AttributeManager<RequiredAttribute>.GetProperty(typeof(Person), "Message", "x"));
+            Assert.Equal(new[] { "Label" }, AttributeManager<RequiredAttribute>.Properties(typeof(Square)));
             Assert.Equal("Age", PropertyNameReader.Get<Person>(p => p.Age));
             Assert.Equal("Greet", PropertyNameReader.Get<Person>(p => p.Greet("x")));
 
@@ -115,6 +156,13 @@ namespace Backend.Tests
             Assert.Equal("HELLO 2020", service.Greet());
             Assert.NotSame(service, factory.GetInstance<IGreetingService>(false));
             Assert.Same(service, factory.GetInstance<IGreetingService>());
+
+            Assert.Equal("STAMP 2020 1", factory.GetInstance<IStamp>(false).Text());
+            Assert.Equal("BANNER 2020 2", factory.GetInstance<IBanner>(false).Text());
+            Assert.Equal("STAMP 2020 1", factory.GetInstance<IStamp>(false).Text());
+
+            var ping = factory.GetInstance<IPing>();
+            Assert.Same(ping, ping.Pong.Ping);
         }
 
         [Fact]
@@ -126,6 +174,7 @@ namespace Backend.Tests
             Assert.Equal("Name is required on Backend.Tests.Person", Assert.Single(invalid).Message);
             Assert.Single(AttributeValidator.InvalidProperty(person, "Name"));
             Assert.Empty(AttributeValidator.InvalidProperty(person, "City"));
+            Assert.Single(AttributeValidator.InvalidProperties(new Square()));
 
             var errors = RuleValidator.Validate(new List<IRule> { new MinimumAgeRule(person) });
             Assert.Equal("Age 12 is under 18", Assert.Single(errors).Message);
@@ -220,6 +269,8 @@ namespace Backend.Tests
             Assert.True("report.pdf".MatchWilcard("Report.PDF"));
             Assert.False("report.pdf".MatchWilcard("Report.PDF", true));
             Assert.False("reportXpdf".MatchWilcard("report.p?f"));
+            Assert.False("old-report-2012.pdf.bak".MatchWilcard("report-*.pdf"));
+            Assert.True("sales (2012)+.pdf".MatchWilcard("sales (*)+.pdf"));
         }
 
         [Fact]

@@ -47,9 +47,9 @@ namespace Melvolin.Core.Exceptions
         {
             get
             {
-                // Without parameters the message is returned unformatted, so braces in it stay
-                // literal.
-                if (Parameters != null)
+                // Without parameters (none given, or an empty list) the message is returned
+                // unformatted, so braces in it stay literal.
+                if (Parameters != null && Parameters.Length > 0)
                 {
                     return string.Format(this.DefaultMessage, this.Parameters);
                 }

@@ -16,10 +16,10 @@ namespace Melvolin.Core.Extensions
                 if (!isCaseSensitive)
                     regexOptions |= RegexOptions.IgnoreCase;
 
-                // Only '.' is escaped, so other regex characters in the phrase keep their regex
-                // meaning; the pattern is unanchored and matches anywhere in the value.
+                // Every other character of the phrase is matched literally, and the pattern must
+                // match the whole value.
                 Regex regex = new Regex(
-                    searchPhrase.Replace(".", @"\.").Replace("*", ".*").Replace("?", "(.{1,1})"), regexOptions);
+                    "^" + Regex.Escape(searchPhrase).Replace(@"\*", ".*").Replace(@"\?", "(.{1,1})") + "$", regexOptions);
 
               
                 return regex.IsMatch(value);

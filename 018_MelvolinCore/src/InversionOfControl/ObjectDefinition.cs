@@ -22,6 +22,10 @@ namespace Melvolin.Core.InversionOfControl
         private List<ObjectDefinition> constructorParameters;
         private object instance;
         private List<ObjectDefinition> properties;
+        /// <summary>
+        /// Set for one use of a shared definition, whose instance GetInstance returns.
+        /// </summary>
+        private readonly ObjectDefinition shared;
 
         public ObjectDefinition(Type type)
         {
@@ -44,6 +48,18 @@ namespace Melvolin.Core.InversionOfControl
             this.instance = instance;
             configuredValue = true;
             Type = instance.GetType();
+            PropertyInfo = propertyInfo;
+        }
+
+        /// <summary>
+        /// One use of a shared definition, at its own constructor position or property, so that
+        /// other uses of the same definition keep theirs.
+        /// </summary>
+        public ObjectDefinition(ObjectDefinition shared, int sequence, PropertyInfo propertyInfo)
+        {
+            this.shared = shared;
+            Type = shared.Type;
+            Sequence = sequence;
             PropertyInfo = propertyInfo;
         }
 
@@ -97,6 +113,8 @@ namespace Melvolin.Core.InversionOfControl
             // Placeholders return null before any cache check, so they never reach Activator.
             if (nullValue) return null;
 
+            if (shared != null) return shared.GetInstance(saveInstance);
+
             // The cache is only read when saveInstance is true. With false, a new object is built,
             // but an attribute-supplied instance is still the configured value.
             if ((saveInstance || configuredValue) && instance != null)
@@ -113,17 +131,18 @@ namespace Melvolin.Core.InversionOfControl
             // make the match ambiguous or fail.
             object resultInstance = Activator.CreateInstance(Type, arguments);
 
+            //Save instance to singleton before its properties, so a dependency back on it gets
+            //this instance..
+            if (saveInstance)
+            {
+                instance = resultInstance;
+            }
+
             foreach (ObjectDefinition objProperty in Properties)
             {
                 // Property values are set after construction. Each dependency is built with the
                 // same saveInstance flag as its parent.
                 objProperty.PropertyInfo.SetValue(resultInstance, objProperty.GetInstance(saveInstance), null);
-            }
-
-            //Save instance to singleton..
-            if (saveInstance)
-            {
-                instance = resultInstance;
             }
 
             return resultInstance;

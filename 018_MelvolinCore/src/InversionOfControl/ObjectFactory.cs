@@ -73,10 +73,9 @@ namespace Melvolin.Core.InversionOfControl
 
                 foreach (var type in assemblyType.GetTypes())
                 {
-                    // The match is made by the interface's simple name only. An interface with the
-                    // same name in another namespace also matches, and the first hit in assembly
-                    // order wins.
-                    if (type.GetInterface(referenceType.Name) == null)
+                    // The first class that can be created and implements the interface itself wins,
+                    // in assembly order.
+                    if (!referenceType.IsAssignableFrom(type) || type.IsAbstract)
                         continue;
 
                     // The search stops at the first implementing type. Later assemblies and later
@@ -92,6 +91,9 @@ namespace Melvolin.Core.InversionOfControl
         {
             //Default creation..
             ObjectDefinition objectDefinition = new ObjectDefinition(type);
+            // Registered before its dependencies are scanned, so a dependency back on this type
+            // finds it instead of scanning again.
+            ObjectDefinitionContainer.Add(referenceType, objectDefinition);
             ConstructorInfo[] constructors = type.GetConstructors();
             // Only the first public constructor is used, and its position among several
             // constructors is not fixed. A type with no public constructor throws
@@ -122,18 +124,15 @@ namespace Melvolin.Core.InversionOfControl
                 if (attWasCreated)
                     continue;
 
-                // Interface parameters are resolved recursively. Two types that need each other
-                // recurse without end, because neither is registered until its scan finishes.
+                // Interface parameters are resolved recursively.
                 if (parameter.ParameterType.IsInterface)
                 {
                     ObjectDefinition arg = GetDefinition(parameter.ParameterType);
                     if (arg != null)
                     {
-                        // This sets Sequence on a shared cached definition. If the same interface
-                        // is used at different positions elsewhere, the last assignment wins for
-                        // every user.
-                        arg.Sequence = i;
-                        objectDefinition.ConstructorParameters.Add(arg);
+                        // The shared cached definition is used at this position through its own
+                        // wrapper, so other users of the same interface keep their positions.
+                        objectDefinition.ConstructorParameters.Add(new ObjectDefinition(arg, i, null));
                         continue;
                     }
                 }
@@ -175,20 +174,15 @@ namespace Melvolin.Core.InversionOfControl
                 if (!property.PropertyType.IsInterface)
                     continue;
 
-                // The same recursive resolution as constructor parameters, with the same
-                // shared-definition caveat: PropertyInfo is overwritten on the cached object.
+                // The same recursive resolution as constructor parameters, with a wrapper that
+                // holds this property.
                 ObjectDefinition arg = GetDefinition(property.PropertyType);
 
                 if (arg == null)
                     continue;
 
-                arg.PropertyInfo = property;
-                objectDefinition.Properties.Add(arg);
+                objectDefinition.Properties.Add(new ObjectDefinition(arg, 0, property));
             }
-
-            // Registration happens only after dependencies are scanned, so a nested lookup of the
-            // same type cannot see this definition yet.
-            ObjectDefinitionContainer.Add(referenceType, objectDefinition);
 
             return objectDefinition;
         }

@@ -12,11 +12,12 @@ namespace Melvolin.Core.Reflection
     public static class AttributeManager<T> where T : Attribute
     {
         /// <summary>
-        /// Inherited attributes count, because GetCustomAttributes is passed true.
+        /// Inherited attributes count, those of an overridden property's base declaration
+        /// included.
         /// </summary>
         public static bool HasAttribute(MemberInfo memberInfo)
         {
-            return memberInfo.GetCustomAttributes(true).Any(att => att is T);
+            return Attribute.GetCustomAttributes(memberInfo, true).Any(att => att is T);
         }
 
         /// <summary>
@@ -50,14 +51,14 @@ namespace Melvolin.Core.Reflection
 
         /// <summary>
         /// Only the first attribute of type T is compared. A null value from the attribute property
-        /// throws on Equals.
+        /// equals only a null value.
         /// </summary>
         public static bool HasAttributeValue(MemberInfo memberInfo, string attPropName, object value)
         {
-            foreach (var att in memberInfo.GetCustomAttributes(true))
+            foreach (var att in Attribute.GetCustomAttributes(memberInfo, true))
             {
                 if (att is T)
-                    return (CustomReflection.GetValue(att, attPropName).Equals(value));
+                    return Equals(CustomReflection.GetValue(att, attPropName), value);
             }
 
             return false;

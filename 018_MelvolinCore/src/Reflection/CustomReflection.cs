@@ -50,10 +50,10 @@ namespace Melvolin.Core.Reflection
         /// <returns>Object instance</returns>
         public static object InstanciateObject(string className)
         {
-            // Type.GetType needs an assembly-qualified name unless the type is in the calling
-            // assembly or mscorlib; otherwise type is null and the next line throws outside the
-            // try.
-            Type type = Type.GetType(className);
+            // Type.GetType finds a plain class name only in this assembly or mscorlib, so the
+            // loaded assemblies are searched next; an unknown name leaves type null and the next
+            // line throws outside the try.
+            Type type = Type.GetType(className) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null);
             object obj;
             try
             {
@@ -211,10 +211,9 @@ namespace Melvolin.Core.Reflection
                 TIEnumHandler enumHandler;
                 try
                 {
-                    // Convert.ToInt16 throws for members outside the Int16 range, so those members
-                    // are dropped silently.
+                    // Ids are read as Int32, as EnumId holds them.
                     enumHandler = Activator.CreateInstance<TIEnumHandler>();
-                    ((IEnumHandler)enumHandler).EnumId = Convert.ToInt16(fi.GetValue(fi));
+                    ((IEnumHandler)enumHandler).EnumId = Convert.ToInt32(fi.GetValue(fi));
                     ((IEnumHandler)enumHandler).Name = String.Format("{0}.{1}", enumType.FullName, fi.Name);
                     ((IEnumHandler)enumHandler).Description = fi.Name;
                     result.Add(enumHandler);
@@ -254,7 +253,7 @@ namespace Melvolin.Core.Reflection
                     enval = (TEnum)fi.GetValue(fi);
                     enumHandler = Activator.CreateInstance<TIEnumHandler>();
 
-                    ((IEnumHandler<TEnum>)enumHandler).EnumId = Convert.ToInt16(enval);
+                    ((IEnumHandler<TEnum>)enumHandler).EnumId = Convert.ToInt32(enval);
                     ((IEnumHandler<TEnum>)enumHandler).Description = fi.Name;
                     ((IEnumHandler<TEnum>)enumHandler).Name = String.Format("{0}.{1}", type.FullName, fi.Name);
                     ((IEnumHandler<TEnum>)enumHandler).Value = enval;

@@ -23,7 +23,7 @@ namespace Melvolin.Core.Validation
 
             foreach (var pInfo in instance.GetType().GetProperties())
             {
-                var atts = pInfo.GetCustomAttributes(true);
+                var atts = Attribute.GetCustomAttributes(pInfo, true);
 
                 foreach (var att in atts)
                 {
@@ -40,12 +40,11 @@ namespace Melvolin.Core.Validation
                         // passes the short name.
                         validation.Validate(objValue, pInfo.Name, instance.GetType().FullName);
                     }
-                    catch (Exception ex)
+                    catch (PropertyException ex)
                     {
-                        // Any other exception from a validator is swallowed, and the property
-                        // counts as valid.
-                        if(ex is PropertyException)
-                            invalidProperties.Add((PropertyException)ex); 
+                        // Any other exception from a validator is not caught, so the property
+                        // does not count as valid.
+                        invalidProperties.Add(ex);
                     }
                 }
             }
@@ -67,7 +66,7 @@ namespace Melvolin.Core.Validation
                 if (!pInfo.Name.Equals(propertyName))
                     continue;
 
-                var atts = pInfo.GetCustomAttributes(true);
+                var atts = Attribute.GetCustomAttributes(pInfo, true);
 
                 foreach (var att in atts)
                 {
@@ -82,10 +81,9 @@ namespace Melvolin.Core.Validation
                     {
                         validation.Validate(objValue, pInfo.Name, instance.GetType().Name); 
                     }
-                    catch (Exception ex)
+                    catch (PropertyException ex)
                     {
-                        if (ex is PropertyException)
-                            invalidProperties.Add((PropertyException)ex);
+                        invalidProperties.Add(ex);
                     }
                 }
             }

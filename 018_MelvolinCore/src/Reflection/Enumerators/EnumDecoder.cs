@@ -42,9 +42,9 @@ namespace Melvolin.Core.Reflection.Enumerators
                 try
                 {
                     EnumHandler enumHandler = new EnumHandler();
-                    // Ids are narrowed to Int16, so a field whose value does not fit, or the
-                    // instance value field, throws and is skipped by the empty catch.
-                    enumHandler.EnumId = Convert.ToInt16(fieldInfo.GetValue(fieldInfo));
+                    // Ids are read as Int32, as EnumId holds them; the instance value field
+                    // throws and is skipped by the empty catch.
+                    enumHandler.EnumId = Convert.ToInt32(fieldInfo.GetValue(fieldInfo));
                     // Name is the enum's full type name joined to the field name, for example
                     // "Ns.Color.Red".
                     enumHandler.Name = string.Format("{0}.{1}", enumType.FullName, fieldInfo.Name);
