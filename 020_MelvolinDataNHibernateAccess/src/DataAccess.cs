@@ -95,9 +95,8 @@ namespace Melvolin.Data.NHibernateAccess
             CheckTransactionBegins();
             try
             {
-                // Merge persists a copy; the returned entity is the argument, not the
-                // persistent instance.
-                GetDefaultSession().Merge(entity);
+                // Merge persists a copy, which is returned in place of the argument.
+                entity = (T)GetDefaultSession().Merge((object)entity);
                 CheckTransactionEnds();
             }
             catch (Exception ex)

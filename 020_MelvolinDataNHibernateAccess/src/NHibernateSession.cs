@@ -47,7 +47,12 @@ namespace Melvolin.Data.NHibernateAccess
         {
             if (!GetDefaultSession().Transaction.IsActive)
             {
-                NHibernateSessionManager.Instance.BeginTransaction();
+                // An external session gets its own transaction; otherwise the thread's session
+                // gets the manager's.
+                if (this.externalSession != null)
+                    this.externalSession.BeginTransaction();
+                else
+                    NHibernateSessionManager.Instance.BeginTransaction();
                 transactionBegins = true;
 
             }
@@ -61,7 +66,10 @@ namespace Melvolin.Data.NHibernateAccess
                 // Flush is required first because the manager sets FlushMode.Never, so nothing
                 // would be written otherwise.
                 session.Flush();
-                NHibernateSessionManager.Instance.CommitTransaction();
+                if (this.externalSession != null)
+                    this.externalSession.Transaction.Commit();
+                else
+                    NHibernateSessionManager.Instance.CommitTransaction();
                 // Only the thread's own session is closed and disposed; an externally supplied
                 // session stays open for its owner.
                 if (this.externalSession == null)
@@ -69,6 +77,8 @@ namespace Melvolin.Data.NHibernateAccess
                     //Nhibernte cannot work with connection pooled in opencs, because open close does not use actual connection
                     session.Close();
                     session.Dispose(); 
+                    // Clears the manager's thread slot, so the next call opens a new session.
+                    NHibernateSessionManager.Instance.CloseSession();
                 }
                 transactionBegins = false;
             }
@@ -92,8 +102,13 @@ namespace Melvolin.Data.NHibernateAccess
 
         public void RollbackTransaction()
         {
+            // An external session's own transaction is rolled back first.
+            if (this.externalSession != null && this.externalSession.Transaction.IsActive)
+                this.externalSession.Transaction.Rollback();
             // Also closes the thread session through the manager, so later calls open a fresh one.
             NHibernateSessionManager.Instance.RollbackTransaction();
+            transactionBegins = false;
+            transactionBeginsBatch = false;
 
         }
     

@@ -275,9 +275,8 @@ namespace Melvolin.Data.NHibernateAccess
 
         public IQuery SetFirstResult(int firstResult)
         {
-            // Row limits are applied to the count query too, even though it returns a single row.
-            // On the items query they act on top of the BETWEEN window already in the SQL.
-            CountQuery.SetFirstResult(firstResult);
+            // The first result applies to the items query only, where it acts on top of the
+            // BETWEEN window already in the SQL; the count query keeps its single row.
             ItemsQuery.SetFirstResult(firstResult);
             return this;
         }
@@ -417,9 +416,8 @@ namespace Melvolin.Data.NHibernateAccess
 
         public IQuery SetResultTransformer(IResultTransformer resultTransformer)
         {
-            // The same transformer is applied to the count query as well, where it changes the
-            // shape of the scalar result read by UniqueResult.
-            CountQuery.SetResultTransformer(resultTransformer);
+            // A result mapping, so it goes to the items query only, and the count query keeps the
+            // scalar result read by UniqueResult.
             ItemsQuery.SetResultTransformer(resultTransformer);
             return this;
         }

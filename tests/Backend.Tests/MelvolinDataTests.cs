@@ -45,6 +45,7 @@ namespace Backend.Tests
             new CustomerDataAccess().Save(new Customer { Id = customer.Id, Name = "Melvolin saved" });
             Assert.Equal("Melvolin saved", Reload(customer.Id).Name);
             Assert.Contains(new CustomerDataAccess().GetAll(), c => c.Id == customer.Id);
+            Assert.NotEqual(0, new CustomerDataAccess().Save(new Customer { Name = "Melvolin merged" }).Id);
 
             var access = new CustomerDataAccess();
             access.Delete(access.Select(customer.Id));
@@ -97,6 +98,27 @@ namespace Backend.Tests
 
             Assert.NotNull(Reload(kept.Id));
             Assert.Null(Reload(dropped.Id));
+
+            // An external session's transaction runs on that session.
+            using (var own = manager.NewSession())
+            {
+                var external = new NHibernateSession(own);
+                external.BeginTransaction();
+                Assert.True(own.Transaction.IsActive);
+                var outside = new Customer { Name = "External" };
+                own.Save(outside);
+                external.CommitTransaction();
+                Assert.NotNull(Reload(outside.Id));
+            }
+
+            // Without one, the commit closes the thread's session and the manager opens another.
+            var threadOnly = new NHibernateSession(null);
+            threadOnly.BeginTransaction();
+            var onThread = new Customer { Name = "Thread" };
+            manager.GetSession().Save(onThread);
+            threadOnly.CommitTransaction();
+            Assert.True(manager.GetSession().IsOpen);
+            Assert.NotNull(Reload(onThread.Id));
         }
 
         [Fact]
@@ -174,6 +196,8 @@ namespace Backend.Tests
             Assert.Contains("With QueryResult as (", paged.GetRowsCountQuery());
             Assert.Contains("select row_number() over(order by Id) Row, Id, Name from Customer", paged.GetPagedQuery());
             Assert.Contains("set @pageIndex = :PageIndex", paged.GetPagedQuery());
+            Assert.Contains("over(order by Id) Row, Id, is_distinct from Customer",
+                new SQLPagedQuery("", "SELECT DISTINCT Id, is_distinct from Customer", "order by Id").GetPagedQuery());
         }
     }
 }

@@ -18,8 +18,8 @@ namespace Melvolin.Data.NHibernateAccess.CustomTypes
 
         public new bool Equals(object x, object y)
         {
-            // Two nulls also compare as unequal, so a null value is always seen as changed.
-            if (x == null || y == null) return false;
+            // Two nulls are equal; a null and a document are not.
+            if (x == null || y == null) return x == y;
 
             XmlDocument docx = (XmlDocument)x;
             XmlDocument docy = (XmlDocument)y;

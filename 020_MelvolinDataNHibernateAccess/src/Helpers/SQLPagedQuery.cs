@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using NHibernate;
 
 namespace Melvolin.Data.NHibernateAccess.Helpers
@@ -100,7 +101,9 @@ namespace Melvolin.Data.NHibernateAccess.Helpers
                 .Insert(0, QUERY_PAGED_ROWS_NUMBER + SqlRowsCountExpresion + ") Row,");
                     
             //vzdy zrejme nemame distinct clau uoplne na zaciatku
-            rowsNumberQry = rowsNumberQry.Replace("distinct", "");
+            // Only the DISTINCT keyword right after that select is dropped, in any case; other
+            // text, such as names holding the word, stays.
+            rowsNumberQry = Regex.Replace(rowsNumberQry, @"(\) Row,)\s*distinct\b", "$1", RegexOptions.IgnoreCase);
                    
             return SetParameters + "; " + 
                 QUERY_PAGED_PARAMETERS + " " + QUERY_HEADER +  " " + rowsNumberQry + " " + QUERY_PAGED_FOOTER;
