@@ -81,7 +81,8 @@ namespace Braradex.Apps.Mapper.Model
             IObjectContainer db = GetDB();
             try
             {
-                IList<CommonProperties> result = db.Query<CommonProperties>(typeof(CommonProperties));
+                // ToList copies the results into memory before the container is closed.
+                IList<CommonProperties> result = db.Query<CommonProperties>(typeof(CommonProperties)).ToList();
                 return result;
             }
             finally
@@ -110,7 +111,10 @@ namespace Braradex.Apps.Mapper.Model
             IObjectContainer db = GetDB();
             try
             {
-                db.Delete(theObject);
+                // The object was read through another, now closed container, so the stored
+                // objects that match it are deleted.
+                foreach (object item in db.QueryByExample(theObject))
+                    db.Delete(item);
             }
             finally
             {

@@ -54,7 +54,10 @@ namespace Braradex.Apps.Mapper.Model
         public void DeleteEntity(T entity)
         {
             OpenDB();
-            db.Delete(entity);
+            // The entity was read through another, now closed container, so the stored objects
+            // that match it are deleted.
+            foreach (object item in db.QueryByExample(entity))
+                db.Delete(item);
             CloseDB();
         }
 
@@ -70,7 +73,8 @@ namespace Braradex.Apps.Mapper.Model
         public IList<T> GetAll()
         {
             OpenDB();
-            IList<T> result = db.Query<T>(typeof(T));
+            // ToList copies the results into memory before the container is closed.
+            IList<T> result = db.Query<T>(typeof(T)).ToList();
             CloseDB();
             return result;
         }

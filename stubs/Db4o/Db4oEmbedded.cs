@@ -85,11 +85,19 @@ namespace Db4objects.Db4o
         }
 
         /// <summary>
-        /// The code passes a Type, which asks for all the objects of that type.
+        /// A Type asks for all the objects of that type. An object asks for the objects of its
+        /// type whose properties equal those of its properties that are not left at their defaults.
         /// </summary>
         public IObjectSet QueryByExample(object template)
         {
-            return new ObjectSet(objects.Where(((Type)template).IsInstanceOfType));
+            var type = template as Type;
+            if (type != null)
+                return new ObjectSet(objects.Where(type.IsInstanceOfType));
+            var given = template.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
+                .Select(p => new { Property = p, Value = p.GetValue(template, null) })
+                .Where(v => v.Value != null && !v.Value.Equals(v.Property.PropertyType.IsValueType ? Activator.CreateInstance(v.Property.PropertyType) : null))
+                .ToList();
+            return new ObjectSet(objects.Where(o => template.GetType().IsInstanceOfType(o) && given.All(v => Equals(v.Property.GetValue(o, null), v.Value))));
         }
 
         public IList<T> Query<T>(Type extent)

@@ -33,6 +33,10 @@ namespace Backend.Tests
             Assert.Equal("sales", read.BaseDatos);
             Assert.True(read.WithNhibernate);
             Assert.Single(new Db4ODataContext().GetAllProperties());
+
+            // An object read through one container is deleted through another.
+            Db4ODataContext.DeleteObject(read);
+            Assert.Empty(new Db4ODataContext().GetAllProperties());
         }
 
         [Fact]
