@@ -87,7 +87,7 @@ namespace Braradex.Mvc.Controller
                 id = Convert.ToInt32(decrient);
             }
 
-            return View(service.ObtenerPorId(id));
+            return View(Service.ObtenerPorId(id));
         }
         #endregion
 
@@ -107,7 +107,9 @@ namespace Braradex.Mvc.Controller
                     id = Convert.ToInt32(decrient);
                 }
 
+                PreDelete(ViewBag);
                 Service.Eliminar(Service.ObtenerPorId(id));
+                PostDelete();
                 return RedirectToAction(DeletedRedirectAction);
             }
             catch (Exception e)
@@ -142,7 +144,7 @@ namespace Braradex.Mvc.Controller
             if (id == 0)
                 return View(default(T) != null ? default(T) : new T());                
             else
-                return View(service.ObtenerPorId(id));
+                return View(Service.ObtenerPorId(id));
         }
 
         #endregion

@@ -26,7 +26,7 @@ namespace Braradex.Mvc.Controller
         public ViewResult Index(int start = 0, int itemsPerPage = 20, 
                                 string orderBy = "Id", bool desc = false)
         {
-            ViewBag.Count = service.ObtenerTodas().Count();
+            ViewBag.Count = Service.ObtenerTodas().Count();
             ViewBag.Start = start;
             ViewBag.ItemsPerPage = itemsPerPage;
             ViewBag.OrderBy = orderBy;
@@ -37,16 +37,21 @@ namespace Braradex.Mvc.Controller
         public ActionResult GridData(int start = 0, int itemsPerPage = 20,
                                         string orderBy = "Id", bool desc = false)
         {
-            Response.AppendHeader("X-Total-Row-Count", service.ObtenerTodas().Count().ToString());
+            Response.AppendHeader("X-Total-Row-Count", Service.ObtenerTodas().Count().ToString());
 
-            var vr = service.ObtenerTodas();
+            var vr = Service.ObtenerTodas();
+            // Ordered by the orderBy property, descending when desc is set; a name that T lacks
+            // keeps the service's order.
+            var property = typeof(T).GetProperty(orderBy ?? string.Empty);
+            if (property != null)
+                vr = (desc ? vr.OrderByDescending(x => property.GetValue(x, null)) : vr.OrderBy(x => property.GetValue(x, null))).ToList();
             var list = vr.Skip(start).Take(itemsPerPage);
             return PartialView(list);
         }
 
         public ActionResult RowData(int id)
         {
-            var vr = service.ObtenerPorId(id);
+            var vr = Service.ObtenerPorId(id);
             return PartialView("GridData", new T[] { vr });
         }
 
@@ -63,7 +68,7 @@ namespace Braradex.Mvc.Controller
             {
                 if (ModelState.IsValid)
                 {
-                    service.Guardar(entity);
+                    Service.Guardar(entity);
                     OnPostCreate();
                     return PartialView("GridData",new T[] {entity});
                 }
@@ -80,7 +85,8 @@ namespace Braradex.Mvc.Controller
 
         public ActionResult Edit(int id)
         {
-            var vr = service.ObtenerPorId(id);
+            OnPreEdit(ViewBag);
+            var vr = Service.ObtenerPorId(id);
             return PartialView(vr);
         }
 
@@ -89,7 +95,8 @@ namespace Braradex.Mvc.Controller
         {
             if (ModelState.IsValid)
             {
-                service.Guardar(entity);
+                Service.Guardar(entity);
+                OnPostEdit();
                 return PartialView("GridData", new T[] { entity });
             }
             else
@@ -100,7 +107,9 @@ namespace Braradex.Mvc.Controller
         [HttpPost]
         public void Delete(int id)
         {
-            service.Eliminar(service.ObtenerPorId(id));
+            OnPreDelete(ViewBag);
+            Service.Eliminar(Service.ObtenerPorId(id));
+            OnPostDelete();
         }
 
         protected override void Dispose(bool disposing)

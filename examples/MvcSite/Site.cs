@@ -105,6 +105,8 @@ namespace MvcSite
 
         public ActionResult Secret() { return Content("never shown"); }
 
+        public override void PostDelete() { lock (MemorySessionContext.Log) MemorySessionContext.Log.Add("product deleted"); }
+
         public ActionResult Log() { lock (MemorySessionContext.Log) return Content(string.Join("\n", MemorySessionContext.Log), "text/plain"); }
 
         public ActionResult Who() { return Content(SessionContext<object>.UserInfo + " " + SessionContext<object>.SessionKey, "text/plain"); }
@@ -118,5 +120,9 @@ namespace MvcSite
         }
 
         public override void OnPostCreate() { lock (MemorySessionContext.Log) MemorySessionContext.Log.Add("grid row created"); }
+
+        public override void OnPostEdit() { lock (MemorySessionContext.Log) MemorySessionContext.Log.Add("grid row edited"); }
+
+        public override void OnPostDelete() { lock (MemorySessionContext.Log) MemorySessionContext.Log.Add("grid row deleted"); }
     }
 }

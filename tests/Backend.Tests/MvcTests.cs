@@ -139,6 +139,7 @@ namespace Backend.Tests
             Assert.Contains("Delete Stapler?", Get("Products/Delete?ide=" + ide));
             Assert.Equal(HttpStatusCode.Redirect, Post("Products/Delete", "flag=yes&ide=" + ide).StatusCode);
             Assert.DoesNotContain("Stapler", Get("Products/Items"));
+            Assert.Contains("product deleted", Get("Products/Log"));
         }
 
         [Fact]
@@ -179,6 +180,7 @@ namespace Backend.Tests
             var rows = client.GetAsync("Grid/GridData?start=1&itemsPerPage=1").Result;
             Assert.Equal(rows.Headers.GetValues("X-Total-Row-Count"), new[] { Regex.Matches(PostText("Products/JSONList"), "\"Id\"").Count.ToString() });
             Assert.Contains("<td>2</td><td>Notebook</td>", rows.Content.ReadAsStringAsync().Result);
+            Assert.Contains("<td>3</td><td>Pencil</td>", Get("Grid/GridData?itemsPerPage=1&orderBy=Nombre&desc=true"));
             Assert.Contains("<td>3</td><td>Pencil</td>", Get("Grid/RowData/3"));
 
             Assert.Contains("name=\"Nombre\"", Get("Grid/Create"));
@@ -189,6 +191,7 @@ namespace Backend.Tests
             Assert.Contains("<td>Long ruler</td>", PostText("Grid/Edit/" + id, "Id=" + id + "&Nombre=Long+ruler&Precio=3"));
             Post("Grid/Delete/" + id, "");
             Assert.DoesNotContain("ruler", Get("Products/Items"));
+            Assert.Contains("grid row edited\ngrid row deleted", Get("Products/Log"));
         }
 
         [Fact]
