@@ -35,6 +35,7 @@ namespace Braradex.Silverlight.Controls
             // Makes the control pick up its default style keyed by this type.
             DefaultStyleKey = typeof (OnlineOfflineControl);
             Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
@@ -46,6 +47,15 @@ namespace Braradex.Silverlight.Controls
             NetworkChange.NetworkAddressChanged += OnNetworkAddressChanged;
         }
 
+        /// <summary>
+        /// Leaves the static event when the control leaves the tree, so it is not kept alive;
+        /// the next Loaded subscribes again.
+        /// </summary>
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            NetworkChange.NetworkAddressChanged -= OnNetworkAddressChanged;
+        }
+
         private void DetermineNetworkStatus()
         {
             IsOnline = NetworkInterface.GetIsNetworkAvailable();
@@ -53,8 +63,12 @@ namespace Braradex.Silverlight.Controls
 
         private void OnNetworkAddressChanged(object sender, EventArgs e)
         {
-            DetermineNetworkStatus();
-            UpdateOnlineOfflineUI();
+            // The event comes on a worker thread, and the control is updated on its own.
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                DetermineNetworkStatus();
+                UpdateOnlineOfflineUI();
+            }));
         }
 
         public override void OnApplyTemplate()

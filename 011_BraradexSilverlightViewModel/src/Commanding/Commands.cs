@@ -99,7 +99,9 @@ namespace Braradex.Silverlight.ViewModel.Commanding
         private static void UnhookCommand(UIElement element, ICommandEvent command)
         {
                 ICommandBehavior behavior = element.GetValue(CommandBehaviorProperty) as ICommandBehavior;
-                behavior.Detach();
+                // No behavior is stored when the earlier hook threw.
+                if (behavior != null)
+                    behavior.Detach();
                 element.ClearValue(CommandBehaviorProperty);
         }
         #endregion

@@ -182,7 +182,7 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
                 //Creo String temporal con los datos para generar el codigo
                 string tmpC = this.StringToEncode;
                 //Creo el font a utilizar
-                Font font = new Font(this.FontActivated, (float)this.FontSize, GraphicsUnit.Pixel);
+                using Font font = new Font(this.FontActivated, (float)this.FontSize, GraphicsUnit.Pixel);
                 //Bitmap temporal para calcular el tamaño
                 bitmap = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
                 //Creo el objeto Graphics a partir del Bitmap
@@ -206,9 +206,9 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
                 //modo de renderisado del texto presico pixel
                 g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
                 //Agrego fondo blanco utilizando tamaño final del Bitmap
-                g.FillRectangle((new SolidBrush(Color.White)), new Rectangle(0, 0, intWdth, intHgth));
+                g.FillRectangle(Brushes.White, new Rectangle(0, 0, intWdth, intHgth));
                 //Agregro el String que genera el codigo (color negro)
-                g.DrawString(tmpC, font, (new SolidBrush(Color.Black)), 0, 0);
+                g.DrawString(tmpC, font, Brushes.Black, 0, 0);
 
                 // BmpToBytes disposes the bitmap; the finally block disposes it again, which
                 // Bitmap tolerates.
@@ -237,8 +237,8 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
             MemoryStream ms = new MemoryStream();
             //Guardo la imagen en el stream
             bmp.Save(ms, this.ImageFormat);
-            //Obtengo el buffer
-            byte[] bmpBytes = ms.GetBuffer();
+            //Obtengo los bytes escritos
+            byte[] bmpBytes = ms.ToArray();
             //Libero objetos
             bmp.Dispose();
             // StreamGenerated is never set here, so it stays null.
