@@ -163,6 +163,7 @@ namespace Backend.Tests
 
             var ping = factory.GetInstance<IPing>();
             Assert.Same(ping, ping.Pong.Ping);
+            Assert.Throws<InvalidOperationException>(() => factory.GetInstance<IPing>(false));
         }
 
         [Fact]

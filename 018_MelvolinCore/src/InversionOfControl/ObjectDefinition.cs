@@ -26,6 +26,8 @@ namespace Melvolin.Core.InversionOfControl
         /// Set for one use of a shared definition, whose instance GetInstance returns.
         /// </summary>
         private readonly ObjectDefinition shared;
+        [ThreadStatic]
+        private static HashSet<ObjectDefinition> building;
 
         public ObjectDefinition(Type type)
         {
@@ -120,29 +122,43 @@ namespace Melvolin.Core.InversionOfControl
             if ((saveInstance || configuredValue) && instance != null)
                 return instance;
 
-            // Arguments are ordered by Sequence so they match the constructor's parameter
-            // positions, whatever order they were added in.
-            var arguments =
-                ConstructorParameters.OrderBy(
-                    constructorParameter => constructorParameter.Sequence).Select(
-                        constructorParameter => constructorParameter.GetInstance(saveInstance)).ToArray();
-
-            // Activator picks a constructor by the argument runtime types. A null argument can
-            // make the match ambiguous or fail.
-            object resultInstance = Activator.CreateInstance(Type, arguments);
-
-            //Save instance to singleton before its properties, so a dependency back on it gets
-            //this instance..
-            if (saveInstance)
+            // A definition met again while it is being built on this thread depends on itself,
+            // through its constructor or uncached properties, and cannot be built.
+            if (building == null)
+                building = new HashSet<ObjectDefinition>();
+            if (!building.Add(this))
+                throw new InvalidOperationException(Type.FullName + " depends on itself and cannot be built");
+            object resultInstance;
+            try
             {
-                instance = resultInstance;
+                // Arguments are ordered by Sequence so they match the constructor's parameter
+                // positions, whatever order they were added in.
+                var arguments =
+                    ConstructorParameters.OrderBy(
+                        constructorParameter => constructorParameter.Sequence).Select(
+                            constructorParameter => constructorParameter.GetInstance(saveInstance)).ToArray();
+
+                // Activator picks a constructor by the argument runtime types. A null argument can
+                // make the match ambiguous or fail.
+                resultInstance = Activator.CreateInstance(Type, arguments);
+
+                //Save instance to singleton before its properties, so a dependency back on it gets
+                //this instance..
+                if (saveInstance)
+                {
+                    instance = resultInstance;
+                }
+
+                foreach (ObjectDefinition objProperty in Properties)
+                {
+                    // Property values are set after construction. Each dependency is built with the
+                    // same saveInstance flag as its parent.
+                    objProperty.PropertyInfo.SetValue(resultInstance, objProperty.GetInstance(saveInstance), null);
+                }
             }
-
-            foreach (ObjectDefinition objProperty in Properties)
+            finally
             {
-                // Property values are set after construction. Each dependency is built with the
-                // same saveInstance flag as its parent.
-                objProperty.PropertyInfo.SetValue(resultInstance, objProperty.GetInstance(saveInstance), null);
+                building.Remove(this);
             }
 
             return resultInstance;
