@@ -52,6 +52,7 @@ namespace Backend.Tests
             finally
             {
                 AppDomain.Unload(domain);
+                File.Delete(configFile);
             }
         }
 
