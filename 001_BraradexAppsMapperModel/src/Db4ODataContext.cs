@@ -66,9 +66,7 @@ namespace Braradex.Apps.Mapper.Model
             IObjectContainer db = GetDB();
             try
             {
-                IList<CommonProperties> result = db.Query<CommonProperties>(typeof(CommonProperties));
-                CommonProperties theProperties = result.FirstOrDefault();
-                return theProperties;
+                return db.Query<CommonProperties>(typeof(CommonProperties)).FirstOrDefault();
             }
             finally
             {
