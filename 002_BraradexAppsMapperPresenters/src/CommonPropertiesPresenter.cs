@@ -24,7 +24,7 @@ namespace Braradex.Apps.Mapper.Presenters
         /// <summary>
         /// The entity is inserted and deleted in one call on the shared context.
         /// </summary>
-        public void Saveconfiguration(CommonProperties config)
+        public void SaveConfiguration(CommonProperties config)
         {
             dataAccess.InsertAndDeletePropertyEntity(config);
         }

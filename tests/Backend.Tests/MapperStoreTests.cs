@@ -24,10 +24,10 @@ namespace Backend.Tests
         [Fact]
         public void SavedSettingsAreReadBackAndASecondSaveReplacesTheFirst()
         {
-            new CommonPropertiesPresenter().Saveconfiguration(new CommonProperties("srv1", "shop", "sa", "pw", "/tmp/out", "Shop", true, false));
+            new CommonPropertiesPresenter().SaveConfiguration(new CommonProperties("srv1", "shop", "sa", "pw", "/tmp/out", "Shop", true, false));
             Assert.Equal("srv1", new CommonPropertiesPresenter().GetFirstProperties().ServidorBD);
 
-            new CommonPropertiesPresenter().Saveconfiguration(new CommonProperties("srv2", "sales", "sa", "pw", "/tmp/out", "Sales", false, true));
+            new CommonPropertiesPresenter().SaveConfiguration(new CommonProperties("srv2", "sales", "sa", "pw", "/tmp/out", "Sales", false, true));
             var read = new CommonPropertiesPresenter().GetFirstProperties();
 
             Assert.Equal("sales", read.BaseDatos);

@@ -54,7 +54,7 @@ namespace Braradex.Apps.Mapper.Windows
             };
             // Saves and closes. WindowMapper.btnconfiguracion_Click reloads the settings after
             // ShowDialog returns.
-            presenter.Saveconfiguration(properties);
+            presenter.SaveConfiguration(properties);
             presenter = null;
             this.Close();
         }
