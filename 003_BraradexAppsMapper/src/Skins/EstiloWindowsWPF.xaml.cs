@@ -108,7 +108,7 @@ namespace Braradex.Apps.Mapper.Skins
 
         private void OnResizeSize(object sender, MouseButtonEventArgs e)
         {
-            FrameworkElement senderElement = sender as FrameworkElement; Window g = GetWindow(senderElement as FrameworkElement);
+            FrameworkElement senderElement = sender as FrameworkElement; Window g = GetWindow(senderElement);
         }
     }
 }

@@ -49,13 +49,12 @@ namespace Braradex.Apps.Mapper.Windows
                 Clave = txtClave.Text,
                 DirectorioDestino = txtDirDestino.Text,
                 NombreProyecto = txtNombreProyecto.Text,
-                WithEntityFramework = rbtnEF.IsChecked.Value ? true : false,
-                WithNhibernate = rbtnNH.IsChecked.Value ? true : false
+                WithEntityFramework = rbtnEF.IsChecked.Value,
+                WithNhibernate = rbtnNH.IsChecked.Value
             };
             // Saves and closes. WindowMapper.btnconfiguracion_Click reloads the settings after
             // ShowDialog returns.
             presenter.SaveConfiguration(properties);
-            presenter = null;
             this.Close();
         }
 
@@ -65,7 +64,7 @@ namespace Braradex.Apps.Mapper.Windows
             // text unchanged.
             FolderBrowserDialog fbd = new FolderBrowserDialog();
             System.Windows.Forms.DialogResult result = fbd.ShowDialog();
-            if (result.ToString().Equals("OK"))
+            if (result == System.Windows.Forms.DialogResult.OK)
             {
                 txtDirDestino.Text = fbd.SelectedPath;
             }

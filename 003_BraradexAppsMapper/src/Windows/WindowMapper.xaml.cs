@@ -84,11 +84,11 @@ namespace Braradex.Apps.Mapper.Windows
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
             // SqlConnectionStringBuilder setters reject null, so unset settings become empty
             // strings.
-            builder.DataSource = ((MapperProperties)this.DataContext).DataSource ?? string.Empty;
-            builder.InitialCatalog = ((MapperProperties)this.DataContext).Catalog ?? string.Empty;
+            builder.DataSource = viewmodel.DataSource ?? string.Empty;
+            builder.InitialCatalog = viewmodel.Catalog ?? string.Empty;
             builder.PersistSecurityInfo = true;
-            builder.UserID = ((MapperProperties)this.DataContext).User ?? string.Empty;
-            builder.Password = ((MapperProperties)this.DataContext).Password ?? string.Empty;
+            builder.UserID = viewmodel.User ?? string.Empty;
+            builder.Password = viewmodel.Password ?? string.Empty;
             string connectionString = builder.ConnectionString;
             SqlConnection sqlConnection = new SqlConnection(connectionString);
             try
@@ -98,7 +98,7 @@ namespace Braradex.Apps.Mapper.Windows
                 Server server = new Server(new ServerConnection(sqlConnection));
                 // SMO returns null for an unknown catalog name. The loop below then throws, and
                 // the message box shows the error.
-                database = server.Databases[((MapperProperties)this.DataContext).Catalog];
+                database = server.Databases[viewmodel.Catalog];
                 this.allTables.Clear();
                 foreach (Table t in database.Tables)
                     this.allTables.Add(new TableItem(t.Name, t.Owner, t.CreateDate, "TABLE"));
@@ -192,8 +192,8 @@ namespace Braradex.Apps.Mapper.Windows
             }
 
             IMapperContract mapper = new ClassicMapper();
-            mapper.ProjName = ((MapperProperties)this.DataContext).NameSpace;
-            mapper.AssociationSufix = ((MapperProperties)this.DataContext).AssociationSufix;
+            mapper.ProjName = viewmodel.NameSpace;
+            mapper.AssociationSufix = viewmodel.AssociationSufix;
             mapper.IncludeAssociations = true;
 
             // Example: namespace "Ventas" gives "Ventas\Ventas.AccesoDatos.Entidades" under the
@@ -266,8 +266,8 @@ namespace Braradex.Apps.Mapper.Windows
             }
 
             IEFMapperContract mapper = new EFMapper();
-            mapper.ProjName = ((MapperProperties)this.DataContext).NameSpace;
-            mapper.AssociationSufix = ((MapperProperties)this.DataContext).AssociationSufix;
+            mapper.ProjName = viewmodel.NameSpace;
+            mapper.AssociationSufix = viewmodel.AssociationSufix;
             mapper.IncludeAssociations = true;
 
             DirectoryInfo entities = projectPath.CreateSubdirectory(this.textBoxNameSpace.Text + ".AccesoDatos.Entidades");
@@ -319,12 +319,12 @@ namespace Braradex.Apps.Mapper.Windows
             }
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void btnOpenFolder_Click(object sender, RoutedEventArgs e)
         {
             System.Diagnostics.Process prc = new System.Diagnostics.Process();
             prc.StartInfo.UseShellExecute = true;
             prc.StartInfo.FileName = "explorer";
-            prc.StartInfo.Arguments = ((MapperProperties)this.DataContext).OutputFolder;
+            prc.StartInfo.Arguments = viewmodel.OutputFolder;
             prc.Start();
         }
 
@@ -334,7 +334,7 @@ namespace Braradex.Apps.Mapper.Windows
             // Runs as each row is generated. It preselects a row when its item's ToString() text
             // equals an entry in TableMembers, so the match depends on how TableItem formats
             // itself.
-            if (((MapperProperties)this.DataContext).TableMembers.Any(s => s.Equals(e.Row.DataContext.ToString())))
+            if (viewmodel.TableMembers.Any(s => s.Equals(e.Row.DataContext.ToString())))
                 e.Row.IsSelected = true;
         }
 

@@ -28,7 +28,6 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
         
         public ClassicMapper()
         {
-            StringBuilder sb = new StringBuilder(); ;
             Assembly asm = Assembly.GetExecutingAssembly();
             Stream stream = asm.GetManifestResourceStream("Braradex.Apps.Mapper.Windows.DataTypesDefinition.xml");
             StreamReader reader = new StreamReader(stream);
@@ -125,9 +124,9 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             sb.AppendLine("     public " + CurrentTable.Name + "()");
             sb.AppendLine("     {");
             sb.AppendLine("     }");
-            List<SelfColumn> referenes = ReadForeignKeys();
+            List<SelfColumn> references = ReadForeignKeys();
 
-            foreach (SelfColumn selfColumn in referenes)
+            foreach (SelfColumn selfColumn in references)
             {
                 if (IncludeAssociations)
                     sb.AppendLine("     public virtual " + selfColumn.ForeignKey.ReferencedTable + "  " + selfColumn.Column.Name.Replace("Id", sufix) + " { get; set; }");
@@ -136,7 +135,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             }
             foreach (Column item in CurrentTable.Columns)
             {
-                if (referenes.Any(key => key.Column.Name.Equals(item.Name)))
+                if (references.Any(key => key.Column.Name.Equals(item.Name)))
                     continue;
                 else
                     if (item.InPrimaryKey && item.Identity)
@@ -613,9 +612,9 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             StringBuilder publicProperties = new StringBuilder();
             publicProperties.AppendLine("");
 
-            List<SelfColumn> referenes = ReadForeignKeys();
+            List<SelfColumn> references = ReadForeignKeys();
             //properties generated
-            foreach (SelfColumn selfColumn in referenes)
+            foreach (SelfColumn selfColumn in references)
             {
                 if (IncludeAssociations)
                 {
@@ -633,7 +632,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             }
             foreach (Column item in CurrentTable.Columns)
             {
-                if (referenes.Any(key => key.Column.Name.Equals(item.Name)))
+                if (references.Any(key => key.Column.Name.Equals(item.Name)))
                     continue;
                 else
                     if (item.InPrimaryKey && item.Identity)
@@ -1119,9 +1118,9 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
         private List<XElement> GetProperties()
         {
             List<XElement> properties = new List<XElement>();
-            var referenes = ReadForeignKeys();
+            var references = ReadForeignKeys();
             XElement property;
-            foreach (SelfColumn selfColumn in referenes)
+            foreach (SelfColumn selfColumn in references)
             {
                 if (IncludeAssociations)
                 {
@@ -1145,7 +1144,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
             //generate normal properties
             foreach (Column item in CurrentTable.Columns)
             {
-                if (referenes.Any(key => key.Column.Name.Equals(item.Name)))
+                if (references.Any(key => key.Column.Name.Equals(item.Name)))
                     continue;
                 else
                 {

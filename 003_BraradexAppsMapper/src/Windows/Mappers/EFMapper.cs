@@ -23,7 +23,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
         private String sufix = "";
         private XElement typeMapping;
         private TableViewBase _currentTable;
-        private bool _generateRelation;
+        private bool _includeAssociations;
         private StringBuilder modelExplicitDefinition = new StringBuilder();
 
         public TableViewBase CurrentTable
@@ -36,8 +36,8 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
 
         public bool IncludeAssociations
         {
-            get { return _generateRelation; }
-            set { _generateRelation = value; }
+            get { return _includeAssociations; }
+            set { _includeAssociations = value; }
         }
 
         #endregion
