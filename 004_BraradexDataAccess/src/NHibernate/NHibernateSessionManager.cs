@@ -47,7 +47,7 @@ namespace Braradex.DataAccess.NHibernate
             var configuration = new Configuration();
             // Configure reads the default NHibernate configuration, so the singleton cannot be
             // created without it.
-            sessionFactory = (ISessionFactory)configuration.Configure().BuildSessionFactory();
+            sessionFactory = configuration.Configure().BuildSessionFactory();
         }
 
         #endregion
@@ -82,8 +82,7 @@ namespace Braradex.DataAccess.NHibernate
         {
             // Each call opens an independent session that the caller owns and must close;
             // CloseSession never touches it.
-            ISession s = sessionFactory.OpenSession();
-            return s;
+            return sessionFactory.OpenSession();
         }
 
         /// <summary>
@@ -91,8 +90,7 @@ namespace Braradex.DataAccess.NHibernate
         /// </summary>
         public ISession NewSession(System.Data.IDbConnection conn)
         {
-            ISession s = sessionFactory.OpenSession((System.Data.Common.DbConnection)conn);
-            return s;
+            return sessionFactory.OpenSession((System.Data.Common.DbConnection)conn);
         }
 
         public void CloseSession()
