@@ -29,9 +29,9 @@ namespace Braradex.DataAccess.NHibernate.Config
             get { return BaseGet(key) as Element; }
         }
 
-        public Element this[int ind]
+        public Element this[int index]
         {
-            get { return BaseGet(ind) as Element; }
+            get { return BaseGet(index) as Element; }
         }
     }
 }

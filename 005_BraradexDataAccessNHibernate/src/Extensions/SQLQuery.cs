@@ -52,7 +52,7 @@ namespace Braradex.DataAccess.NHibernate.Extensions
                     query.AddScalar(properties[i].Name, NHibernateUtil.Guid);
                 if (properties[i].PropertyType == typeof(Int16) || properties[i].PropertyType == typeof(Int16?))
                     query.AddScalar(properties[i].Name, NHibernateUtil.Int16);
-                if (properties[i].PropertyType == typeof(Int32) || properties[i].PropertyType == typeof(Int32?) || properties[i].PropertyType == typeof(int?))
+                if (properties[i].PropertyType == typeof(Int32) || properties[i].PropertyType == typeof(Int32?))
                     query.AddScalar(properties[i].Name, NHibernateUtil.Int32);
                 if (properties[i].PropertyType == typeof(Int64) || properties[i].PropertyType == typeof(Int64?))
                     query.AddScalar(properties[i].Name, NHibernateUtil.Int64);

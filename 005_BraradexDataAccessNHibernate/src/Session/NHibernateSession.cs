@@ -27,10 +27,10 @@ namespace Braradex.DataAccess.NHibernate.Session
         /// Load current session (must be provided)
         /// </summary>
         /// <param name="session">Nhsession</param>
-        /// <param name="FluentMapping">With fluent mapping data?</param>
-        public NHibernateSession(ISession session, bool FluentMapping)
+        /// <param name="fluentMapping">With fluent mapping data?</param>
+        public NHibernateSession(ISession session, bool fluentMapping)
         {
-            // The FluentMapping flag is not read; this behaves the same as the single-argument
+            // The fluentMapping flag is not read; this behaves the same as the single-argument
             // constructor.
             externalSession = session;
         }
