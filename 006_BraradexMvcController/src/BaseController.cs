@@ -83,8 +83,8 @@ namespace Braradex.Mvc.Controller
             int id = 0;
             if (!string.IsNullOrEmpty(ide))
             {
-                var decrient = WebUtils.Decrypt(ide);
-                id = Convert.ToInt32(decrient);
+                var decrypted = WebUtils.Decrypt(ide);
+                id = Convert.ToInt32(decrypted);
             }
 
             return View(Service.ObtenerPorId(id));
@@ -103,8 +103,8 @@ namespace Braradex.Mvc.Controller
             {
                 if (!string.IsNullOrEmpty(ide))
                 {
-                    var decrient = WebUtils.Decrypt(ide);
-                    id = Convert.ToInt32(decrient);
+                    var decrypted = WebUtils.Decrypt(ide);
+                    id = Convert.ToInt32(decrypted);
                 }
 
                 PreDelete(ViewBag);
@@ -136,8 +136,8 @@ namespace Braradex.Mvc.Controller
             int id = 0;
             if (!string.IsNullOrEmpty(ide))
             {
-                var decrient = WebUtils.Decrypt(ide);
-                id = Convert.ToInt32(decrient);
+                var decrypted = WebUtils.Decrypt(ide);
+                id = Convert.ToInt32(decrypted);
             }
             
             //recibe id 0 se muestra el formulario vacio
@@ -300,8 +300,8 @@ namespace Braradex.Mvc.Controller
             try
             {
                 System.Threading.Thread.Sleep(200);
-                var clientes = Service.ObtenerTodas();                
-                return Json(new { Result = "OK", Records = clientes });
+                var registros = Service.ObtenerTodas();                
+                return Json(new { Result = "OK", Records = registros });
             }
             catch (Exception ex)
             {
@@ -380,11 +380,11 @@ namespace Braradex.Mvc.Controller
         {
 
 
-            var reposta = service.BuscarPorFiltro(query);
+            var found = service.BuscarPorFiltro(query);
 
-            var re = reposta.Select(c => new { Text = Utils.GetPropertiesValues(c, DropdownListStringsProp), Value = Reflection.GetValue(c,DropDownListIdProp).ToString() }).ToList();
+            var options = found.Select(c => new { Text = Utils.GetPropertiesValues(c, DropdownListStringsProp), Value = Reflection.GetValue(c,DropDownListIdProp).ToString() }).ToList();
 
-            return Json(re, JsonRequestBehavior.AllowGet);
+            return Json(options, JsonRequestBehavior.AllowGet);
 
         }
         #endregion

@@ -59,21 +59,21 @@ namespace Braradex.Mvc.Controller
 
                 if (SessionContext<object>.CanExecuteAction(filterContext.Controller.ToString(), filterContext.ActionDescriptor.ActionName))
                 {
-                    String ParametersSerialized = String.Empty;
+                    String parametersSerialized = String.Empty;
                     try
                     {
-                        ParametersSerialized = filterContext.ActionParameters.Count > 0 ?
+                        parametersSerialized = filterContext.ActionParameters.Count > 0 ?
                                             new GenericContractSerializer().Serialize(filterContext.ActionParameters) : String.Empty;
                     }
                     catch(Exception)
                     {
-                        ParametersSerialized = (filterContext.ActionParameters.ContainsKey("entity"))? new GenericContractSerializer().Serialize(filterContext.ActionParameters["entity"]): String.Empty;
+                        parametersSerialized = (filterContext.ActionParameters.ContainsKey("entity"))? new GenericContractSerializer().Serialize(filterContext.ActionParameters["entity"]): String.Empty;
                     }
                     
                     
                     SessionContext<object>.SaveAction(filterContext.Controller.ToString(),
                                                         filterContext.ActionDescriptor.ActionName,
-                                                        ParametersSerialized);
+                                                        parametersSerialized);
 
                     base.OnActionExecuting(filterContext);
                 }
@@ -99,7 +99,6 @@ namespace Braradex.Mvc.Controller
 
         protected override void OnAuthorization(AuthorizationContext filterContext)
         {
-            string v = "";
         }
 
         public ActionResult RedirectToErrorPage()
@@ -117,12 +116,12 @@ namespace Braradex.Mvc.Controller
             var errors = modelState.Values.Where(m => m.Errors.Count() > 0)
                 .Select(m => m.Errors).FirstOrDefault();
 
-            string MessageError = "El Formulario no es válido, revise antes de continuar";
+            string message = "El Formulario no es válido, revise antes de continuar";
 
             if (errors != null && errors.Count() > 0)
-                MessageError = errors[0].ErrorMessage;
+                message = errors[0].ErrorMessage;
 
-            return MessageError;
+            return message;
 
         }
     }

@@ -39,20 +39,20 @@ namespace Braradex.Mvc.Controller
         {
             Response.AppendHeader("X-Total-Row-Count", Service.ObtenerTodas().Count().ToString());
 
-            var vr = Service.ObtenerTodas();
+            var registros = Service.ObtenerTodas();
             // Ordered by the orderBy property, descending when desc is set; a name that T lacks
             // keeps the service's order.
             var property = typeof(T).GetProperty(orderBy ?? string.Empty);
             if (property != null)
-                vr = (desc ? vr.OrderByDescending(x => property.GetValue(x, null)) : vr.OrderBy(x => property.GetValue(x, null))).ToList();
-            var list = vr.Skip(start).Take(itemsPerPage);
+                registros = (desc ? registros.OrderByDescending(x => property.GetValue(x, null)) : registros.OrderBy(x => property.GetValue(x, null))).ToList();
+            var list = registros.Skip(start).Take(itemsPerPage);
             return PartialView(list);
         }
 
         public ActionResult RowData(int id)
         {
-            var vr = Service.ObtenerPorId(id);
-            return PartialView("GridData", new T[] { vr });
+            var entity = Service.ObtenerPorId(id);
+            return PartialView("GridData", new T[] { entity });
         }
 
         public ActionResult Create()
@@ -86,8 +86,8 @@ namespace Braradex.Mvc.Controller
         public ActionResult Edit(int id)
         {
             OnPreEdit(ViewBag);
-            var vr = Service.ObtenerPorId(id);
-            return PartialView(vr);
+            var entity = Service.ObtenerPorId(id);
+            return PartialView(entity);
         }
 
         [HttpPost]

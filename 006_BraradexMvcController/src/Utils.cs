@@ -12,45 +12,45 @@ namespace Braradex.Mvc.Controller
 		/// </summary>
 		public static string GetPropertiesValues<T>(T obj, string propertyNames)
 		{
-			string text = string.Empty;
+			string values = string.Empty;
 
-			string[] array = propertyNames.Split(',');
-			for (int i = 0; i < array.Length; i++)
+			string[] names = propertyNames.Split(',');
+			for (int i = 0; i < names.Length; i++)
 			{
-				string text2 = array[i];
-				if (!string.IsNullOrEmpty(text2))
+				string propertyName = names[i];
+				if (!string.IsNullOrEmpty(propertyName))
 				{
-					if (text2.Contains('.'))
+					if (propertyName.Contains('.'))
 					{
-						string[] array2 = text2.Split('.');
-						object value = Reflection.GetValue(Reflection.GetValue(obj, array2[0].Trim()), array2[1].Trim());
-						text = text + " " + value.ToString();
+						string[] path = propertyName.Split('.');
+						object value = Reflection.GetValue(Reflection.GetValue(obj, path[0].Trim()), path[1].Trim());
+						values = values + " " + value.ToString();
 					}
 					else
 					{
 						// Names without a dot are passed untrimmed, so "Name, Age" looks up "
 						// Age".
-						text = text + " " + Reflection.GetValue(obj, text2).ToString();
+						values = values + " " + Reflection.GetValue(obj, propertyName).ToString();
 					}
 				}
 			}
-			return text;
+			return values;
 		}
         public static string GetPropertiesValuesSimple<T>(T obj, string propertyNames)
         {
-            string text = string.Empty;
+            string values = string.Empty;
 
-            string[] array = propertyNames.Split(',');
-            for (int i = 0; i < array.Length; i++)
+            string[] names = propertyNames.Split(',');
+            for (int i = 0; i < names.Length; i++)
             {
-                string text2 = array[i];
-                if (!string.IsNullOrEmpty(text2))
-                    text = text + " " + Reflection.GetValue(obj, text2).ToString();
+                string propertyName = names[i];
+                if (!string.IsNullOrEmpty(propertyName))
+                    values = values + " " + Reflection.GetValue(obj, propertyName).ToString();
             }
-            return text;
+            return values;
         }
         /// <summary>
-        /// Any exception in the lookup is swallowed and yields empty text.
+        /// Any exception in the lookup is swallowed and yields empty values.
         /// </summary>
         public static string GetPropertyBind(object obj, string propertyBind, char splitchar)
 		{
@@ -61,13 +61,13 @@ namespace Braradex.Mvc.Controller
 
 			try
 			{
-				string[] array = propertyBind.Split(new char[]
+				string[] names = propertyBind.Split(new char[]
 				{
 					splitchar
 				});
-				if (array.Count<string>() > 1)
+				if (names.Length > 1)
 				{
-					object value = Reflection.GetValue(Reflection.GetValue(obj, array[0].Trim()), array[1].Trim());
+					object value = Reflection.GetValue(Reflection.GetValue(obj, names[0].Trim()), names[1].Trim());
 					result = value.ToString();
 				}
 				else
