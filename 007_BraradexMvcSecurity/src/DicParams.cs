@@ -9,34 +9,34 @@ namespace Braradex.Mvc.Security
     {
         public static string BuildParam(Dictionary<string, string> dictionary)
         {
-            string ParamSTR = string.Empty;
+            string paramString = string.Empty;
 
-            foreach (var Param in dictionary) 
+            foreach (var param in dictionary) 
             {
-                ParamSTR += MSCrypt.MD5128Encryption(Param.Key) + "-" + MSCrypt.MD5128Encryption(Param.Value) + "|";
+                paramString += MSCrypt.MD5128Encryption(param.Key) + "-" + MSCrypt.MD5128Encryption(param.Value) + "|";
             }
 
-            if (ParamSTR.Length > 0)
-                ParamSTR = ParamSTR.Substring(0, ParamSTR.Length - 1);
+            if (paramString.Length > 0)
+                paramString = paramString.Substring(0, paramString.Length - 1);
 
-            return ParamSTR;
+            return paramString;
         }
 
         public static Dictionary<string, string> TranslateParam(string plaintext)
         {
             plaintext = plaintext.Replace(' ', '+');
-            string[] Spliter = plaintext.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] pairs = plaintext.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
             Dictionary<string, string> paramsList = new Dictionary<string, string>();
 
-            foreach (var Item in Spliter)
+            foreach (var pair in pairs)
             {
-                string[] F = Item.Split('-');
+                string[] parts = pair.Split('-');
 
-                string Param = MSCrypt.MD5128Decryption(F[0]);
-                string Value = MSCrypt.MD5128Decryption(F[1]);
+                string name = MSCrypt.MD5128Decryption(parts[0]);
+                string value = MSCrypt.MD5128Decryption(parts[1]);
 
-                paramsList.Add(Param, Value);
+                paramsList.Add(name, value);
             }
 
             return paramsList;

@@ -26,15 +26,13 @@ namespace Braradex.Mvc.Security
         }
 
         public static bool CanExecuteAction(string controller, string action){
-            object Persist = Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
-            ISessionContext<object> Context = (ISessionContext<object>)Persist;
-            return Context.IsAuthorizedAction(controller, action);
+            ISessionContext<object> context = (ISessionContext<object>)Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
+            return context.IsAuthorizedAction(controller, action);
         }
 
         private static void InitializeSession(){
-            object Persist = Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
-            ISessionContext<object> Context = (ISessionContext<object>)Persist;
-            Context.InitializeSession(UserInfo, SessionKey);
+            ISessionContext<object> context = (ISessionContext<object>)Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
+            context.InitializeSession(UserInfo, SessionKey);
         }
 
         public static void CloseSession(){
@@ -42,9 +40,8 @@ namespace Braradex.Mvc.Security
         }
 
         public static void SaveAction(string controller, string action, string parameters){
-            object Persist = Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
-            ISessionContext<object> Context = (ISessionContext<object>)Persist;
-            Context.PersistSessionAction(UserInfo, SessionKey, controller, action, parameters);
+            ISessionContext<object> context = (ISessionContext<object>)Reflection.InstanciateObjectFromAssembly(SessionConfigSection.GetSection().PersistSessionType);
+            context.PersistSessionAction(UserInfo, SessionKey, controller, action, parameters);
         }
         
         #region "Propiedades Estaticas";
