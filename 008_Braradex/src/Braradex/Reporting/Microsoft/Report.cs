@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.UI;
 using Microsoft.Reporting.WebForms;
 using System.Globalization;
+using Braradex.Reporting.Utils;
 
 namespace Braradex.Reporting.Microsoft
 {
@@ -103,7 +104,7 @@ namespace Braradex.Reporting.Microsoft
         /// Response.End stops the request with a ThreadAbortException, so code after this call does
         /// not run.
         /// </summary>
-        public static void RenderToPDF(ReportViewer Viewer)
+        public static void RenderToPDF(ReportViewer viewer)
         {
             HttpContext curContext = HttpContext.Current;
             
@@ -113,7 +114,7 @@ namespace Braradex.Reporting.Microsoft
             string encoding;
             string extension;
 
-            byte[] pdfContent = Viewer.LocalReport.Render("PDF", null, out mimeType, out encoding, out extension, out streams, out warnings);
+            byte[] pdfContent = viewer.LocalReport.Render(RenderFormatType.PDF, null, out mimeType, out encoding, out extension, out streams, out warnings);
 
             // Now that you have all the bytes representing the PDF report, buffer it and send it to the client.
             curContext.Response.Buffer = true;
@@ -126,10 +127,10 @@ namespace Braradex.Reporting.Microsoft
         }
 
         /// <summary>
-        /// Same as RenderToPDF, but Format must be a name ReportViewer accepts, such as a
+        /// Same as RenderToPDF, but format must be a name ReportViewer accepts, such as a
         /// RenderFormatType value.
         /// </summary>
-        public static void Render(ReportViewer Viewer, string Format)
+        public static void Render(ReportViewer viewer, string format)
         {
             HttpContext curContext = HttpContext.Current;
 
@@ -139,17 +140,17 @@ namespace Braradex.Reporting.Microsoft
             string encoding;
             string extension;
 
-            byte[] pdfContent = Viewer.LocalReport.Render(Format, null, out mimeType, out encoding, out extension, out streams, out warnings);
+            byte[] content = viewer.LocalReport.Render(format, null, out mimeType, out encoding, out extension, out streams, out warnings);
 
             // Now that you have all the bytes representing the report, buffer it and send it to the client.
             curContext.Response.Buffer = true;
             curContext.Response.Clear();
             curContext.Response.ContentType = mimeType;
-            curContext.Response.BinaryWrite(pdfContent);
+            curContext.Response.BinaryWrite(content);
             curContext.Response.Flush();
             curContext.Response.End();
         }
-        public static void RenderToExcel(ReportViewer Viewer)
+        public static void RenderToExcel(ReportViewer viewer)
         {
             HttpContext curContext = HttpContext.Current;
 
@@ -159,13 +160,13 @@ namespace Braradex.Reporting.Microsoft
             string encoding;
             string extension;
 
-            byte[] pdfContent = Viewer.LocalReport.Render("EXCEL", null, out mimeType, out encoding, out extension, out streams, out warnings);
+            byte[] content = viewer.LocalReport.Render(RenderFormatType.Excel, null, out mimeType, out encoding, out extension, out streams, out warnings);
 
             // Now that you have all the bytes representing the report, buffer it and send it to the client.
             curContext.Response.Buffer = true;
             curContext.Response.Clear();
             curContext.Response.ContentType = mimeType;
-            curContext.Response.BinaryWrite(pdfContent);
+            curContext.Response.BinaryWrite(content);
             curContext.Response.Flush();
             curContext.Response.End();
         }

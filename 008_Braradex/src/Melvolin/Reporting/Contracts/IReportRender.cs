@@ -13,7 +13,7 @@ namespace Melvolin.Reporting.Contracts
         event EventHandler<EventArgs> BeforeRender;
         event EventHandler<EventArgs> AfterRender;
 
-        Braradex.Reporting.Utils.ByteContent RenderReport();
+        ByteContent RenderReport();
 
         string RenderFormat { get; set; }
         Dictionary<string,string> Parameters { get; set; }

@@ -116,13 +116,13 @@ namespace Braradex.Reporting.Builders.Microsoft
             }
         }
 
-        private Braradex.Reporting.Utils.ByteContent Render()
+        private ByteContent Render()
         {
             Warning[] warnings;
             string[] streams;
             string encoding;
             string extension;
-            Braradex.Reporting.Utils.ByteContent content = new Braradex.Reporting.Utils.ByteContent();
+            ByteContent content = new ByteContent();
             string mimeType = null;
 
             // Refreshed on every call, so repeated RenderReport calls process the report again.
@@ -140,7 +140,7 @@ namespace Braradex.Reporting.Builders.Microsoft
         /// Order is default format, BeforeRender, PrepareReport, render, AfterRender. An exception
         /// while rendering skips AfterRender.
         /// </summary>
-        public Braradex.Reporting.Utils.ByteContent RenderReport()
+        public ByteContent RenderReport()
         {
             // A null or empty format falls back to PDF and stays set for later calls.
             if (string.IsNullOrEmpty(RenderFormat))
@@ -150,7 +150,7 @@ namespace Braradex.Reporting.Builders.Microsoft
                 beforeRenderEvent(this, EventArgs.Empty);
 
             PrepareReport();
-            Braradex.Reporting.Utils.ByteContent content = Render();
+            ByteContent content = Render();
 
 
             if (afterRenderEvent != null)
