@@ -12,18 +12,18 @@ namespace Braradex.Silverlight.ContentManager
         /// The handler is static, so only one pending answer is tracked. A second ShowConfirmDialog
         /// before the first is answered replaces the earlier caller's handler.
         /// </summary>
-        static DelegadoRespuesta d;
+        static DelegadoRespuesta answerHandler;
      
         public static void ShowConfirmDialog(string title, string message, DelegadoRespuesta metodo)
         {
-            Confirm o = new Confirm();
-            o.InitializeComponent();
-            o.Title = title;
-            o.txtMessage.Text = message;
+            Confirm confirm = new Confirm();
+            confirm.InitializeComponent();
+            confirm.Title = title;
+            confirm.txtMessage.Text = message;
             // Throws if metodo is null.
-            d = new DelegadoRespuesta(metodo.Invoke);
+            answerHandler = new DelegadoRespuesta(metodo.Invoke);
 
-            o.Show();
+            confirm.Show();
         }
         public Confirm()
         {
@@ -34,14 +34,14 @@ namespace Braradex.Silverlight.ContentManager
         {
             this.DialogResult = true;
             // The handler receives the boolean true as sender, not the window.
-            d(true, DialogResultType.Yes);
+            answerHandler(true, DialogResultType.Yes);
             this.Close();
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
-            d(true, DialogResultType.No);
+            answerHandler(true, DialogResultType.No);
             this.Close();
         }
     }

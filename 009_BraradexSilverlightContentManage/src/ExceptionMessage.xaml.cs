@@ -15,11 +15,11 @@ namespace Braradex.Silverlight.ContentManager
         /// </summary>
         public static void Show(string message)
         {
-            ExceptionMessage mss = new ExceptionMessage();
+            ExceptionMessage window = new ExceptionMessage();
 
-            mss.txtMessage.Text = message;
+            window.txtMessage.Text = message;
         
-            mss.Show();
+            window.Show();
         }
 
         private void OKButton_Click(object sender, RoutedEventArgs e)

@@ -23,12 +23,12 @@ namespace Braradex.Silverlight.ContentManager
         /// <summary>
         /// FormTitle is set before LoadContent because LoadContent copies it into the window title.
         /// </summary>
-        public Form(UserControl o,string dtitle="Form Title")
+        public Form(UserControl control,string title="Form Title")
             : base()
         {
             InitializeComponent();
-            this.FormTitle = dtitle;
-            LoadContent(o);
+            this.FormTitle = title;
+            LoadContent(control);
         }
         #endregion
 
@@ -36,36 +36,36 @@ namespace Braradex.Silverlight.ContentManager
         /// ShowContent calls InitializeComponent itself because the parameterless constructor does
         /// not.
         /// </summary>
-        public  void ShowContent(UserControl o,WindowsContainer container)
+        public  void ShowContent(UserControl control,WindowsContainer container)
         {
             InitializeComponent();
-            LoadContent(o);
+            LoadContent(control);
             // A null container shows nothing.
             if (container!=null)
                 Show(container);
         }
-        public void ShowContent(UserControl o)
+        public void ShowContent(UserControl control)
         {
             InitializeComponent();
-            LoadContent(o);
+            LoadContent(control);
           
                 Show();
         }
         #region Methods
 
-        public void LoadContent(UserControl o)
+        public void LoadContent(UserControl control)
         {
 
             this.TitleContent = this.FormTitle;
-            System.Windows.Controls.ContentPresenter cc = new System.Windows.Controls.ContentPresenter();
-            cc.Content = o;
-            contenido.Children.Add(cc);
+            ContentPresenter presenter = new ContentPresenter();
+            presenter.Content = control;
+            contenido.Children.Add(presenter);
             // An unset (NaN) size falls back to 500. Otherwise the window adds 25 to the width and
             // 40 to the height, so a 300 x 200 control gives a 325 x 240 window.
-            this.Width = double.IsNaN(o.Width) ? 500 : o.Width + 25;
-            this.MinWidth = double.IsNaN(o.MinWidth) ? 500 : o.MinWidth + 25;
-            this.Height = double.IsNaN(o.Height) ? 500 : o.Height + 40;
-            this.MinHeight = double.IsNaN(o.MinHeight) ? 500 : o.MinHeight + 40;
+            this.Width = double.IsNaN(control.Width) ? 500 : control.Width + 25;
+            this.MinWidth = double.IsNaN(control.MinWidth) ? 500 : control.MinWidth + 25;
+            this.Height = double.IsNaN(control.Height) ? 500 : control.Height + 40;
+            this.MinHeight = double.IsNaN(control.MinHeight) ? 500 : control.MinHeight + 40;
         }
 
         public static void CloseForm(UserControl u)

@@ -16,20 +16,20 @@ namespace Braradex.Silverlight.ContentManager
         /// </summary>
         public static void Show(string message)
         {
-            MessageBox mss = new MessageBox();
+            MessageBox box = new MessageBox();
             // The title is always "Informacion" for this overload.
-            mss.Title = "Informacion";
-            mss.txtMessage.Text = message;
-            mss.Show();
+            box.Title = "Informacion";
+            box.txtMessage.Text = message;
+            box.Show();
         }
 
         public static void Show(string title,string message, MessageType messageType)
         {
-            MessageBox mss = new MessageBox();
-            mss.txtMessage.Text = message;
-            mss.Title = title;
+            MessageBox box = new MessageBox();
+            box.txtMessage.Text = message;
+            box.Title = title;
           
-            mss.Show();
+            box.Show();
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
