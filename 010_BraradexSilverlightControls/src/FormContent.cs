@@ -65,9 +65,9 @@ namespace Braradex.Silverlight.Controls
         {
             Assembly asm = Assembly.GetExecutingAssembly();
             Stream stream = asm.GetManifestResourceStream(imgPath);
-            BitmapImage bImg = new BitmapImage();
-            bImg.SetSource(stream);
-            return bImg;
+            BitmapImage bitmap = new BitmapImage();
+            bitmap.SetSource(stream);
+            return bitmap;
         }
 
         #region Title and Description

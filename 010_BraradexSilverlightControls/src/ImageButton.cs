@@ -184,7 +184,7 @@ namespace Braradex.Silverlight.Controls
             Text = "Label";
             WidthImage = 15;
             HeightImage = 20;
-            OrientationLabel = System.Windows.Controls.Orientation.Vertical;
+            OrientationLabel = Orientation.Vertical;
         }
 
         public override void OnApplyTemplate()
