@@ -42,10 +42,10 @@ namespace Braradex.Silverlight.ViewModel.Commanding
         private static void CommandParameterPropertyChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
             var uiElement = o as UIElement;
-            var commandOrigin = GetCommand(uiElement);
-            if (commandOrigin != null)
+            var command = GetCommand(uiElement);
+            if (command != null)
             {
-                commandOrigin.RaiseCanExecuteChanged();
+                command.RaiseCanExecuteChanged();
             }
         }
         

@@ -11,19 +11,19 @@ namespace Braradex.Silverlight.ViewModel.Data
     {
         public bool AssertResult { get; internal set; }
         public T Entity { get; internal set; }
-        public SaveEntityEventArgs(T Entity, bool AssertResult) 
+        public SaveEntityEventArgs(T entity, bool assertResult) 
         { 
-            this.Entity = Entity;
-            this.AssertResult = AssertResult; 
+            this.Entity = entity;
+            this.AssertResult = assertResult; 
         }
     }
 
     public class DeleteEntityEventArgs : EventArgs
     {
         public bool AssertResult { get; internal set; }
-        public DeleteEntityEventArgs(bool AssertResult)
+        public DeleteEntityEventArgs(bool assertResult)
         {
-            this.AssertResult = AssertResult;
+            this.AssertResult = assertResult;
         }
     }
 
@@ -33,9 +33,9 @@ namespace Braradex.Silverlight.ViewModel.Data
     public class GetUniqueEntityEventArgs<T> : EventArgs
     {
         public T EntityResult { get; internal set; }
-        public GetUniqueEntityEventArgs(T EntityResult)
+        public GetUniqueEntityEventArgs(T entityResult)
         {
-            this.EntityResult = EntityResult;
+            this.EntityResult = entityResult;
         }
     }
 
@@ -46,10 +46,10 @@ namespace Braradex.Silverlight.ViewModel.Data
     {
         public ObservableCollection<T> ListResult { get; internal set; }
         public bool AssertResult { get; internal set; }
-        public GetAllEntitiesEventArgs(ObservableCollection<T> result, bool AssertResult)
+        public GetAllEntitiesEventArgs(ObservableCollection<T> result, bool assertResult)
         {
             ListResult = result;
-            this.AssertResult = AssertResult;
+            this.AssertResult = assertResult;
         }
     }
 
@@ -57,10 +57,10 @@ namespace Braradex.Silverlight.ViewModel.Data
     {
         public ObservableCollection<T> ListResult { get; internal set; }
         public bool AssertResult { get; internal set; }
-        public SearchByFilterEventArgs(ObservableCollection<T> result, bool AssertResult)
+        public SearchByFilterEventArgs(ObservableCollection<T> result, bool assertResult)
         {
             ListResult = result;
-            this.AssertResult = AssertResult;
+            this.AssertResult = assertResult;
         }
     }
 }
