@@ -74,7 +74,7 @@ namespace Braradex.Utils
             {
                 for (int i = 0; i < arrayDictionary.Length; i = i + 2)
                 {
-                    string key = (string)arrayDictionary[i];
+                    string key = arrayDictionary[i];
                     // Each value is converted with Convert.ChangeType, so text that does not parse
                     // as T throws.
                     var value = (T)Convert.ChangeType(arrayDictionary[i + 1], typeof(T));

@@ -12,13 +12,13 @@ namespace Braradex.Utils
         /// </summary>
         public static byte[] BitMapToBytes(Bitmap bmp)
         {
-            MemoryStream mStreamI = new MemoryStream();
-            bmp.Save(mStreamI, ImageFormat.Png);
-            byte[] bytesI = mStreamI.ToArray();
+            MemoryStream stream = new MemoryStream();
+            bmp.Save(stream, ImageFormat.Png);
+            byte[] bytes = stream.ToArray();
             bmp.Dispose();
-            mStreamI.Close();
+            stream.Close();
 
-            return bytesI;
+            return bytes;
         }
     }
 }

@@ -15,9 +15,9 @@ namespace Braradex.Utils.Mail
         /// <summary>
         /// Returns false instead of throwing when an address is malformed or the send fails.
         /// </summary>
-        public static bool SendMessage(string MailAccount, string password, string to, string subject, string message)
+        public static bool SendMessage(string mailAccount, string password, string to, string subject, string message)
         {
-            return GmailSender.SendMail(MailAccount, password, to, subject, message);
+            return GmailSender.SendMail(mailAccount, password, to, subject, message);
         }
 
         /// <summary>

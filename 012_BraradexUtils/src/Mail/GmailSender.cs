@@ -11,30 +11,30 @@ namespace Braradex.Utils.Mail
         /// Any exception, such as a malformed address or a rejected login, becomes false, so
         /// callers learn nothing about the cause.
         /// </summary>
-        public static bool SendMail(string MailAccount, string password, string to, string subject, string message)
+        public static bool SendMail(string mailAccount, string password, string to, string subject, string message)
         {
             try
             {
-                NetworkCredential NetworkCred = new NetworkCredential(MailAccount, password);
+                NetworkCredential credential = new NetworkCredential(mailAccount, password);
                
-                using MailMessage mMailMessage = new MailMessage();
+                using MailMessage mailMessage = new MailMessage();
                 // The login account is also the From address, so it must parse as an e-mail
                 // address.
-                mMailMessage.From = new MailAddress(MailAccount);
-                mMailMessage.To.Add(new MailAddress(to));
+                mailMessage.From = new MailAddress(mailAccount);
+                mailMessage.To.Add(new MailAddress(to));
                 
-                mMailMessage.Subject = subject;
-                mMailMessage.Body = message;
-                mMailMessage.IsBodyHtml = true;
+                mailMessage.Subject = subject;
+                mailMessage.Body = message;
+                mailMessage.IsBodyHtml = true;
 
-                using SmtpClient mSmtpClient = new SmtpClient("smtp.gmail.com");
-                mSmtpClient.EnableSsl = true;
+                using SmtpClient smtpClient = new SmtpClient("smtp.gmail.com");
+                smtpClient.EnableSsl = true;
                 // Set before Credentials, because setting this to false afterwards can clear
                 // credentials already assigned.
-                mSmtpClient.UseDefaultCredentials = false;
-                mSmtpClient.Credentials = NetworkCred;
+                smtpClient.UseDefaultCredentials = false;
+                smtpClient.Credentials = credential;
 
-                mSmtpClient.Send(mMailMessage);
+                smtpClient.Send(mailMessage);
 
                 return true;
             }
@@ -44,7 +44,7 @@ namespace Braradex.Utils.Mail
             }
         }
 
-        public bool SendMailAtachment(string mailAccount, string password, string To, string sobject, string message)
+        public bool SendMailAtachment(string mailAccount, string password, string to, string subject, string message)
         {
             throw new NotSupportedException();
         }

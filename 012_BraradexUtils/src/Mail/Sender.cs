@@ -14,26 +14,26 @@ namespace Braradex.Utils.Mail
         {
             try
             {
-                NetworkCredential nc = new NetworkCredential(setting.SmtpUser, setting.SmtpPassword);
+                NetworkCredential credential = new NetworkCredential(setting.SmtpUser, setting.SmtpPassword);
 
-                using MailMessage m = new MailMessage();
+                using MailMessage mail = new MailMessage();
                 // The SMTP user doubles as the sender address, so it must be a valid e-mail
                 // address.
-                m.From = new MailAddress(setting.SmtpUser);
-                m.To.Add(new MailAddress(to));
-                m.Subject = subject;
-                m.Body = message;
+                mail.From = new MailAddress(setting.SmtpUser);
+                mail.To.Add(new MailAddress(to));
+                mail.Subject = subject;
+                mail.Body = message;
                 // The body is sent as HTML.
-                m.IsBodyHtml = true;
+                mail.IsBodyHtml = true;
 
                 if (attachment != null)
-                    m.Attachments.Add(attachment);
+                    mail.Attachments.Add(attachment);
 
                 using SmtpClient client = new SmtpClient(setting.SmtpServer);
                 client.EnableSsl = setting.UseSSL;
                 client.UseDefaultCredentials = false;
-                client.Credentials = nc;
-                client.Send(m);
+                client.Credentials = credential;
+                client.Send(mail);
 
                 return true;
             }

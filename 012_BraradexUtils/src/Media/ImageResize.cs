@@ -25,11 +25,11 @@ namespace Braradex.Utils.Media
         {
             // A percent of 50 gives a factor of 0.5, so 640x480 becomes 320x240. Fractions are
             // truncated.
-            double num = percent / 100.0;
+            double factor = percent / 100.0;
 
             // Scale width & height with '%'    
-            int width = (int)(img.Width * num);
-            int height = (int)(img.Height * num);
+            int width = (int)(img.Width * factor);
+            int height = (int)(img.Height * factor);
 
             return ScaleImage(img, width, height);
         }
@@ -50,11 +50,11 @@ namespace Braradex.Utils.Media
                 // strictly smaller wins.
                 for (double percent = 100; percent > 0; percent--)
                 {
-                    double num = percent / 100.0;
+                    double factor = percent / 100.0;
 
                     // Scale width & height with '%'    
-                    int width = (int)(img.Width * num);
-                    int height = (int)(img.Height * num);
+                    int width = (int)(img.Width * factor);
+                    int height = (int)(img.Height * factor);
 
                     // Strict comparison: 1000x500 into 400x400 stops at 39% (390x195), because 40%
                     // gives width 400.
@@ -86,10 +86,10 @@ namespace Braradex.Utils.Media
         public static Image ScaleByWidth(Image img, int width)
         {
             // Width 400 on an 800x600 source gives factor 0.5 and height 300.
-            double num = (double)width / (double)img.Width;
+            double factor = (double)width / (double)img.Width;
 
             int outputWidth = width;
-            int outputHeight = (int)(img.Height * num);
+            int outputHeight = (int)(img.Height * factor);
 
             return ScaleImage(img, outputWidth, outputHeight);
         }
@@ -102,9 +102,9 @@ namespace Braradex.Utils.Media
         /// <returns>Scaled Image by height</returns>
         public static Image ScaleByHeight(Image img, int height)
         {
-            double num = (double)height / (double)img.Height;
+            double factor = (double)height / (double)img.Height;
 
-            int outputWidth = (int)(img.Width * num);
+            int outputWidth = (int)(img.Width * factor);
             int outputHeight = height;
 
             return ScaleImage(img, outputWidth, outputHeight);

@@ -5,6 +5,6 @@ namespace Braradex.Utils.Mail.Contracts
     /// </summary>
     public interface IEmailSender
     {
-        bool SendMailAtachment(string mailAccount, string password, string To, string sobject, string message);
+        bool SendMailAtachment(string mailAccount, string password, string to, string subject, string message);
     }
 }
