@@ -7,9 +7,9 @@ namespace Braradex.Mvc.DataModel
         T Guardar(T entidad);
         void Eliminar(T entidad);
         /// <summary>
-        /// Id is typed object, so a wrong key type still compiles.
+        /// The id is typed object, so a wrong key type still compiles.
         /// </summary>
-        T ObtenerPorId(object Id);
+        T ObtenerPorId(object id);
         List<T> ObtenerTodas();
         List<T> BuscarPorFiltro(string filtro);
     }
