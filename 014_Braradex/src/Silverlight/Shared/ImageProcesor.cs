@@ -8,13 +8,13 @@ namespace Braradex.Silverlight.Shared
     {
         public static BitmapImage GetBitMapImage(string imgPath)
         {
-            Assembly a = Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             // Resolves against this shared assembly, not the caller's, so imgPath must be the full
             // manifest resource name; an unmatched name yields a null stream.
-            Stream s = a.GetManifestResourceStream(imgPath);
-            BitmapImage im = new BitmapImage();
-            im.SetSource(s);
-            return im;
+            Stream stream = assembly.GetManifestResourceStream(imgPath);
+            BitmapImage bitmap = new BitmapImage();
+            bitmap.SetSource(stream);
+            return bitmap;
         }
     }
 }
