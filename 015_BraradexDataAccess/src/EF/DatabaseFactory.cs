@@ -8,7 +8,7 @@ namespace Braradex.DataAccess.EF
     public class DatabaseFactory: Disposable
     {
         private EFDBContext dataContext;
-        private static DatabaseFactory dbf = null;
+        private static DatabaseFactory current = null;
 
         public EFDBContext Get()
         {
@@ -16,11 +16,11 @@ namespace Braradex.DataAccess.EF
             {
                 // The context type comes from the first configured assembly entry, and the cast
                 // throws if that type is not an EFDBContext.
-                EFDBContext dtconcon = (EFDBContext)System.Activator.CreateInstance(ReaderAssembliesConfig.ReadSection.AssembliesItems[0].Assembly, ReaderAssembliesConfig.ReadSection.AssembliesItems[0].ClassName).Unwrap();
+                EFDBContext context = (EFDBContext)Activator.CreateInstance(ReaderAssembliesConfig.ReadSection.AssembliesItems[0].Assembly, ReaderAssembliesConfig.ReadSection.AssembliesItems[0].ClassName).Unwrap();
 
                 // An instance is created on every call, but only the first one is kept; later ones
                 // are discarded and never disposed.
-                return dataContext ?? (dataContext = dtconcon);
+                return dataContext ?? (dataContext = context);
             }
 
             catch (Exception e)
@@ -48,15 +48,15 @@ namespace Braradex.DataAccess.EF
             {
                 // One factory is shared process-wide, so every caller gets the same cached
                 // context.
-                if (dbf == null)
+                if (current == null)
                 {
-                    dbf = new DatabaseFactory();
+                    current = new DatabaseFactory();
 
-                    return dbf;
+                    return current;
                 }
                 else
                 {
-                    return dbf;
+                    return current;
                 }
             }
         }

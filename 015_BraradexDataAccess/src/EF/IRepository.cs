@@ -16,8 +16,8 @@ namespace Braradex.DataAccess.EF
         /// <summary>
         /// Separate long and string overloads let callers look up by either key type.
         /// </summary>
-        T GetById(long Id);
-        T GetById(string Id);
+        T GetById(long id);
+        T GetById(string id);
         T Get(Expression<Func<T, bool>> where);
         IEnumerable<T> GetAll();
         IEnumerable<T> GetMany(Expression<Func<T, bool>> where);

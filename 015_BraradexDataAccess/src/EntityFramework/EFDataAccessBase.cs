@@ -55,8 +55,8 @@ namespace Braradex.DataAccess.EntityFramework
             catch
             {
                 // Throws if T has no public property named by PrimaryKeyName.
-                T otherT = EFCurrentEntities.Find(entity.GetType().GetProperty(PrimaryKeyName).GetValue(entity, null));
-                dataContext.Entry(otherT).CurrentValues.SetValues(entity);
+                T tracked = EFCurrentEntities.Find(entity.GetType().GetProperty(PrimaryKeyName).GetValue(entity, null));
+                dataContext.Entry(tracked).CurrentValues.SetValues(entity);
                 dataContext.SaveChanges();
             }
 
