@@ -18,7 +18,7 @@ namespace Melvolin.Lorrera.Reports.Functions
             {
 
                 case 0://March 2012
-                    result = result = d.ToString("MMMM") + " " + d.Year.ToString();
+                    result = d.ToString("MMMM") + " " + d.Year.ToString();
                     break;
                 case 1://Wednesday, 12 September 2012
                     // DayOfWeek is an enum, so the weekday name is always English while the month

@@ -31,16 +31,16 @@ namespace Melvolin.Lorrera.Reports.Functions
             Dictionary<string, string> map = new Dictionary<string, string>();
 
             // Empty pieces are kept, so "a=;b=2" yields four pieces and a gets an empty value.
-            string[] parameters_values = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.None);
+            string[] pieces = parameters.Split(new char[] { '=', ';' }, StringSplitOptions.None);
             // An odd number of pieces means the pairs cannot be matched, so the whole input is
             // rejected as an empty map.
-            if (parameters_values.Count() % 2 != 0)
+            if (pieces.Count() % 2 != 0)
                 return map;
 
-            for (int i = 0; i < parameters_values.Length; i += 2)
+            for (int i = 0; i < pieces.Length; i += 2)
             {
-                string key = parameters_values[i];
-                string value = parameters_values[i + 1];
+                string key = pieces[i];
+                string value = pieces[i + 1];
                 // A repeated key appends its value to the earlier one, e.g. "a=1;a=2" gives a =
                 // "12".
                 if (map.ContainsKey(key))

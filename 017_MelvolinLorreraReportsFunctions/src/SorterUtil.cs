@@ -64,20 +64,20 @@ namespace Melvolin.Lorrera.Reports.Functions
             }
             return string.Empty;
         }
-        private static string GetGroupParameter(string OrderByString)
+        private static string GetGroupParameter(string orderByString)
         {
-            if (!string.IsNullOrEmpty(OrderByString))
+            if (!string.IsNullOrEmpty(orderByString))
             {
                 // Strips the "|0" and "|1" suffixes after each code, so "1|0,4|1" becomes codes 1
                 // and 4, giving "Fund,Account". A non-numeric piece makes Convert.ToInt32 throw.
-                string[] strArray = OrderByString.Replace("|0", "").Replace("|1", "").Split(',');
+                string[] codes = orderByString.Replace("|0", "").Replace("|1", "").Split(',');
 
-                for(int i=0;i<strArray.Count();i++)
+                for(int i=0;i<codes.Count();i++)
                 {
-                    strArray[i] = FieldName(Convert.ToInt32(strArray[i]));
+                    codes[i] = FieldName(Convert.ToInt32(codes[i]));
                 }               
 
-                return string.Join(",", strArray);
+                return string.Join(",", codes);
             }
             else
             {
@@ -85,26 +85,26 @@ namespace Melvolin.Lorrera.Reports.Functions
             }
 
         }
-        public string GetGroupParameterCustom(string ordebystring)
+        public string GetGroupParameterCustom(string orderByString)
         {
-            return GetGroupParameter((ordebystring ?? string.Empty));
+            return GetGroupParameter((orderByString ?? string.Empty));
         }
-        public static List<string> GetParametersList(string ordebystring)
+        public static List<string> GetParametersList(string orderByString)
         {
             // An empty or null input still yields a one-element list holding an empty string.
-            groupByList = GetGroupParameter((ordebystring ?? string.Empty)).Split(',').ToList();
+            groupByList = GetGroupParameter((orderByString ?? string.Empty)).Split(',').ToList();
             return GroupByList;
         }
-        public static string GetParametersAsString(string orderbystring)
+        public static string GetParametersAsString(string orderByString)
         {
-            groupByList = GetGroupParameter((orderbystring ?? string.Empty)).Split(',').ToList();
+            groupByList = GetGroupParameter((orderByString ?? string.Empty)).Split(',').ToList();
             // Appends eleven "nothing" placeholders after the real field names, with a separating
             // comma only when an order string was given.
-            return GetGroupParameter((orderbystring ?? string.Empty)) + (string.IsNullOrEmpty(orderbystring) ? "" : ",") + "nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing";
+            return GetGroupParameter((orderByString ?? string.Empty)) + (string.IsNullOrEmpty(orderByString) ? "" : ",") + "nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing,nothing";
         }
-        public static void SetParametersAsList(string ordebystring)
+        public static void SetParametersAsList(string orderByString)
         {
-            groupByList = GetGroupParameter((ordebystring ?? string.Empty)).Split(',').ToList();
+            groupByList = GetGroupParameter((orderByString ?? string.Empty)).Split(',').ToList();
         }
         /// <summary>
         /// Negative or out-of-range indexes, or an unset list, return an empty string instead of

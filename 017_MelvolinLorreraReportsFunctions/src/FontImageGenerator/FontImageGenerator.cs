@@ -116,27 +116,27 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
         /// <summary>
         /// Uses a fixed 43-pixel font size regardless of the requested image size.
         /// </summary>
-        public FontImageGenerator(string FontActivated, string str, int width, int height, ImageFormat ImageFormat)
+        public FontImageGenerator(string fontActivated, string text, int width, int height, ImageFormat imageFormat)
         {
             //Se guardan los datos para generar el codigo
-            this.FontActivated = FontActivated;
-            this.StringToEncode = str;
+            this.FontActivated = fontActivated;
+            this.StringToEncode = text;
             this.Width = width;
             this.Height = height;
-            this.ImageFormat = ImageFormat;
+            this.ImageFormat = imageFormat;
             // agregado por inconsistencia de Microsoft en png, gif, jpg, bmp (no es dpi dependiente)
             this.FontSize = 43;
             //Se invoca el metodo que genera la imagen
             this.BuildFontImage();
         }
-        public FontImageGenerator(string FontActivated, string str, int fontSize, int width, int height, ImageFormat ImageFormat)
+        public FontImageGenerator(string fontActivated, string text, int fontSize, int width, int height, ImageFormat imageFormat)
         {
             //Se guardan los datos para generar el codigo
-            this.FontActivated = FontActivated;
-            this.StringToEncode = str;
+            this.FontActivated = fontActivated;
+            this.StringToEncode = text;
             this.Width = width;
             this.Height = height;
-            this.ImageFormat = ImageFormat;
+            this.ImageFormat = imageFormat;
             // modificado segun el tamaño
             this.FontSize = fontSize;
             //Se invoca el metodo que genera la imagen
@@ -145,11 +145,11 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
         /// <summary>
         /// Defaults to a 710 by 50 BMP with a 43-pixel font.
         /// </summary>
-        public FontImageGenerator(string FontActivated, string str)
+        public FontImageGenerator(string fontActivated, string text)
         {
             //Se guardan los datos para generar el codigo
-            this.FontActivated = FontActivated;
-            this.StringToEncode = str;
+            this.FontActivated = fontActivated;
+            this.StringToEncode = text;
             //Se establece la imagen por defecto a generar. Es necesario
             // utilizar BMP porque los demas generan imagenes con bordes
             this.Width = 710;
@@ -180,23 +180,23 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
             try
             {
                 //Creo String temporal con los datos para generar el codigo
-                string tmpC = this.StringToEncode;
+                string text = this.StringToEncode;
                 //Creo el font a utilizar
-                using Font font = new Font(this.FontActivated, (float)this.FontSize, GraphicsUnit.Pixel);
+                using Font font = new Font(this.FontActivated, this.FontSize, GraphicsUnit.Pixel);
                 //Bitmap temporal para calcular el tamaño
                 bitmap = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
                 //Creo el objeto Graphics a partir del Bitmap
                 g = Graphics.FromImage(bitmap);
                 //guardo tamaño maximo del texto
-                SizeF stringSize = g.MeasureString(tmpC, font);
-                int intWdth = this.Width;
-                int intHgth = this.Height;
+                SizeF stringSize = g.MeasureString(text, font);
+                int width = this.Width;
+                int height = this.Height;
                 //Libero Objetos
                 g.Dispose();
                 bitmap.Dispose();
 
                 //Creo Bitmap final, al tamaño dado y en el formato de pixels seleccionado
-                bitmap = new Bitmap(intWdth, intHgth, PixelFormat.Format32bppArgb);
+                bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb);
                 //Creo el objeto Graphics a partir del Bitmap
                 g = Graphics.FromImage(bitmap);
             
@@ -206,9 +206,9 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
                 //modo de renderisado del texto presico pixel
                 g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
                 //Agrego fondo blanco utilizando tamaño final del Bitmap
-                g.FillRectangle(Brushes.White, new Rectangle(0, 0, intWdth, intHgth));
+                g.FillRectangle(Brushes.White, new Rectangle(0, 0, width, height));
                 //Agregro el String que genera el codigo (color negro)
-                g.DrawString(tmpC, font, Brushes.Black, 0, 0);
+                g.DrawString(text, font, Brushes.Black, 0, 0);
 
                 // BmpToBytes disposes the bitmap; the finally block disposes it again, which
                 // Bitmap tolerates.
@@ -234,15 +234,15 @@ namespace Melvolin.Lorrera.Reports.Functions.FontImageGenerator
         internal byte[] BmpToBytes(Bitmap bmp)
         {
             //Pasando bmp a un arreglo de bytes y un stream
-            MemoryStream ms = new MemoryStream();
+            MemoryStream stream = new MemoryStream();
             //Guardo la imagen en el stream
-            bmp.Save(ms, this.ImageFormat);
+            bmp.Save(stream, this.ImageFormat);
             //Obtengo los bytes escritos
-            byte[] bmpBytes = ms.ToArray();
+            byte[] bmpBytes = stream.ToArray();
             //Libero objetos
             bmp.Dispose();
             // StreamGenerated is never set here, so it stays null.
-            ms.Close();
+            stream.Close();
             return bmpBytes;
         }
         #endregion
