@@ -17,10 +17,7 @@ namespace Melvolin.Core.Configuration
             get
             {
                 // The cast yields null if the element is not a BaseConfigCollection.
-                BaseConfigCollection EventMappingsCollection =
-                    base["settings"] as BaseConfigCollection;
-
-                return EventMappingsCollection;
+                return base["settings"] as BaseConfigCollection;
             }
         }
 
@@ -33,10 +30,7 @@ namespace Melvolin.Core.Configuration
         {
             get
             {
-                BaseConfigCollection EventMappingsCollection =
-                    base["assemblies"] as BaseConfigCollection;
-
-                return EventMappingsCollection;
+                return base["assemblies"] as BaseConfigCollection;
             }
         }
 

@@ -24,11 +24,11 @@ namespace Melvolin.Core.Data
         public override bool Equals(object obj)
         {
             if (obj == null) return false;
-            var p = obj as EntityGuidBase;
-            if ((object)p == null) return false;
+            var other = obj as EntityGuidBase;
+            if ((object)other == null) return false;
             // Two entities with null Identity compare equal, so unsaved entities are equal to each
             // other.
-            return (Identity == p.Identity);
+            return (Identity == other.Identity);
         }
 
         public override int GetHashCode()

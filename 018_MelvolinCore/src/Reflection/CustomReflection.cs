@@ -103,14 +103,13 @@ namespace Melvolin.Core.Reflection
         {
             // Expects "Ns.Class,Assembly". Only the first two parts are used, so version or
             // culture tokens after a further comma are ignored.
-            var c = new char[] { ',' };
-            var seach = classAssemblyName.Split(c);
+            var parts = classAssemblyName.Split(',');
             // Text with no comma throws here; an empty assembly part still goes on to
             // Assembly.Load.
-            if (seach.Count() == 1) throw new IndexOutOfRangeException();
+            if (parts.Count() == 1) throw new IndexOutOfRangeException();
 
-            var className = seach[0];
-            var assemblyName = seach[1];
+            var className = parts[0];
+            var assemblyName = parts[1];
 
             return InstanciateObjectFromAssembly(className, assemblyName);
         }
@@ -162,10 +161,7 @@ namespace Melvolin.Core.Reflection
         {
             // An unknown property name is silently ignored.
             var info = targetObject.GetType().GetProperty(propertyName);
-            if (info == null)
-            {
-            }
-            else
+            if (info != null)
             {
                 try
                 {
@@ -244,19 +240,19 @@ namespace Melvolin.Core.Reflection
             {
                 // handles method where the passed Enum had any field/property that was not part 
                 // of the enum itself...
-                TEnum enval;
+                TEnum value;
                 TIEnumHandler enumHandler;
                 try
                 {
                     // Static enum fields ignore the target argument; the non-static value__ field
                     // fails the cast and is skipped.
-                    enval = (TEnum)fi.GetValue(fi);
+                    value = (TEnum)fi.GetValue(fi);
                     enumHandler = Activator.CreateInstance<TIEnumHandler>();
 
-                    ((IEnumHandler<TEnum>)enumHandler).EnumId = Convert.ToInt32(enval);
+                    ((IEnumHandler<TEnum>)enumHandler).EnumId = Convert.ToInt32(value);
                     ((IEnumHandler<TEnum>)enumHandler).Description = fi.Name;
                     ((IEnumHandler<TEnum>)enumHandler).Name = String.Format("{0}.{1}", type.FullName, fi.Name);
-                    ((IEnumHandler<TEnum>)enumHandler).Value = enval;
+                    ((IEnumHandler<TEnum>)enumHandler).Value = value;
                     result.Add(enumHandler);
 
                     // item has been converted successfully...

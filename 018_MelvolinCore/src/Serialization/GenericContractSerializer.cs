@@ -14,8 +14,8 @@ namespace Melvolin.Core.Serialization
 
             DataContractSerializer serializer = new DataContractSerializer(typeof(T));
             // Input is encoded as UTF-8 before reading.
-            var ms = new MemoryStream(Encoding.UTF8.GetBytes(xml));
-            return (T)serializer.ReadObject(ms);
+            var stream = new MemoryStream(Encoding.UTF8.GetBytes(xml));
+            return (T)serializer.ReadObject(stream);
         }
 
         public string Serialize(object instance)
@@ -23,9 +23,9 @@ namespace Melvolin.Core.Serialization
             if (instance == null)
                 throw new ArgumentNullException("could not serialize null instance");
 
-            DataContractSerializer wsSerializer = new DataContractSerializer(instance.GetType());
+            DataContractSerializer serializer = new DataContractSerializer(instance.GetType());
             MemoryStream memoryStream = new MemoryStream();
-            wsSerializer.WriteObject(memoryStream, instance);
+            serializer.WriteObject(memoryStream, instance);
 
             // GetBuffer can be longer than the written data, so only bytes up to Position are
             // decoded.
