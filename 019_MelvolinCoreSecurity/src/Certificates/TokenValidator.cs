@@ -31,7 +31,7 @@ namespace Melvolin.Core.Security.Certificates
             if (issuers == null)
                 return false;
 
-            if (!issuers.Any(s => s.Equals(token.Claims[SecurityClaims.ISSUER])))
+            if (!issuers.Any(s => s.Equals(issuer)))
                 return false;
 
             return true;

@@ -43,11 +43,7 @@ namespace Melvolin.Core.Security.Encryption
 
         public byte[] Encrypt(string input, KeyPair keyPair)
         {
-            string plainText;
-            byte[] plainTextBytes;
-
-            plainText = input;
-            plainTextBytes = HashExtensions.ConvertToByteArray(input);
+            byte[] plainTextBytes = HashExtensions.ConvertToByteArray(input);
 
             byte[] passwordBytes = HashExtensions.ConvertToByteArray(keyPair.PrivateKey);
 

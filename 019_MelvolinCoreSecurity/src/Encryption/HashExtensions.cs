@@ -34,8 +34,6 @@ namespace Melvolin.Core.Security.Encryption
 
         public static string ConvertToHexString(byte[] hash)
         {
-            string result = string.Empty;
-
             StringBuilder sb = new StringBuilder();
 
             foreach (var item in hash)
@@ -43,9 +41,7 @@ namespace Melvolin.Core.Security.Encryption
                 sb.Append(item.ToString("x2").ToLower());
             }
 
-            result = sb.ToString();
-          
-            return result;
+            return sb.ToString();
         }
     }
 }

@@ -7,9 +7,9 @@ namespace Melvolin.Core.Security.Encryption.Asymmetric
     {
         public static KeyPair Generate(int keyLength)
         {
-            var rSACryptoServiceProvider = new RSACryptoServiceProvider(keyLength);
+            var rsa = new RSACryptoServiceProvider(keyLength);
 
-            return new KeyPair(rSACryptoServiceProvider.ToXmlString(true), rSACryptoServiceProvider.ToXmlString(false));
+            return new KeyPair(rsa.ToXmlString(true), rsa.ToXmlString(false));
         }
     }
 }
