@@ -75,7 +75,7 @@ namespace Melvolin.Data.NHibernateAccess
 
         public ISession GetSession()
         {
-            return GetSession((IInterceptor)null);
+            return GetSession(null);
         }
 
         /// <summary>

@@ -54,15 +54,15 @@ namespace Melvolin.Data.NHibernateAccess
         /// <returns></returns>
         public BasePager<T> BasePagerResult<T>()
         {
-            BasePager<T> thePager = new BasePager<T>();
+            BasePager<T> pager = new BasePager<T>();
 
             // The two queries run one after the other as separate round trips, so the count can
             // disagree with the items if the data changes between them.
-            thePager.Items = this.ItemsQuery.ScalarList<T>().ToList();
+            pager.Items = this.ItemsQuery.ScalarList<T>().ToList();
             // Count is the total number of rows in the source query, not the number of rows on
             // this page.
-            thePager.Count = this.CountQuery.UniqueResult<int>();
-            return thePager;
+            pager.Count = this.CountQuery.UniqueResult<int>();
+            return pager;
 
 
         }

@@ -55,7 +55,7 @@ namespace Melvolin.Data.NHibernateAccess
                 // non-nullable forms, so null columns map to null properties.
                 if (propertyInfos[iProperty].PropertyType == typeof(short) || propertyInfos[iProperty].PropertyType == typeof(Int16?))
                     query.AddScalar(propertyInfos[iProperty].Name, NHibernateUtil.Int16);
-                if (propertyInfos[iProperty].PropertyType == typeof(int) || propertyInfos[iProperty].PropertyType==typeof(Int32?) || propertyInfos[iProperty].PropertyType == typeof(Int32?))
+                if (propertyInfos[iProperty].PropertyType == typeof(int) || propertyInfos[iProperty].PropertyType == typeof(Int32?))
                     query.AddScalar(propertyInfos[iProperty].Name, NHibernateUtil.Int32);
                 if (propertyInfos[iProperty].PropertyType == typeof(long) || propertyInfos[iProperty].PropertyType == typeof(Int64?))
                     query.AddScalar(propertyInfos[iProperty].Name, NHibernateUtil.Int64);

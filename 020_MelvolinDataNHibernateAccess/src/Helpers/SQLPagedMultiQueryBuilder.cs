@@ -110,7 +110,7 @@ namespace Melvolin.Data.NHibernateAccess.Helpers
  
             // Index 11 is where the source query goes in the default RowsQuery, between the two
             // dashed marker lines inside "FROM ( ... ) temp". Insertion comes after the formatting
-            // at 98 to 100, so the slots formatted there still sit at their template indexes.
+            // above, so the slots formatted there still sit at their template indexes.
             preQuery.Insert(11, SqlQuery.QueryCommand);
 
 
