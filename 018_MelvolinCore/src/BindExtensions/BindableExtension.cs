@@ -35,8 +35,7 @@ namespace Melvolin.Core.BindExtensions
             }
 
             // Only the member name is used; for p => p.A.B the result is "B".
-            var propertyName = memberExpression.Member.Name;
-            return propertyName;
+            return memberExpression.Member.Name;
         }
     }
 }

@@ -41,9 +41,7 @@ namespace Melvolin.Core.Reflection
             // Only member access, with or without a cast, is supported. Anything else throws
             // InvalidCastException.
             var body = unaryBody == null ? (MemberExpression)propertyExpression.Body : (MemberExpression)unaryBody.Operand;
-            var name = body.Member.Name;
-
-            return name;
+            return body.Member.Name;
         }
     }
 }

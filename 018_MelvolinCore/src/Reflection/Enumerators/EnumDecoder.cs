@@ -17,10 +17,8 @@ namespace Melvolin.Core.Reflection.Enumerators
         /// <returns></returns>
         public static EnumHandler GetEnumHandler(Type enumType, int  enumValue)
         {
-            // Returns null when no field of the enum has the given value, including values outside
-            // the Int16 range that the field list cannot hold.
-            List<EnumHandler> enumHandlers;
-            enumHandlers = GetEnumFields(enumType);
+            // Returns null when no field of the enum has the given value.
+            List<EnumHandler> enumHandlers = GetEnumFields(enumType);
             return enumHandlers.FirstOrDefault(item => item.EnumId == enumValue);
         }
 
