@@ -26,9 +26,7 @@ namespace Melvolin.Data.NHibernateAccess
         public T Select(object id)
         {
           // Returns null for reference types when no row has the given id.
-          T objectWithIDClass = GetDefaultSession().Get<T>(id);
-      
-          return objectWithIDClass;
+          return GetDefaultSession().Get<T>(id);
         
         }
 
@@ -44,7 +42,7 @@ namespace Melvolin.Data.NHibernateAccess
         /// </summary>
         void Validate(T entity)
         {
-            global::System.Collections.Generic.List<global::Melvolin.Core.Exceptions.PropertyException> invalidProps = Melvolin.Core.Validation.AttributeValidator.InvalidProperties(entity);
+            List<PropertyException> invalidProps = Melvolin.Core.Validation.AttributeValidator.InvalidProperties(entity);
 
             if (invalidProps.Count > 0)
                 throw new GlobalPropertyException(invalidProps);
