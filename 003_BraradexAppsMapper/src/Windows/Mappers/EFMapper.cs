@@ -46,7 +46,6 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
 
         public EFMapper()
         {
-            var macro = new StringBuilder();
             Assembly assembly = Assembly.GetExecutingAssembly();
             var stream = assembly.GetManifestResourceStream("Braradex.Apps.Mapper.Windows.DataTypesDefinition.xml");
                               
@@ -169,17 +168,17 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                 sb.AppendLine(String.Format("         var currentObj = ({0})obj;",CurrentTable.Name));
                 sb.AppendLine("         return (");
 
-                var outcol = new List<Column>();
+                var columns = new List<Column>();
                 foreach (Column column in (CurrentTable as Table).Columns)
                 {
-                    outcol.Add(column);
+                    columns.Add(column);
                 }
-                var ll = outcol.Where(col => col.InPrimaryKey && !col.Identity);
+                var keyColumns = columns.Where(col => col.InPrimaryKey && !col.Identity);
 
-                for (int i = 0; i < ll.Count(); i++)
+                for (int i = 0; i < keyColumns.Count(); i++)
                 {
-                    sb.AppendLine(String.Format("           (this.{0} == currentObj.{0})", ll.ElementAt(i).Name));
-                    if(i<ll.Count()-1)
+                    sb.AppendLine(String.Format("           (this.{0} == currentObj.{0})", keyColumns.ElementAt(i).Name));
+                    if(i<keyColumns.Count()-1)
                         sb.Append("           & ");
                 }
 
@@ -189,10 +188,10 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                 sb.AppendLine("     public override int GetHashCode()");
                 sb.AppendLine("     {");
                 sb.AppendLine("         return (");
-                for (int i = 0; i < ll.Count(); i++)
+                for (int i = 0; i < keyColumns.Count(); i++)
                 {
-                    sb.AppendLine(String.Format("           (this.{0}.GetHashCode())", ll.ElementAt(i).Name));
-                    if (i < ll.Count() - 1)
+                    sb.AppendLine(String.Format("           (this.{0}.GetHashCode())", keyColumns.ElementAt(i).Name));
+                    if (i < keyColumns.Count() - 1)
                         sb.Append("           + ");
                 }
                 sb.AppendLine("                     );");
