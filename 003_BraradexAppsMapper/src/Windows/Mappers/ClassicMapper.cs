@@ -956,7 +956,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
 
         #region general tools
 
-        private string getQualifiedName(string name)
+        private string GetQualifiedName(string name)
         {
             return string.Format("{0}.{1}", GetEntityNS(), name);
         }
@@ -1037,10 +1037,10 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                 xClass = new XElement(nh + "joined-subclass");
                 SelfColumn column = GetPrimaryInherited();
                 if (column == null) throw new Exception("Invalid relationship");
-                xClass.SetAttributeValue("extends", getQualifiedName(column.ForeignKey.ReferencedTable));
+                xClass.SetAttributeValue("extends", GetQualifiedName(column.ForeignKey.ReferencedTable));
             }
             if (xClass == null) throw new Exception("Unkown table Modeling " + CurrentTable.Name);
-            xClass.SetAttributeValue("name", getQualifiedName(CurrentTable.Name));
+            xClass.SetAttributeValue("name", GetQualifiedName(CurrentTable.Name));
             xClass.SetAttributeValue("table", CurrentTable.Name);
             return xClass;
         }
@@ -1090,9 +1090,8 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                     foreach (Column col in (CurrentTable as Microsoft.SqlServer.Management.Smo.Table).Columns)
                         lcolumn.Add(col);
                     var pk = from col in lcolumn where col.InPrimaryKey && !col.Identity select col;
-                    foreach (Column item in pk)
+                    foreach (Column column in pk)
                     {
-                        Column column = item;
                         id.Add(new XElement(nh + "key-property",
                                             new XAttribute("name", column.Name),
                                             new XAttribute("column", column.Name),
@@ -1127,7 +1126,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                     property = new XElement(nh + "many-to-one",
                                         new XAttribute("name", selfColumn.Column.Name.Replace("Id", sufix)),
                                         new XAttribute("column", selfColumn.Column.Name),
-                                        new XAttribute("class", String.Format("{0}, {1}", getQualifiedName(selfColumn.ForeignKey.ReferencedTable), GetEntityNS()))
+                                        new XAttribute("class", String.Format("{0}, {1}", GetQualifiedName(selfColumn.ForeignKey.ReferencedTable), GetEntityNS()))
                         );
                     properties.Add(property);
                 }

@@ -831,7 +831,7 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
         #endregion
         #region details
 
-        private string getQualifiedName(string name)
+        private string GetQualifiedName(string name)
         {
              return String.Format("{0}.{1}", GetEntityNS(), name);
         }
@@ -918,11 +918,11 @@ namespace Braradex.Apps.Mapper.Windows.Mappers
                 SelfColumn primary = GetPrimaryInherited();
                 if (primary == null)
                     throw new Exception("Invalid relationship");
-                cl.SetAttributeValue("extends", getQualifiedName(primary.ForeignKey.ReferencedTable));
+                cl.SetAttributeValue("extends", GetQualifiedName(primary.ForeignKey.ReferencedTable));
             }
             if (cl == null)
                 throw new Exception("Unkown table Modeling "+CurrentTable.Name);
-            cl.SetAttributeValue("name", getQualifiedName(CurrentTable.Name));
+            cl.SetAttributeValue("name", GetQualifiedName(CurrentTable.Name));
             cl.SetAttributeValue("table", CurrentTable.Name);
 
             return cl;
