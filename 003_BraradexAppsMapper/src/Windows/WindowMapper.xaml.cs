@@ -213,13 +213,7 @@ namespace Braradex.Apps.Mapper.Windows
                     mapper.CurrentTable = this.database.Views[t];
                 if (mapper.CurrentTable == null)
                     continue;
-                // StreamWriter(path) overwrites an existing file, so a rerun replaces earlier
-                // output for the same table.
-                using (StreamWriter swEntity = new StreamWriter(entities.FullName + @"\" + t + ".cs"))
-                {
-                    swEntity.WriteLine(mapper.GetEntity().ToString());
-                    swEntity.Flush(); swEntity.Close();
-                }
+                WriteFile(entities.FullName + @"\" + t + ".cs", mapper.GetEntity());
 
                 XmlDocument xDoc = new XmlDocument();
                 // The mapping text must be well-formed XML. A parse error throws out of the loop,
@@ -229,25 +223,13 @@ namespace Braradex.Apps.Mapper.Windows
 
                 // Example: table "Cliente" gives "IClienteAccesoDatos.cs" here and
                 // "ClienteAccesoDatos.cs" in the Contexto folder.
-                using (StreamWriter swIContrac = new StreamWriter(contratos.FullName + @"\I" + t + "AccesoDatos.cs"))
-                {
-                    swIContrac.WriteLine(mapper.GetDataLayer().ToString());
-                    swIContrac.Flush(); swIContrac.Close();
-                }
+                WriteFile(contratos.FullName + @"\I" + t + "AccesoDatos.cs", mapper.GetDataLayer());
 
-                using (StreamWriter swContrac = new StreamWriter(contexto.FullName + @"\" + t + "AccesoDatos.cs"))
-                {
-                    swContrac.WriteLine(mapper.GetDataLayerImpl().ToString());
-                    swContrac.Flush(); swContrac.Close();
-                }
+                WriteFile(contexto.FullName + @"\" + t + "AccesoDatos.cs", mapper.GetDataLayerImpl());
 
             }
             // general files to generate :: Nhibernate's configuration
-            using (StreamWriter swConfig = new StreamWriter(projectPath.FullName + @"\App.Config"))
-            {
-                swConfig.WriteLine(mapper.GetAppconfigNHibernate().ToString());
-                swConfig.Flush(); swConfig.Close();
-            }
+            WriteFile(projectPath.FullName + @"\App.Config", mapper.GetAppconfigNHibernate());
         }
 
         void EFStartMapping()
@@ -282,41 +264,30 @@ namespace Braradex.Apps.Mapper.Windows
                 if (mapper.CurrentTable == null)
                     continue;
 
-                using (StreamWriter swEntity = new StreamWriter(entities.FullName + @"\" + t + ".cs"))
-                {
-                    swEntity.WriteLine(mapper.GetEntity().ToString());
-                    swEntity.Flush(); swEntity.Close();
-                }
+                WriteFile(entities.FullName + @"\" + t + ".cs", mapper.GetEntity());
 
-                using (StreamWriter swIContrac = new StreamWriter(contratos.FullName + @"\I" + t + "AccesoDatos.cs"))
-                {
-                    swIContrac.WriteLine(mapper.GetDataLayer().ToString());
-                    swIContrac.Flush(); swIContrac.Close();
-                }
+                WriteFile(contratos.FullName + @"\I" + t + "AccesoDatos.cs", mapper.GetDataLayer());
 
-                using (StreamWriter swContrac = new StreamWriter(contexto.FullName + @"\" + t + "AccesoDatos.cs"))
-                {
-                    swContrac.WriteLine(mapper.GetDataLayerImpl().ToString());
-                    swContrac.Flush(); swContrac.Close();
-                }
+                WriteFile(contexto.FullName + @"\" + t + "AccesoDatos.cs", mapper.GetDataLayerImpl());
 
             }
-            // Written once, after the loop, so it covers all selected names in one context.
-            using (StreamWriter swDbContext = new StreamWriter(contexto.FullName + @"\MyDBContext.cs"))
-            {
-                // Receives every selected name, including names skipped in the loop because no table
-                // or view matched.
-                swDbContext.WriteLine(mapper.GetEFDBContext(tablesSelected).ToString());
-                swDbContext.Flush(); swDbContext.Close();
-            }
+            // Written once, after the loop, so it covers all selected names in one context. It
+            // receives every selected name, including names skipped in the loop because no table
+            // or view matched.
+            WriteFile(contexto.FullName + @"\MyDBContext.cs", mapper.GetEFDBContext(tablesSelected));
 
 
             // general files to generate :: Entity Framework's configuration
-            using (StreamWriter swConfig = new StreamWriter(projectPath.FullName + @"\App.Config"))
-            {
-                swConfig.WriteLine(mapper.GetAppconfigEntityFramework().ToString());
-                swConfig.Flush(); swConfig.Close();
-            }
+            WriteFile(projectPath.FullName + @"\App.Config", mapper.GetAppconfigEntityFramework());
+        }
+
+        /// <summary>
+        /// StreamWriter(path) overwrites an existing file, so a rerun replaces earlier output.
+        /// </summary>
+        private static void WriteFile(string path, System.Text.StringBuilder content)
+        {
+            using (StreamWriter writer = new StreamWriter(path))
+                writer.WriteLine(content.ToString());
         }
 
         private void btnOpenFolder_Click(object sender, RoutedEventArgs e)
