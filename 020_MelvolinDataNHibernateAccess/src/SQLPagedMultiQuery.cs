@@ -290,9 +290,7 @@ namespace Melvolin.Data.NHibernateAccess
 
         public IQuery SetForceCacheRefresh(bool forceCacheRefresh)
         {
-            CountQuery.SetCacheMode(forceCacheRefresh ? CacheMode.Refresh : CacheMode.Normal);
-            ItemsQuery.SetCacheMode(forceCacheRefresh ? CacheMode.Refresh : CacheMode.Normal);
-            return this;
+            return SetCacheMode(forceCacheRefresh ? CacheMode.Refresh : CacheMode.Normal);
         }
 
         public IQuery SetGuid(string name, Guid val)
